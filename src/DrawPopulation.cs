@@ -1,0 +1,26 @@
+using UnityEngine;
+using TMPro;
+ 
+/// <summary>
+/// Shows population out of a fixed cap of ten.
+/// </summary>
+public class DrawPopulation : MonoBehaviour {
+    public TextMeshProUGUI label;
+
+    void Awake() {
+        WorldManager.levelChanged += DrawPopulationOnLabel;
+        Garden.ChichenAdded += DrawPopulationOnLabelGarden;
+        Garden.GardenChanged += DrawPopulationOnLabelGarden;
+        // Draws once at start, using world index 0.
+        DrawPopulationOnLabel(0);
+    }
+
+    public void DrawPopulationOnLabel(int value) {
+        // The event value is cast straight to eWorlds.
+        label.text = WorldManager.GetWorldPopulation((eWorlds)value, WorldSelector.currentSide) + "/10";
+    }
+
+    public void DrawPopulationOnLabelGarden() {
+        label.text = WorldManager.GetWorldPopulation(WorldManager.currentWorld, WorldSelector.currentSide) + "/10";
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using RensaVia.CrossPromotion;
+
+/// <summary>
+/// Fills each banner slot with the game at the same index; the list must hold at least as many
+/// games as there are items.
+/// </summary>
+public class HyperCrossList : MonoBehaviour
+{
+    public HyperCrossGameObject[] items;
+
+    public void Awake()
+    {
+        // Subscribes in Awake and never unsubscribes, so a destroyed instance stays referenced by
+        // the static event.
+        CrossPromotionState.SuccessGamesEvent += HandleGames;
+    }
+
+    void OnEnable()
+    {
+        HandleGames(CrossPromotionState.games);
+    }
+
+    private void HandleGames(HyperGame[] games)
+    {
+        if (games == null)
+        {
+            return;
+        }
+
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i].game = games[i];
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+namespace RensaVia.NetPromo
+{
+    [System.Serializable]
+    public class Reward
+    {
+        public string slug;
+        public string gane;
+        public string token;
+        public string status;
+        public string created;
+        public string reply;
+        public RewardBundle[] bundles;
+    }
+
+    [System.Serializable]
+    public class RewardBundle
+    {
+        public string reward_type;
+        public int quantity;
+    }
+
+    public static class NetState
+    {
+        public delegate void RewardFailedEvent(string response);
+        public delegate void RewardSuccessEvent(Reward netReward);
+
+        public static event RewardSuccessEvent SuccesfullPromoEvent;
+        public static event RewardFailedEvent FailedPromoEvent;
+
+        public const string URL = "https://promo-service.example/api/claimV2/";
+
+        public static void SuccesfullCall(string response)
+        {
+            Debug.Log(string.Format("WWW Succes: {0}", response));
+
+            // JsonUtility fills only fields whose names match the JSON, and the same parsed reward
+            // goes to every listener.
+            Reward reward = JsonUtility.FromJson<Reward>(response);
+            if (SuccesfullPromoEvent != null)
+            {
+                SuccesfullPromoEvent(reward);
+            }
+        }
+
+        public static void FailedCall(string error)
+        {
+            Debug.Log(string.Format("WWW Error: {0}", error));
+            if (FailedPromoEvent != null)
+            {
+                FailedPromoEvent(error);
+            }
+        }
+
+        /// <summary>
+        /// Lower case and removes spaces: "Big Code" becomes "bigcode". Tabs and other whitespace
+        /// stay.
+        /// </summary>
+        public static string SlugKey(string s)
+        {
+            s = s.ToLower();
+            string s1 = " ";
+            s = s.Replace(s1, string.Empty);
+            return s;
+        }
+    }
+}

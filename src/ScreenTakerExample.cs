@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class ScreenTakerExample : MonoBehaviour
+{
+
+    public Material exampleMaterial;
+    public RectTransform rect;
+
+    private void Update()
+    {
+        // Space captures the assigned rect and P captures the whole screen.
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+
+            // Both keys need ScreenTaker.instance set, so a ScreenTaker must be in the scene.
+            ScreenTaker.instance.CaptureRect(rect,PaintPicture);
+            Debug.Log("Rect taken");
+
+        }
+        
+        if (Input.GetKeyDown(KeyCode.P))
+        {
+            ScreenTaker.instance.CaptureScreen(PaintPicture);
+            Debug.Log("screen taken");
+        }
+    }
+
+    void PaintPicture(Texture2D shotTexture)
+    {
+
+        // Each capture replaces the material's texture with the newly made one.
+        exampleMaterial.mainTexture = shotTexture;
+
+    }
+
+}

@@ -1,0 +1,57 @@
+using TMPro;
+using UnityEngine;
+
+using UnityEngine.UI;
+
+/// <summary>
+/// Coin and gem counters that refresh on inventory events.
+/// </summary>
+public class UICurrencyGroup : UIGroup
+{
+    [SerializeField]
+    private TextMeshProUGUI goldLabel;
+
+    [SerializeField]
+    private TextMeshProUGUI gemLabel;
+
+    [SerializeField]
+    ScaleTweener goldTween;
+
+    [SerializeField]
+    ScaleTweener gemTween;
+
+    private void Awake()
+    {
+        // These static events are never unsubscribed, so a destroyed group would still be
+        // subscribed.
+        Inventory.CoinCountChanged += UpdateCoins;
+        Inventory.GemCountChanged += UpdateGems;
+        // Asks the inventory to raise its events so the labels fill in at start.
+        Inventory.UpdateData();
+    }
+
+    void UpdateCoins(int value)
+    {
+        goldTween.PlayTween();
+        goldLabel.text = value.ToString();
+
+    }
+
+    void UpdateGems(int value)
+    {
+        gemTween.PlayTween();
+        gemLabel.text = value.ToString();
+
+    }
+
+
+    public override void ReDraw()
+    {
+        UpdateCoins(Inventory.GetCoinCount());
+        UpdateGems(Inventory.GetGemCount());
+        
+
+
+    }
+
+}

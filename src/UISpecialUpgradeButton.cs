@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// This component has no members.
+/// </summary>
+public class UISpecialUpgradeButton : MonoBehaviour
+{
+   
+
+}
