@@ -52,9 +52,9 @@ public class DailyRewardUI : MonoBehaviour
         }
 
         if (DateEvents.GetDate(key) < UnbiasedTime.Instance.Now())
-            GamePopUps.instance.EnableNotification(eGamePopNotifications.daily);
+            GamePopUps.instance.EnableNotification(eGamePopNotifications.DailyReward);
         else
-            GamePopUps.instance.DisableNotification(eGamePopNotifications.daily);   
+            GamePopUps.instance.DisableNotification(eGamePopNotifications.DailyReward);   
     }
 
     public void DrawRewards()
@@ -120,7 +120,7 @@ public class DailyRewardUI : MonoBehaviour
         {
             PrizesWindow.SetActive(false);
 
-            GamePopUps.instance.DisableNotification(eGamePopNotifications.daily);
+            GamePopUps.instance.DisableNotification(eGamePopNotifications.DailyReward);
 
             for (int i = 0; i < rewardedEggs.Length; i++)
             {

@@ -215,7 +215,7 @@ public class Garden : MonoBehaviour
 			
 			if (!PlayerPrefs.HasKey("GARDEN_CHICHEN_DESCRIPTION"+WorldManager.currentWorld+"_"+ index+WorldSelector.getSideKey(WorldManager.currentSide)))
 			{
-				PlayerPrefs.SetInt("GARDEN_CHICHEN_DESCRIPTION"+WorldManager.currentWorld+"_"+ index , UnityEngine.Random.Range(0, Google2u.Descriptions.Instance.rowNames.Length - 1) );
+				PlayerPrefs.SetInt("GARDEN_CHICHEN_DESCRIPTION"+WorldManager.currentWorld+"_"+ index+WorldSelector.getSideKey(WorldManager.currentSide) , UnityEngine.Random.Range(0, Google2u.Descriptions.Instance.rowNames.Length - 1) );
 				PlayerPrefs.SetInt("GARDEN_CHICHEN_DESCRIPTION"+WorldManager.currentWorld+"_"+ index+"_1"+WorldSelector.getSideKey(WorldManager.currentSide) , UnityEngine.Random.Range(0, Google2u.Descriptions.Instance.rowNames.Length - 1) );
 				PlayerPrefs.SetInt("GARDEN_CHICHEN_DESCRIPTION"+WorldManager.currentWorld+"_"+ index+"_2"+WorldSelector.getSideKey(WorldManager.currentSide) , UnityEngine.Random.Range(0, Google2u.Descriptions.Instance.rowNames.Length - 1) );
 			}

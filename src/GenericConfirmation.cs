@@ -19,7 +19,7 @@ public class GenericConfirmation : MonoBehaviour
         instance = this;
     }
 
-    public void Ask(string question, Action confirmCallback, Action negateCallback)
+    public void Ask(string question, Action confirmCallback, Action negateCallback = null)
     {
         questionLabel.text = question;
         ConfirmCall = confirmCallback;

@@ -25,15 +25,15 @@ public class Gold : Dropeable{
     }
 
     public override void OnTap() {
-        // Both branches assign AddGold, so gems are never granted here; the callback is cached
-        // once and reused.
+        // A gold drop grants its coins and a gem drop its gem; the callback is cached once and
+        // reused.
         if (isGold) {
             if (goldAction == null) {
                 goldAction = AddGold;
             }
         } else {
             if (goldAction == null) {
-                goldAction = AddGold;
+                goldAction = AddGem;
             }
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Google2u;
-public class Mapnode : MonoBehaviour {
+public class MapNode : MonoBehaviour {
     public eWorlds worldToSelect;
     public Image Badge;
     public TMPro.TextMeshProUGUI worldLabel;

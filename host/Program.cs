@@ -1,0 +1,50 @@
+// The start: dotnet run --project host -- [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log]
+// Reads one command a line from standard input (see README) and prints what each shows.
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string prefs = null, share = null, promo = "auto";
+            bool log = false;
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--prefs": prefs = args[++i]; break;
+                    case "--share": share = args[++i]; break;
+                    case "--promo": promo = args[++i]; break;
+                    case "--log": log = true; break;
+                    default:
+                        Console.Error.WriteLine("usage: Host [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log]");
+                        return 2;
+                }
+            }
+            Debug.Output = log ? Console.Error : TextWriter.Null;
+
+            PromoServer.PromoStubServer server = null;
+            if (promo == "auto")
+            {
+                server = new PromoServer.PromoStubServer();
+                promo = "127.0.0.1:" + server.Start(0);
+            }
+            // The promo service's host name is mapped onto this machine; nothing else leaves it.
+            if (promo != "off") WWW.HostMap["promo-service.example"] = promo;
+
+            var host = new GameHost(prefs, share);
+            string line;
+            while (!host.Quit && (line = Console.ReadLine()) != null)
+            {
+                string output = host.Do(line);
+                if (output.Length > 0) Console.WriteLine(output);
+            }
+            if (server != null) server.Stop();
+            return 0;
+        }
+    }
+}

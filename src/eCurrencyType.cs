@@ -1,0 +1,5 @@
+public enum eCurrencyType
+{
+    coin = 0,
+    gem = 1
+}

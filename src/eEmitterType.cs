@@ -1,0 +1,7 @@
+/// <summary>
+/// Index into GameEmmiterController.emitters.
+/// </summary>
+public enum eEmitterType
+{
+    GoldTap = 0
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Index into RoomData.initializers.
+/// </summary>
+public enum eRoomType
+{
+    Normal = 0
+}

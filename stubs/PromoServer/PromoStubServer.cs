@@ -1,0 +1,231 @@
+// Stands in for the game's promo server (CrossPromotionState.URL game list, NetState.URL promo code
+// claims, and the images named in the game list). Local only: binds 127.0.0.1.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+
+namespace PromoServer
+{
+    public class RewardBundle { public string RewardType { get; set; } public int Quantity { get; set; } }
+
+    public class PromoCode
+    {
+        public string Code { get; set; }
+        public bool Daily { get; set; }          // true: once per uuid per UTC day, else once per uuid
+        public string Reply { get; set; }
+        public RewardBundle[] Bundles { get; set; }
+    }
+
+    public class CodeFile
+    {
+        public string UnknownReply { get; set; }
+        public string UsedReply { get; set; }
+        public PromoCode[] Codes { get; set; }
+    }
+
+    // Reply body of a claim; field names match RensaVia.NetPromo.Reward (including "gane").
+    public class ClaimReply
+    {
+        public string Slug { get; set; }
+        public string Gane { get; set; }
+        public string Token { get; set; }
+        public string Status { get; set; }
+        public string Created { get; set; }
+        public string Reply { get; set; }
+        public RewardBundle[] Bundles { get; set; }
+    }
+
+    public class PromoStubServer : IDisposable
+    {
+        public const string GamesPath = "/api/game/";
+        public const string ClaimPath = "/api/claimV2/";
+        public const string ImagePrefix = "/img/";
+
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = JsonNamingPolicy.SnakeCaseLower, ReadCommentHandling = JsonCommentHandling.Skip };
+        public static string DefaultDataFolder => Path.Combine(AppContext.BaseDirectory, "data");
+        public static readonly byte[] PlaceholderPng = MakePng(4, 4);
+
+        readonly string gamesTemplate;
+        readonly CodeFile codes;
+        readonly HashSet<string> claimed = new HashSet<string>();
+        HttpListener listener;
+        Thread loop;
+
+        public string BaseUrl { get; private set; }
+
+        public PromoStubServer(string dataFolder = null)
+        {
+            dataFolder = dataFolder ?? DefaultDataFolder;
+            // Data files open with a "//" comment line; it is dropped so the game only sees plain JSON.
+            var lines = File.ReadAllLines(Path.Combine(dataFolder, "games.json"));
+            gamesTemplate = string.Join("\n", Array.FindAll(lines, l => !l.TrimStart().StartsWith("//")));
+            codes = JsonSerializer.Deserialize<CodeFile>(File.ReadAllText(Path.Combine(dataFolder, "codes.json")), Json);
+        }
+
+        /// <summary>Starts listening on 127.0.0.1; port 0 picks a free port. Returns the port.</summary>
+        public int Start(int port = 0)
+        {
+            if (listener != null) throw new InvalidOperationException("already started");
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            BaseUrl = "http://127.0.0.1:" + port;
+            listener = new HttpListener();
+            listener.Prefixes.Add(BaseUrl + "/");
+            listener.Start();
+            loop = new Thread(Run) { IsBackground = true, Name = "PromoStubServer" };
+            loop.Start();
+            return port;
+        }
+
+        public void Stop()
+        {
+            if (listener == null) return;
+            listener.Close();
+            loop.Join();
+            listener = null;
+        }
+
+        public void Dispose() => Stop();
+
+        void Run()
+        {
+            while (true)
+            {
+                HttpListenerContext ctx;
+                try { ctx = listener.GetContext(); }
+                catch (Exception) { return; }   // listener closed
+                try { Handle(ctx); }
+                catch (Exception e) { Console.WriteLine("[promo] error: " + e.Message); TrySend(ctx, 500, "text/plain", "error"); }
+                finally { try { ctx.Response.Close(); } catch (Exception) { } }
+            }
+        }
+
+        void Handle(HttpListenerContext ctx)
+        {
+            var req = ctx.Request;
+            string path = req.Url.AbsolutePath;
+            if (!path.EndsWith("/") && !path.StartsWith(ImagePrefix)) path += "/";
+
+            if (path == GamesPath && req.HttpMethod == "GET")
+            {
+                Send(ctx, 200, "application/json", gamesTemplate.Replace("{base}", BaseUrl));
+            }
+            else if (path.StartsWith(ImagePrefix) && req.HttpMethod == "GET")
+            {
+                Send(ctx, 200, "image/png", PlaceholderPng);
+            }
+            else if (path == ClaimPath && req.HttpMethod == "POST")
+            {
+                string body;
+                using (var r = new StreamReader(req.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
+                var form = System.Web.HttpUtility.ParseQueryString(body);
+                var reply = Claim(form["uuid"] ?? "", form["reward"] ?? "");
+                Console.WriteLine($"[promo] claim uuid={form["uuid"]} reward={form["reward"]} -> {reply.Status}");
+                Send(ctx, 200, "application/json", JsonSerializer.Serialize(reply, Json));
+            }
+            else
+            {
+                Send(ctx, 404, "text/plain", "not found");
+            }
+            Console.WriteLine($"[promo] {req.HttpMethod} {req.Url.PathAndQuery} -> {ctx.Response.StatusCode}");
+        }
+
+        /// <summary>Pays a known code once per uuid (per day for daily codes); refusals carry no bundles.</summary>
+        public ClaimReply Claim(string uuid, string reward)
+        {
+            string key = reward.ToLowerInvariant().Replace(" ", "");   // same as NetState.SlugKey
+            var reply = new ClaimReply
+            {
+                Slug = key, Gane = "", Token = "", Created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"),
+                Status = "invalid", Reply = codes.UnknownReply, Bundles = new RewardBundle[0],
+            };
+            var code = Array.Find(codes.Codes, c => c.Code == key);
+            if (code == null) return reply;
+            string claimKey = uuid + "\n" + key + (code.Daily ? "\n" + DateTime.UtcNow.ToString("yyyy-MM-dd") : "");
+            lock (claimed)
+            {
+                if (!claimed.Add(claimKey)) { reply.Status = "used"; reply.Reply = codes.UsedReply; return reply; }
+            }
+            reply.Status = "ok";
+            reply.Token = Guid.NewGuid().ToString("N");
+            reply.Reply = code.Reply;
+            reply.Bundles = code.Bundles;
+            return reply;
+        }
+
+        static void Send(HttpListenerContext ctx, int status, string type, string text) => Send(ctx, status, type, Encoding.UTF8.GetBytes(text));
+
+        static void Send(HttpListenerContext ctx, int status, string type, byte[] body)
+        {
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = type;
+            ctx.Response.ContentLength64 = body.Length;
+            ctx.Response.OutputStream.Write(body, 0, body.Length);
+        }
+
+        static void TrySend(HttpListenerContext ctx, int status, string type, string text)
+        {
+            try { Send(ctx, status, type, text); } catch (Exception) { }
+        }
+
+        /// <summary>A white 8-bit RGB PNG of the given size.</summary>
+        public static byte[] MakePng(int w, int h)
+        {
+            var raw = new MemoryStream();
+            for (int y = 0; y < h; y++)
+            {
+                raw.WriteByte(0);                                  // filter: none
+                for (int i = 0; i < w * 3; i++) raw.WriteByte(255);
+            }
+            var z = new MemoryStream();
+            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            var ihdr = new byte[13];
+            BigEndian(ihdr, 0, (uint)w); BigEndian(ihdr, 4, (uint)h);
+            ihdr[8] = 8; ihdr[9] = 2;                              // bit depth 8, colour type RGB
+            Chunk(png, "IHDR", ihdr);
+            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            var b = new byte[12 + data.Length];
+            BigEndian(b, 0, (uint)data.Length);
+            Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
+            data.CopyTo(b, 8);
+            BigEndian(b, 8 + data.Length, Crc32(b, 4, 4 + data.Length));
+            s.Write(b);
+        }
+
+        static void BigEndian(byte[] b, int at, uint v)
+        {
+            b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
+        }
+
+        static uint Crc32(byte[] b, int start, int count)
+        {
+            uint c = 0xFFFFFFFF;
+            for (int i = start; i < start + count; i++)
+            {
+                c ^= b[i];
+                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+            }
+            return ~c;
+        }
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for the IronSource ads SDK (IronSource.Agent, IronSourceEvents): a rewarded video that
+// plays at once and rewards; the events are raised during showRewardedVideo().
+using System;
+using UnityEngine;
+
+public static class IronSourceAdUnits
+{
+    public const string REWARDED_VIDEO = "rewardedvideo";
+}
+
+public class IronSourcePlacement
+{
+    readonly string placementName;
+
+    internal IronSourcePlacement(string placementName) { this.placementName = placementName; }
+    public override string ToString() { return placementName; }
+}
+
+public class IronSourceError
+{
+    readonly int code;
+    readonly string description;
+
+    internal IronSourceError(int code, string description) { this.code = code; this.description = description; }
+    public override string ToString() { return code + " : " + description; }
+}
+
+public static class IronSourceEvents
+{
+    public static event Action onRewardedVideoAdEndedEvent;
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+    public static event Action onRewardedVideoAdClosedEvent;
+    public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent;
+
+    internal static void Ended() { if (onRewardedVideoAdEndedEvent != null) onRewardedVideoAdEndedEvent(); }
+    internal static void Rewarded(IronSourcePlacement p) { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(p); }
+    internal static void Closed() { if (onRewardedVideoAdClosedEvent != null) onRewardedVideoAdClosedEvent(); }
+    internal static void ShowFailed(IronSourceError e) { if (onRewardedVideoAdShowFailedEvent != null) onRewardedVideoAdShowFailedEvent(e); }
+}
+
+public class IronSource
+{
+    /// <summary>Host/test switch: false means no video is loaded, as when the network has no fill.</summary>
+    public static bool available = true;
+
+    static readonly IronSource agent = new IronSource();
+    bool rewardedVideoReady;
+
+    public static IronSource Agent { get { return agent; } }
+
+    public void init(string appKey, params string[] adUnits)
+    {
+        rewardedVideoReady = Array.IndexOf(adUnits, IronSourceAdUnits.REWARDED_VIDEO) >= 0;
+        Debug.Log("[IronSource] init " + appKey + " (" + string.Join(", ", adUnits) + ")");
+    }
+
+    public bool isRewardedVideoAvailable() { return rewardedVideoReady && available; }
+
+    /// <summary>The video plays through: ended, rewarded (default placement), then closed.</summary>
+    public void showRewardedVideo()
+    {
+        if (!isRewardedVideoAvailable())
+        {
+            Debug.Log("[IronSource] no rewarded video to show");
+            IronSourceEvents.ShowFailed(new IronSourceError(509, "No ads to show"));
+            return;
+        }
+        Debug.Log("[IronSource] rewarded video played");
+        IronSourceEvents.Ended();
+        IronSourceEvents.Rewarded(new IronSourcePlacement("DefaultRewardedVideo"));
+        IronSourceEvents.Closed();
+    }
+
+    public void onApplicationPause(bool isPaused)
+    {
+        Debug.Log("[IronSource] " + (isPaused ? "paused" : "resumed"));
+    }
+}
