@@ -14,6 +14,7 @@ namespace Host
     public class GameHost
     {
         public bool Quit { get; private set; }
+        int toastsSeen;
 
         public GameHost(string prefsFile, string shareFolder)
         {
@@ -148,6 +149,15 @@ namespace Host
                         i, c.chichenName, c.transform.position.x, c.transform.position.y, c.currentAction));
                 }
             }
+            foreach (var go in Engine.Objects.Where(o => o.activeInHierarchy))
+            {
+                var c = go.GetComponent<ChichenController>();
+                if (c != null && (Garden.instance == null || !Garden.instance.spawnedChichensList.Contains(c)))
+                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "room chichen: {0} at ({1:0.0}, {2:0.0}) {3} hp {4}",
+                        c.chichenName, c.transform.position.x, c.transform.position.y, c.currentAction, c.stats.hp));
+                else if ((go.layer == Build.InteractableLayer || go.layer == Build.DoorLayer) && go.GetComponent<Collider2D>() != null)
+                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "tappable: {0} at ({1:0.0}, {2:0.0})", go.name, go.transform.position.x, go.transform.position.y));
+            }
             if (EggsManager.instance != null && EggsManager.instance.eggs != null)
                 foreach (var egg in EggsManager.instance.eggs)
                 {
@@ -159,11 +169,13 @@ namespace Host
             foreach (var go in Engine.Objects)
             {
                 if (!go.activeInHierarchy) continue;
-                var tmp = go.GetComponent<TMP_Text>();
-                var text = tmp != null ? tmp.text : go.GetComponent<Text>()?.text;
-                if (tmp is TMP_InputField) continue;
+                var text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_InputField>()?.text;
                 if (!string.IsNullOrEmpty(text)) sb.AppendLine(Path(go) + ": " + text.Replace("\n", " | "));
             }
+            // System pop-ups: toasts since the last look, the open dialog and the permission prompt.
+            for (; toastsSeen < AndroidToast.Shown.Count; toastsSeen++) sb.AppendLine("toast: " + AndroidToast.Shown[toastsSeen]);
+            if (AndroidDialog.Open != null) sb.AppendLine("dialog: " + AndroidDialog.Open.Title + " - " + AndroidDialog.Open.Message + " (answer yes|no)");
+            if (PermissionsManager.Pending != null) sb.AppendLine("permission asked: " + string.Join(", ", PermissionsManager.Pending) + " (permission grant|deny)");
             return sb.ToString().TrimEnd();
         }
 

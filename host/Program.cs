@@ -1,4 +1,4 @@
-// The start: dotnet run --project host -- [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log]
+// The start: dotnet run --project host -- [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log] [--prompt]
 // Reads one command a line from standard input (see README) and prints what each shows.
 using System;
 using System.IO;
@@ -11,7 +11,7 @@ namespace Host
         public static int Main(string[] args)
         {
             string prefs = null, share = null, promo = "auto";
-            bool log = false;
+            bool log = false, prompt = false;
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -20,8 +20,9 @@ namespace Host
                     case "--share": share = args[++i]; break;
                     case "--promo": promo = args[++i]; break;
                     case "--log": log = true; break;
+                    case "--prompt": prompt = true; break;
                     default:
-                        Console.Error.WriteLine("usage: Host [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log]");
+                        Console.Error.WriteLine("usage: Host [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log] [--prompt]");
                         return 2;
                 }
             }
@@ -30,7 +31,8 @@ namespace Host
             PromoServer.PromoStubServer server = null;
             if (promo == "auto")
             {
-                server = new PromoServer.PromoStubServer();
+                // Image links name the service as the game does, so a cached game list stays good.
+                server = new PromoServer.PromoStubServer { Log = Debug.Output, PublicUrl = "https://promo-service.example" };
                 promo = "127.0.0.1:" + server.Start(0);
             }
             // The promo service's host name is mapped onto this machine; nothing else leaves it.
@@ -38,8 +40,11 @@ namespace Host
 
             var host = new GameHost(prefs, share);
             string line;
-            while (!host.Quit && (line = Console.ReadLine()) != null)
+            while (!host.Quit)
             {
+                // A prompt tells a program at the other end that the last command is done.
+                if (prompt) { Console.Write("> "); Console.Out.Flush(); }
+                if ((line = Console.ReadLine()) == null) break;
                 string output = host.Do(line);
                 if (output.Length > 0) Console.WriteLine(output);
             }

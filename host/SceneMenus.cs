@@ -5,7 +5,6 @@
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using static Host.Build;
 using Object = UnityEngine.Object;
@@ -41,14 +40,14 @@ namespace Host
             var shop = BuildShop(ui);
             var bank = BuildBank(ui);
             var rate = BuildRate(ui);
-            var crossBanners = BuildCrossPromo(ui, services);
-            var settings = BuildSettings(ui, rate, crossBanners);
+            var crossBanners = BuildCrossPromo(ui);
+            var settings = BuildSettings(ui, rate);
             var map = BuildMap(ui);
             var kiip = BuildGoldenChichen(ui);
             var daily = BuildDailyReward(ui);
             var deal = BuildDeal(ui, services);
             popUps = BuildPopUps(ui, deal, daily, kiip);
-            BuildMenu(ui, map, shop, bank, settings, crossBanners);
+            BuildMenu(ui, map, bank, settings, crossBanners);
             feedGroup = BuildFeed(ui);
             BuildSharing(ui);
             var shareButton = BuildShareButton(ui);
@@ -61,6 +60,8 @@ namespace Host
             cm.KiipRewardWindow = kiip;
             cm.Set("Shop", shop);
             cm.Set("gardenPurchaser", purchaser);
+            // The alerts are the badges on the menu's own buttons (by eMenuAlerts).
+            cm.Set("alerts", menuAlerts);
 
             // Confirmation asks on top of every window.
             confirmation.transform.SetAsLastSibling();
@@ -68,15 +69,6 @@ namespace Host
         }
 
         // ---- helpers ----
-
-        /// <summary>A window or pop-up: hidden until opened, listed by `show` while open.</summary>
-        static GameObject Window(string name, Transform parent, bool active = false)
-        {
-            var go = Obj(name, parent, active);
-            go.AddComponent<RectTransform>();
-            Panels.Add(go);
-            return go;
-        }
 
         /// <summary>One more scene-wired call on a button (the editor's OnClick list holds several).</summary>
         static Button Also(this Button button, Object target, string method, object argument = null)
@@ -91,17 +83,25 @@ namespace Host
             return Button(name, parent, toHide, "SetActive", false);
         }
 
-        /// <summary>A button that shows an object.</summary>
-        static Button Open(string name, Transform parent, GameObject toShow)
-        {
-            return Button(name, parent, toShow, "SetActive", true);
-        }
-
+        /// <summary>Three rarity stars, hidden until drawn (a "*" each, so `show` tells the rarity).</summary>
         static GameObject[] Stars(Transform parent)
         {
+            var node = Obj("Stars", parent);
             var stars = new GameObject[3];
-            for (int i = 0; i < 3; i++) stars[i] = Add<Image>("Star" + i, parent, false).gameObject;
+            for (int i = 0; i < 3; i++)
+            {
+                stars[i] = Add<Image>("Star" + i, node.transform, false).gameObject;
+                Label("Mark", stars[i].transform, "*");
+            }
             return stars;
+        }
+
+        /// <summary>A badge image with a mark that `show` prints while it is shown.</summary>
+        static GameObject Badge(string name, Transform parent, string mark, bool active = false)
+        {
+            var badge = Add<Image>(name, parent, active).gameObject;
+            Label("Mark", badge.transform, mark);
+            return badge;
         }
 
         static RectTransform Area(string name, Transform parent, float width, float height, bool active = true)
@@ -111,18 +111,18 @@ namespace Host
             return rect;
         }
 
-        static T Tween<T>(T target) where T : Component
+        /// <summary>The back button closes this panel (it joins the back stack when shown).</summary>
+        static AndroidBackButtonHideElement BackCloses(GameObject panel)
         {
-            target.gameObject.AddComponent<ScaleTweener>();
-            return target;
+            return panel.AddComponent<AndroidBackButtonHideElement>();
         }
 
-        static ScaleTweener TweenOf(Component c) { return c.GetComponent<ScaleTweener>() ?? c.gameObject.AddComponent<ScaleTweener>(); }
-
-        /// <summary>The back button closes this panel (it joins the back stack when shown).</summary>
-        static void BackCloses(GameObject panel)
+        /// <summary>The back button runs target.method instead of just hiding the panel.</summary>
+        static void BackCalls(GameObject panel, Object target, string method)
         {
-            panel.AddComponent<AndroidBackButtonHideElement>();
+            var back = BackCloses(panel);
+            back.hideOnBack = false;
+            back.backEvents.AddPersistentListener(target, method);
         }
 
         // ---- services: scene objects without a window ----
@@ -146,10 +146,11 @@ namespace Host
             var go = Obj("Curtain", ui);
             go.AddComponent<RectTransform>();
             var curtain = go.AddComponent<UIIntersitialGroup>();
-            curtain.Mask = Area("CurtainMask", go.transform, 2200, 2000, false);
+            // The curtain sweeps across the whole canvas (world units, 17.78 x 10).
+            curtain.Mask = Area("CurtainMask", go.transform, 18, 10, false);
             curtain.Mask.gameObject.AddComponent<Image>();
-            curtain.LeftPosition = new Vector3(-2200, 0, 0);
-            curtain.RightPosition = new Vector3(2200, 0, 0);
+            curtain.LeftPosition = new Vector3(-18, 0, 0);
+            curtain.RightPosition = new Vector3(18, 0, 0);
             return curtain;
         }
 
@@ -157,7 +158,7 @@ namespace Host
 
         static NewGardenPurchaser BuildWorldPurchaser(Transform ui)
         {
-            var go = Window("UnlockWorld", ui);
+            var go = Popup("UnlockWorld", ui);
             var p = go.AddComponent<NewGardenPurchaser>();
             p.Set("tween", go.AddComponent<ScaleTweener>());
             p.Set("worldImage", Add<Image>("WorldImage", go.transform));
@@ -179,7 +180,7 @@ namespace Host
         {
             var go = Obj("Confirmation", ui);
             var c = go.AddComponent<GenericConfirmation>();
-            var panel = Window("ConfirmPanel", go.transform);
+            var panel = Popup("ConfirmPanel", go.transform);
             c.Set("confirmation", panel);
             c.Set("questionLabel", Label("Question", panel.transform));
             Button("ConfirmYes", panel.transform, c, "Confirm");
@@ -192,7 +193,7 @@ namespace Host
 
         static UIChichenLog BuildLog(Transform ui)
         {
-            var go = Window("Log", ui);
+            var go = Popup("Log", ui);
             var log = go.AddComponent<UIChichenLog>();
             log.tween = go.AddComponent<ScaleTweener>();
             log.WorldBadge = Add<Image>("LogBadge", go.transform);
@@ -225,6 +226,7 @@ namespace Host
             var bfd = Obj("NewChichen", go.transform, false).AddComponent<BFD_NewChichen>();
             bfd.StarNode = Add<Image>("StarNode", bfd.transform).gameObject;
             bfd.ChichenImage = Add<Image>("NewChichenImage", bfd.StarNode.transform);
+            Label("NewChichenText", bfd.transform, "New chichen in your log!");
             Button("NewChichenOk", bfd.transform, bfd, "DisableBFD");
             log.newChichenBFD = bfd;
             BackCloses(go);
@@ -233,7 +235,7 @@ namespace Host
 
         // ---- Job 10: party, character sheet ----
 
-        static PalsSlot PalSlot(string name, Transform parent, int index, PartySelector selector, out GameObject enabledParent)
+        static PalsSlot PalSlot(string name, Transform parent, int index, PartySelector selector)
         {
             var slot = Obj(name, parent).AddComponent<PalsSlot>();
             var button = slot.gameObject.AddComponent<Button>();
@@ -254,13 +256,12 @@ namespace Host
                 slot.Set("partySelector", selector);
                 button.onClick.AddPersistentListener(slot, "OnTap");
             }
-            enabledParent = on;
             return slot;
         }
 
         static PartyViewer BuildParty(Transform ui)
         {
-            var go = Window("Party", ui);
+            var go = Popup("Party", ui);
             var viewer = go.AddComponent<PartyViewer>();
             viewer.worldBadge = Add<Image>("PartyBadge", go.transform);
             viewer.worldLabel = Label("PartyWorld", go.transform);
@@ -276,8 +277,9 @@ namespace Host
             var selector = Obj("PartySelector", go.transform).AddComponent<PartySelector>();
             selector.PalsParent = Obj("PartySlots", selector.transform).transform;
             var slots = new PalsSlot[PartySlots];
-            for (int i = 0; i < PartySlots; i++) slots[i] = PalSlot("PartySlot" + i, selector.PalsParent, i, selector, out _);
+            for (int i = 0; i < PartySlots; i++) slots[i] = PalSlot("PartySlot" + i, selector.PalsParent, i, selector);
             selector.slots = slots;
+            viewer.palsWindow = selector;
             Close("PartyClose", go.transform, go);
 
             // The sheet takes the selector's place while it is open.
@@ -303,7 +305,8 @@ namespace Host
             sheet.Set("priceLabel", Label("SellPrice", sell.transform));
             Button("SheetClose", sheetGo.transform, sheet, "DisableWorld");
             selector.chichenSheet = sheet;
-            BackCloses(sheetGo);
+            // Back on the sheet returns to the party list.
+            BackCalls(sheetGo, sheet, "DisableWorld");
             BackCloses(go);
             return viewer;
         }
@@ -317,7 +320,7 @@ namespace Host
             var slots = new PalsSlot[PartySlots];
             for (int i = 0; i < PartySlots; i++)
             {
-                slots[i] = PalSlot(slotPrefix + i, pals.PalsParent, i, null, out _);
+                slots[i] = PalSlot(slotPrefix + i, pals.PalsParent, i, null);
                 slots[i].GetComponent<Button>().onClick.AddPersistentListener(changer, "TriggerChange", slots[i]);
             }
             pals.slots = slots;
@@ -326,9 +329,9 @@ namespace Host
 
         static UIChichenChanger BuildChanger(Transform ui, NewSidePurchaser sidePurchaser)
         {
-            var go = Window("ChichenChanger", ui);
+            var go = Popup("ChichenChanger", ui);
             var changer = go.AddComponent<UIChichenChanger>();
-            changer.bgTransform = Area("ChangerBG", go.transform, 1000, 1600);
+            changer.bgTransform = Area("ChangerBG", go.transform, 10, 9);
             changer.Set("tittleLabel", Label("ChangerTitle", go.transform));
             changer.Set("nameLabel", Label("ChangerName", go.transform));
             changer.newPalSprite = Add<Image>("NewPal", go.transform);
@@ -347,20 +350,25 @@ namespace Host
             // Keeping every chichen pays the common price and closes the window.
             changer.KeepChichen = Button("KeepChichens", go.transform, changer, "GiveNonSwapReward").Also(go, "SetActive", false);
 
-            var confirm = Window("SwapConfirm", go.transform);
+            var confirm = Popup("SwapConfirm", go.transform);
             changer.confirmation = confirm;
             Label("SwapQuestion", confirm.transform, "Swap this chichen?");
             Button("SwapYes", confirm.transform, changer, "ConfirmChange");
             Close("SwapNo", confirm.transform, confirm);
             BackCloses(confirm);
+            // The new chichen waits for an answer: back doesn't close the changer.
+            BackCloses(go).hideOnBack = false;
             return changer;
         }
 
         static NewSidePurchaser BuildSidePurchaser(Transform ui)
         {
-            var go = Window("SidePurchaser", ui);
+            var go = Popup("SidePurchaser", ui);
             var p = go.AddComponent<NewSidePurchaser>();
-            // TODO: fields of NewSidePurchaser
+            Label("SideQuestion", go.transform, "Open side B of this world?");
+            p.Set("priceLabel", Label("SidePrice", go.transform));
+            Button("BuySideYes", go.transform, p, "YesAnswer");
+            Button("BuySideNo", go.transform, p, "NoAnswer");
             BackCloses(go);
             return p;
         }
@@ -369,7 +377,7 @@ namespace Host
 
         static GameObject BuildMap(Transform ui)
         {
-            var go = Window("Map", ui);
+            var go = Popup("Map", ui);
             var map = go.AddComponent<MapSelectorUI>();
             go.AddComponent<UIMap>();
             var path = Obj("MapPath", go.transform).AddComponent<UIMapPath>();
@@ -385,10 +393,10 @@ namespace Host
                 node.worldLabel = Label("WorldName", node.transform);
                 var holder = Obj("CurrentHolder", node.transform);
                 node.currentLabel = Label("Current", holder.transform, "You are here").gameObject;
-                node.Lock = Add<Image>("Lock", node.transform);
+                node.Lock = Badge("Lock", node.transform, "locked", true).GetComponent<Image>();
             }
             Button("MapClose", go.transform, map, "DisableSelf");
-            BackCloses(go);
+            BackCalls(go, map, "DisableSelf");
             return go;
         }
 
@@ -396,17 +404,26 @@ namespace Host
 
         static UIShopGroup BuildShop(Transform ui)
         {
-            var go = Window("Shop", ui);
+            var go = Popup("Shop", ui);
             var shop = go.AddComponent<UIShopGroup>();
             Button("ShopClose", go.transform, canvasManager, "DisableShop");
-            // TODO: buy buttons → HyperStore
-            BackCloses(go);
+            BackCalls(go, canvasManager, "DisableShop");
+            // Products for real money go to the store (billing answers unpaid here).
+            string[,] products = { { "BuyGemsSmall", "50 Gems" }, { "BuyGemsBig", "300 Gems" }, { "BuyCoins", "5000 Coins" } };
+            for (int i = 0; i < products.GetLength(0); i++)
+            {
+                var slot = Obj(products[i, 0] + "Slot", go.transform);
+                var product = slot.AddComponent<HyperStore.StoreProduct>();
+                product.Set("productNames", new[] { products[i, 1] });
+                Label("Product", slot.transform, products[i, 1]);
+                Button(products[i, 0], slot.transform, product, "Purchase");
+            }
             return shop;
         }
 
         static UIBank BuildBank(Transform ui)
         {
-            var go = Window("Bank", ui);
+            var go = Popup("Bank", ui);
             var bank = go.AddComponent<UIBank>();
             bank.CoinsToGemsGroup = Obj("CoinsToGemsCard", go.transform).AddComponent<CanvasGroup>();
             Label("CoinsToGemsOffer", bank.CoinsToGemsGroup.transform, "1000 <sprite=0> = 1 <sprite=1>");
@@ -426,7 +443,7 @@ namespace Host
 
         static RateWindow BuildRate(Transform ui)
         {
-            var go = Window("Rate", ui);
+            var go = Popup("Rate", ui);
             var rate = go.AddComponent<RateWindow>();
             Label("RateQuestion", go.transform, "Do you like the game?");
             Button("RateNow", go.transform, rate, "RateNow");
@@ -438,10 +455,10 @@ namespace Host
 
         // ---- Job 16: cross-promotion ----
 
-        static GameObject BuildCrossPromo(Transform ui, GameObject services)
+        static GameObject BuildCrossPromo(Transform ui)
         {
             // The banners panel; Escape hides it.
-            var go = Window("CrossPromoBanners", ui);
+            var go = Popup("CrossPromoBanners", ui);
             var hide = go.AddComponent<HideShowGO>();
             hide.goToHideOnEscape = go;
             var promo = go.AddComponent<HyperCrossPromo>();
@@ -450,6 +467,7 @@ namespace Host
             for (int i = 0; i < 3; i++)
             {
                 var banner = Button("Banner" + i, go.transform, null, null);
+                banner.GetComponent<Image>().enabled = false;
                 var web = banner.gameObject.AddComponent<GoToWeb>();
                 banner.onClick.AddPersistentListener(web, "OpenWebPage");
                 banner.onClick.AddPersistentListener(promo, "ClickBannerPromo", i);
@@ -482,9 +500,10 @@ namespace Host
             var inter = Obj("CrossInterstitial", ui).AddComponent<HyperCrossInterstatial>();
             inter.gameName = OwnGameName;
             inter.tutorialFinishedPlayerPrefsKey = "TUTORIAL_DONE";
-            var window = Window("Interstitial", inter.transform);
+            var window = Popup("Interstitial", inter.transform);
             inter.uiGO = window;
             inter.background = Add<Image>("InterstitialImage", window.transform).gameObject;
+            Label("InterstitialText", window.transform, "Try our other game!");
             var open = Button("InterstitialOpen", window.transform, null, null);
             inter.webPageBtn = open.gameObject.AddComponent<GoToWeb>();
             open.onClick.AddPersistentListener(inter.webPageBtn, "OpenWebPage");
@@ -499,10 +518,9 @@ namespace Host
 
         // ---- settings: promo code (17), notifications (18), rate (21) ----
 
-        static GameObject BuildSettings(Transform ui, RateWindow rate, GameObject crossBanners)
+        static GameObject BuildSettings(Transform ui, RateWindow rate)
         {
-            var go = Window("Settings", ui);
-            go.AddComponent<HideShowGO>().goToHideOnEscape = go;
+            var go = Popup("Settings", ui);
             var field = Add<TMP_InputField>("PromoCodeField", go.transform);
             var promo = field.gameObject.AddComponent<HyperNetInputField>();
             field.onSubmit.AddPersistentListener(promo, "CallPromoCode");
@@ -520,7 +538,7 @@ namespace Host
 
         static KiipReward BuildGoldenChichen(Transform ui)
         {
-            var go = Window("GoldenChichenWindow", ui);
+            var go = Popup("GoldenChichenWindow", ui);
             var kiip = go.AddComponent<KiipReward>();
             kiip.SleepyChichen = Art("UI/Golden/Sleepy");
             kiip.ScaredChichenOne = Art("UI/Golden/Scared1");
@@ -536,7 +554,7 @@ namespace Host
 
         static DailyRewardUI BuildDailyReward(Transform ui)
         {
-            var go = Window("DailyReward", ui);
+            var go = Popup("DailyReward", ui);
             var daily = go.AddComponent<DailyRewardUI>();
             daily.PrizesWindow = Obj("Prizes", go.transform);
             daily.prizesGroups = new CanvasGroup[3];
@@ -550,8 +568,10 @@ namespace Host
                 daily.prizesLabels[i] = Label("Amount", daily.prizesGroups[i].transform);
                 daily.rewardedEggs[i] = Button("DailyEgg" + i, daily.PrizesWindow.transform, daily, "EggTaped", i);
                 daily.rewardedTweens[i] = daily.rewardedEggs[i].gameObject.AddComponent<ScaleTweener>();
+                Label("EggText", daily.rewardedEggs[i].transform, "Pick me!");
             }
             daily.AdButton = Button("DailyAd", go.transform, daily, "TryTriggerAdReward");
+            Label("DailyAdText", daily.AdButton.transform, "Watch an ad for one more pick");
             Close("DailyClose", go.transform, go);
             BackCloses(go);
             return daily;
@@ -561,15 +581,17 @@ namespace Host
 
         static PromotionGroupUI BuildDeal(Transform ui, GameObject services)
         {
-            var go = Window("Deal", ui);
+            var go = Popup("Deal", ui);
             var deal = go.AddComponent<PromotionGroupUI>();
-            // TODO: storeProduct, PurchaseDealButton wiring after HyperStore is written
+            var product = go.AddComponent<HyperStore.StoreProduct>();
+            deal.Set("storeProduct", product);
             deal.Set("tittleLabel", Label("DealTitle", go.transform));
             var coins = Obj("DealCoins", go.transform);
             var plus = Label("DealPlus", go.transform, "+");
             var gems = Obj("DealGems", go.transform);
             deal.Set("descriptionObjets", new[] { Label("Coins", coins.transform), plus, Label("Gems", gems.transform) });
-            deal.PurchaseDealButton = Button("BuyDeal", go.transform, null, null);
+            deal.PurchaseDealButton = Button("BuyDeal", go.transform, product, "Purchase");
+            services.GetComponent<StoreActions>().Set("promotionGroup", deal);
             Close("DealClose", go.transform, go);
             BackCloses(go);
             return deal;
@@ -577,12 +599,13 @@ namespace Host
 
         // ---- Jobs 12-14: the notices ----
 
-        static InGameNotification Notice<T>(string name, Transform parent) where T : InGameNotification
+        static InGameNotification Notice<T>(string name, Transform parent, string title) where T : InGameNotification
         {
             var notice = Obj(name, parent, false).AddComponent<T>();
+            Label("Title", notice.transform, title);
             notice.gameObject.AddComponent<Image>();
             notice.gameObject.AddComponent<Button>();
-            notice.alertIcon = Add<Image>("Alert", notice.transform).gameObject;
+            notice.alertIcon = Badge("Alert", notice.transform, "!", true);
             notice.label = Label("Time", notice.transform);
             notice.tween = notice.gameObject.AddComponent<ScaleTweener>();
             return notice;
@@ -593,12 +616,12 @@ namespace Host
             var go = Obj("Notices", ui);
             var pop = go.AddComponent<GamePopUps>();
             var n = new InGameNotification[6];
-            n[(int)eGamePopNotifications.easterWorld] = Notice<InGameNotification>("EasterNotice", go.transform);
-            n[(int)eGamePopNotifications.deal] = Notice<InGamePromotionNotif>("DealNotice", go.transform);
-            n[(int)eGamePopNotifications.goldenChicken] = Notice<InGameNotification>("GoldenNotice", go.transform);
-            n[(int)eGamePopNotifications.DailyReward] = Notice<InGameNotification>("DailyNotice", go.transform);
-            n[(int)eGamePopNotifications.FullInventory] = Notice<InGameNotification>("InventoryNotice", go.transform);
-            n[(int)eGamePopNotifications.FriendRequest] = Notice<InGameNotification>("FriendNotice", go.transform);
+            n[(int)eGamePopNotifications.easterWorld] = Notice<InGameNotification>("EasterNotice", go.transform, "Easter world");
+            n[(int)eGamePopNotifications.deal] = Notice<InGamePromotionNotif>("DealNotice", go.transform, "Deal!");
+            n[(int)eGamePopNotifications.goldenChicken] = Notice<InGameNotification>("GoldenNotice", go.transform, "Golden chichen!");
+            n[(int)eGamePopNotifications.DailyReward] = Notice<InGameNotification>("DailyNotice", go.transform, "Daily reward");
+            n[(int)eGamePopNotifications.FullInventory] = Notice<InGameNotification>("InventoryNotice", go.transform, "Inventory full");
+            n[(int)eGamePopNotifications.FriendRequest] = Notice<InGameNotification>("FriendNotice", go.transform, "Friend request");
             pop.notifications = n;
             pop.DealPopUp = deal.gameObject;
             pop.dailyReward = daily;
@@ -613,7 +636,7 @@ namespace Host
 
         // ---- Jobs 7, 8, 22 and the windows' buttons: the menu ----
 
-        static void BuildMenu(Transform ui, GameObject map, UIShopGroup shop, UIBank bank, GameObject settings, GameObject crossBanners)
+        static void BuildMenu(Transform ui, GameObject map, UIBank bank, GameObject settings, GameObject crossBanners)
         {
             var go = Obj("Menu", ui);
             menuToggler = go.AddComponent<UIMenuToggler>();
@@ -621,7 +644,7 @@ namespace Host
             var menuButton = Button("MenuButton", iconGroup.transform, menuToggler, "ToggleMenuGroup");
             menuButton.gameObject.AddComponent<OnTutorialDisableButton>().Set("button", menuButton);
             var menuAlert = menuButton.gameObject.AddComponent<AlertEnabler>();
-            menuAlert.AlertImage = Add<Image>("MenuAlert", menuButton.transform, false).gameObject;
+            menuAlert.AlertImage = Badge("MenuAlert", menuButton.transform, "!");
             menuButton.Also(menuAlert, "OnTap");
             menuToggler.Set("MenuIconGroup", iconGroup);
             menuToggler.Set("MenuIcon", menuButton.GetComponent<Image>());
@@ -642,20 +665,20 @@ namespace Host
 
             var logButton = Item("LogButton", chichenLog, "EnableCurrentWorldSlot");
             var logAlert = logButton.gameObject.AddComponent<AlertEnabler>();
-            logAlert.AlertImage = Add<Image>("LogAlert", logButton.transform, false).gameObject;
+            logAlert.AlertImage = Badge("LogAlert", logButton.transform, "!");
             logButton.Also(logAlert, "OnTap");
 
             var sheet = partyViewer.palsWindow.chichenSheet;
             var partyButton = Item("PartyButton", sheet, "DisableWorld").Also(partyViewer.gameObject, "SetActive", true);
             var partyAlert = partyButton.gameObject.AddComponent<AlertEnabler>();
-            partyAlert.AlertImage = Add<Image>("PartyAlert", partyButton.transform, false).gameObject;
+            partyAlert.AlertImage = Badge("PartyAlert", partyButton.transform, "!");
             partyButton.Also(partyAlert, "OnTap");
 
             Item("MapButton", map.GetComponent<MapSelectorUI>(), "EnableGroup");
             Item("BankButton", bank, "EnableGroup");
             Item("SettingsButton", settings, "SetActive", true);
             Item("MoreGamesButton", crossBanners.GetComponent<HideShowGO>(), "ShowCrossPromo");
-            // TODO: RunButton → MiniGameManager
+            Item("RunButton", miniGame, "StartRun");
             menuToggler.Set("HiddenMenuButtons", hidden.ToArray());
 
             // Always on screen: shop and feeding; they bounce when the menu opens or closes.
@@ -676,7 +699,7 @@ namespace Host
             menuToggler.Set("SideMenu", side);
             var swap = Button("SwapSideButton", side.transform, curtain, "RunAnimationSwap");
             var sideAlert = swap.gameObject.AddComponent<AlertEnabler>();
-            sideAlert.AlertImage = Add<Image>("SideBAlert", swap.transform, false).gameObject;
+            sideAlert.AlertImage = Badge("SideBAlert", swap.transform, "!");
             swap.Also(sideAlert, "OnTap");
             menuToggler.Set("SideBAlert", sideAlert.AlertImage);
             var sideLabel = Label("SideLabel", side.transform);
@@ -696,7 +719,7 @@ namespace Host
 
         static FeedGroupUI BuildFeed(Transform ui)
         {
-            var go = Window("Feed", ui);
+            var go = Popup("Feed", ui);
             var feed = go.AddComponent<FeedGroupUI>();
             feed.feedStatsNode = Obj("FeedRows", go.transform);
             for (int i = 0; i < FeedRows; i++)
@@ -723,7 +746,7 @@ namespace Host
             feed.adsButton = Button("SeedsAd", go.transform, null, null);
             feed.adsButton.onClick.AddPersistentListener(feed, "TryPurchaseSeedsMedium", feed.adsButton);
 
-            var prestige = Window("Prestige", go.transform);
+            var prestige = Popup("Prestige", go.transform);
             Label("PrestigeQuestion", prestige.transform, "Prestige this chichen?");
             Button("PrestigeYes", prestige.transform, feed, "ConfirmPrestige").Also(prestige, "SetActive", false);
             Close("PrestigeNo", prestige.transform, prestige);
@@ -748,20 +771,26 @@ namespace Host
 
         static void BuildSharing(Transform ui)
         {
+            // The reveal card is the picture shared; its buttons stay out of it, a tag goes in.
             socialShare = Obj("SocialShare", ui).AddComponent<SocialShareActions>();
-            // TODO: bfdShareArea from the reveal panel
-            socialShare.ShareObjects = new GameObject[0];
-            socialShare.DisableShareObjects = new GameObject[0];
+            socialShare.bfdShareArea = revealArea;
+            socialShare.ShareObjects = new[] { Label("ShareTag", revealArea, "#chichens", false).gameObject };
+            var revealClose = revealArea.Find("RevealClose");
+            socialShare.DisableShareObjects = revealClose != null
+                ? new[] { revealShareButton.gameObject, revealClose.gameObject } : new[] { revealShareButton.gameObject };
+            revealShareButton.onClick.AddPersistentListener(socialShare, "ShareBFD");
 
-            var go = Window("PartyShareUI", ui);
+            var go = Popup("PartyShareUI", ui);
             partyShare = go.AddComponent<PartyShare>();
             var cam = Obj("PartyShareCamera", go.transform, false);
             partyShare.PartyShareCamera = cam.AddComponent<Camera>();
-            partyShare.partyShareArea = Area("PartyShareArea", go.transform, 8, 8);
+            partyShare.partyShareArea = Area("PartyShareArea", go.transform, 14, 6);
             partyShare.shareMessage = Label("ShareMessage", go.transform, "", false);
             partyShare.ShareBG = Add<Image>("ShareBG", go.transform, false).gameObject;
             partyShare.exitButton = Button("PartyShareExit", go.transform, partyShare, "DisableShare").Also(go, "SetActive", false).gameObject;
             partyShare.screenButton = Button("PartyShot", go.transform, partyShare, "TriggerShare").gameObject;
+            // Back lets the chichens go, like the exit button.
+            BackCloses(go).backEvents.AddPersistentListener(partyShare, "DisableShare");
 
             // The party window's share button lines the chichens up for the photo.
             Button("PartyShareButton", partyViewer.transform, partyViewer.gameObject, "SetActive", false)
@@ -770,9 +799,11 @@ namespace Host
 
         static ShareButtonUI BuildShareButton(Transform ui)
         {
-            var go = Obj("ShareButton", ui);
-            var share = go.AddComponent<ShareButtonUI>();
-            // TODO: ShareButtonUI fields
+            // The share prompt after a new chichen: the button itself, shown for a while.
+            var button = Button("ShareButton", ui, socialShare, "NormalShare", null, false);
+            Label("ShareText", button.transform, "Share");
+            var share = button.gameObject.AddComponent<ShareButtonUI>();
+            share.Set("tween", button.gameObject.AddComponent<ScaleTweener>());
             return share;
         }
     }

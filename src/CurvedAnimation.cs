@@ -24,7 +24,10 @@ public class CurvedAnimation : MonoBehaviour
     public GameObject[] particles = new GameObject[4];
 
     [SerializeField] private float duration = 0.5f;
-    [SerializeField] private float curveHeight = 1.5f;
+    /// <summary>
+    /// How far the middle of the curve bends sideways, as a share of the flight's length.
+    /// </summary>
+    [SerializeField] private float curveBend = 0.25f;
     [SerializeField] private float resetDelay = 0.3f;
 
     IEnumerator flightNum;
@@ -54,8 +57,8 @@ public class CurvedAnimation : MonoBehaviour
     /// </summary>
     IEnumerator Fly(Vector3 origin, Vector3 target)
     {
-        Vector3 side = new Vector3(-(target.y - origin.y), target.x - origin.x, 0).normalized;
-        Vector3 control = (origin + target) * 0.5f + side * curveHeight;
+        Vector3 side = new Vector3(-(target.y - origin.y), target.x - origin.x, 0);
+        Vector3 control = (origin + target) * 0.5f + side * curveBend;
 
         float t = 0;
         while (t < 1)

@@ -653,7 +653,7 @@ public class Garden : MonoBehaviour
 	/// </summary>
 	public void SaveChichenToOtherWorld(ChichenRawData data, eWorlds worldType, int nameID, float Scale, int[] Descriptions, eWorldSide side)
 	{
-		SaveChichenData(PlayerPrefs.GetInt("POPULATION_"+worldType+ WorldSelector.getSideKey(side)), data.UniqueId, nameID, scaleToChange, Descriptions, worldType, side);
+		SaveChichenData(PlayerPrefs.GetInt("POPULATION_"+worldType+ WorldSelector.getSideKey(side)), data.UniqueId, nameID, Scale, Descriptions, worldType, side);
 		PlayerPrefs.SetInt("POPULATION_"+worldType+ WorldSelector.getSideKey(side), PlayerPrefs.GetInt("POPULATION_"+worldType+WorldSelector.getSideKey(side))+1);
 	}
 

@@ -23,6 +23,11 @@ public class MiniGameManager : MonoBehaviour
     /// </summary>
     [SerializeField] private int chichenDropValue = 2;
 
+    /// <summary>
+    /// Garden controls that have no place in a room (world arrows, feeding...), hidden during a run.
+    /// </summary>
+    [SerializeField] private GameObject[] gardenOnlyObjects = new GameObject[0];
+
     RoomData currentRoom;
 
     void Awake()
@@ -47,6 +52,7 @@ public class MiniGameManager : MonoBehaviour
         Garden.CallForceDespawnObjects();
         Garden.instance.DespawnChichens();
         Garden.instance.SettingNode.gameObject.SetActive(false);
+        ShowGardenObjects(false);
         BuildRoom();
     }
 
@@ -111,7 +117,16 @@ public class MiniGameManager : MonoBehaviour
         ClearRoom();
         OnMiniGame = false;
         Garden.instance.SettingNode.gameObject.SetActive(true);
+        ShowGardenObjects(true);
         Garden.instance.LoadChichenGarden(WorldManager.currentWorld);
+    }
+
+    void ShowGardenObjects(bool show)
+    {
+        for (int i = 0; i < gardenOnlyObjects.Length; i++)
+        {
+            gardenOnlyObjects[i].SetActive(show);
+        }
     }
 
     /// <summary>

@@ -42,6 +42,8 @@ public class SoundManager : MonoBehaviour
     public void PlaySoundMusicFade(eSoundClips clip)
     {
         Play(clip.ToString());
+        if (!gameObject.activeInHierarchy)
+            return;
         if (fadeNum != null)
             StopCoroutine(fadeNum);
         fadeNum = FadeMusic();

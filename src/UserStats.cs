@@ -121,13 +121,13 @@ public static class UserStats
     }
 
     /// <summary>
-    /// The tap strength: the held weapon's, else 1.
+    /// The tap strength: the held weapon's, else 10 (a room chichen of 70-100 hp takes 7-10 taps).
     /// </summary>
     public static int strenght
     {
         get
         {
-            return hasWeapon ? weapon.strenght : 1;
+            return hasWeapon ? weapon.strenght : 10;
         }
     }
 }

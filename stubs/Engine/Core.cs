@@ -371,12 +371,13 @@ namespace UnityEngine
         /// <summary>Builds scene objects; Awake and OnEnable run once the whole build is done.</summary>
         public static void BuildScene(Action build)
         {
+            int first = behaviours.Count;
             deferCallbacks++;
             try { build(); }
             finally
             {
                 deferCallbacks--;
-                if (deferCallbacks == 0) foreach (var b in behaviours.ToList()) Activate(b);
+                if (deferCallbacks == 0) foreach (var b in behaviours.Skip(first).ToList()) Activate(b);
             }
         }
 

@@ -6,7 +6,7 @@
 //        until stdin closes or Ctrl-C. Binds 127.0.0.1 only.
 //
 // Paths (the game's https://promo-service.example base maps to the printed base URL):
-//   GET  /api/game/      games.json with every "{base}" replaced by the base URL  (CrossPromotionState.URL)
+//   GET  /api/game/      games.json with every "{base}" replaced by the base URL (or PublicUrl) (CrossPromotionState.URL)
 //   GET  /img/<any>      a 4x4 white PNG                                          (image fields of the list)
 //   POST /api/claimV2/   form uuid=..&reward=..  ->  JSON Reward, always HTTP 200  (NetState.URL)
 //        {"slug","gane","token","status":"ok|used|invalid","created","reply","bundles":[{"reward_type","quantity"}]}

@@ -58,6 +58,10 @@ namespace PromoServer
         Thread loop;
 
         public string BaseUrl { get; private set; }
+        /// <summary>The address image links are written with (BaseUrl unless the clients know the service by a name).</summary>
+        public string PublicUrl { get; set; }
+        /// <summary>Where each request is logged (standard output by default).</summary>
+        public TextWriter Log { get; set; } = Console.Out;
 
         public PromoStubServer(string dataFolder = null)
         {
@@ -106,7 +110,7 @@ namespace PromoServer
                 try { ctx = listener.GetContext(); }
                 catch (Exception) { return; }   // listener closed
                 try { Handle(ctx); }
-                catch (Exception e) { Console.WriteLine("[promo] error: " + e.Message); TrySend(ctx, 500, "text/plain", "error"); }
+                catch (Exception e) { Log.WriteLine("[promo] error: " + e.Message); TrySend(ctx, 500, "text/plain", "error"); }
                 finally { try { ctx.Response.Close(); } catch (Exception) { } }
             }
         }
@@ -119,7 +123,7 @@ namespace PromoServer
 
             if (path == GamesPath && req.HttpMethod == "GET")
             {
-                Send(ctx, 200, "application/json", gamesTemplate.Replace("{base}", BaseUrl));
+                Send(ctx, 200, "application/json", gamesTemplate.Replace("{base}", PublicUrl ?? BaseUrl));
             }
             else if (path.StartsWith(ImagePrefix) && req.HttpMethod == "GET")
             {
@@ -131,14 +135,14 @@ namespace PromoServer
                 using (var r = new StreamReader(req.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
                 var form = System.Web.HttpUtility.ParseQueryString(body);
                 var reply = Claim(form["uuid"] ?? "", form["reward"] ?? "");
-                Console.WriteLine($"[promo] claim uuid={form["uuid"]} reward={form["reward"]} -> {reply.Status}");
+                Log.WriteLine($"[promo] claim uuid={form["uuid"]} reward={form["reward"]} -> {reply.Status}");
                 Send(ctx, 200, "application/json", JsonSerializer.Serialize(reply, Json));
             }
             else
             {
                 Send(ctx, 404, "text/plain", "not found");
             }
-            Console.WriteLine($"[promo] {req.HttpMethod} {req.Url.PathAndQuery} -> {ctx.Response.StatusCode}");
+            Log.WriteLine($"[promo] {req.HttpMethod} {req.Url.PathAndQuery} -> {ctx.Response.StatusCode}");
         }
 
         /// <summary>Pays a known code once per uuid (per day for daily codes); refusals carry no bundles.</summary>
