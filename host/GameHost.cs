@@ -14,7 +14,7 @@ namespace Host
     public class GameHost
     {
         public bool Quit { get; private set; }
-        int toastsSeen;
+        int toastsSeen, urlsSeen;
 
         public GameHost(string prefsFile, string shareFolder)
         {
@@ -172,8 +172,9 @@ namespace Host
                 var text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_InputField>()?.text;
                 if (!string.IsNullOrEmpty(text)) sb.AppendLine(Path(go) + ": " + text.Replace("\n", " | "));
             }
-            // System pop-ups: toasts since the last look, the open dialog and the permission prompt.
+            // System pop-ups: toasts and opened links since the last look, the open dialog and the permission prompt.
             for (; toastsSeen < AndroidToast.Shown.Count; toastsSeen++) sb.AppendLine("toast: " + AndroidToast.Shown[toastsSeen]);
+            for (; urlsSeen < Application.OpenedUrls.Count; urlsSeen++) sb.AppendLine("opened: " + Application.OpenedUrls[urlsSeen]);
             if (AndroidDialog.Open != null) sb.AppendLine("dialog: " + AndroidDialog.Open.Title + " - " + AndroidDialog.Open.Message + " (answer yes|no)");
             if (PermissionsManager.Pending != null) sb.AppendLine("permission asked: " + string.Join(", ", PermissionsManager.Pending) + " (permission grant|deny)");
             return sb.ToString().TrimEnd();

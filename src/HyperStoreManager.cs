@@ -1,12 +1,13 @@
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 namespace HyperStore
 {
     /// <summary>
-    /// The in-app store. Billing isn't available on this build: purchasing initialises to "not
-    /// available", and a purchase is answered unpaid, so nothing is ever granted.
+    /// The in-app store: purchases go to the billing service, and only a paid purchase would
+    /// deliver anything.
     /// </summary>
-    public class HyperStoreManager : MonoBehaviour
+    public class HyperStoreManager : MonoBehaviour, IStoreListener
     {
         public static HyperStoreManager instance;
 
@@ -18,20 +19,25 @@ namespace HyperStore
         }
 
         /// <summary>
-        /// Called on every shop open; only the first call asks for billing.
+        /// Called on every shop open; only the first call connects to billing.
         /// </summary>
         public void InitializePurchasing()
         {
             if (initialized)
                 return;
             initialized = true;
-            Debug.Log("HyperStore: billing is not available, purchases stay unpaid");
+            UnityPurchasing.Initialize(this);
         }
 
         public void BuyProduct(string productName)
         {
             InitializePurchasing();
-            Debug.Log("HyperStore: purchase of " + productName + " failed (unpaid)");
+            UnityPurchasing.InitiatePurchase(productName);
+        }
+
+        public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
+        {
+            Debug.Log("HyperStore: purchase of " + product.id + " failed: " + reason);
         }
     }
 }

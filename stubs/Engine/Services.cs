@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's device services (PlayerPrefs, Debug, Application, Screen, SystemInfo,
 // Input) and the service namespaces the game imports (Analytics, Advertisements, EventSystems,
-// Purchasing, SocialPlatforms, Networking). The host feeds input and reads what the game asked for.
+// SocialPlatforms, Networking). The host feeds input and reads what the game asked for.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -208,6 +208,5 @@ namespace UnityEngine.EventSystems
 }
 
 // Imported by the game's scripts; nothing in them is used.
-namespace UnityEngine.Purchasing { }
 namespace UnityEngine.SocialPlatforms { }
 namespace UnityEngine.Networking { }
