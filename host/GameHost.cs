@@ -92,7 +92,7 @@ namespace Host
                     if (AndroidDialog.Open == null) return "no dialog is open";
                     AndroidDialog.Open.Answer(words[1] == "yes" ? AndroidDialogResult.YES : AndroidDialogResult.NO);
                     Frames(1);
-                    return string.Empty;
+                    return Quit ? "bye" : string.Empty;
                 case "permission":
                     if (PermissionsManager.Pending == null) return "no permission is asked";
                     PermissionsManager.Answer(words[1] == "grant");
@@ -175,6 +175,13 @@ namespace Host
             // System pop-ups: toasts and opened links since the last look, the open dialog and the permission prompt.
             for (; toastsSeen < AndroidToast.Shown.Count; toastsSeen++) sb.AppendLine("toast: " + AndroidToast.Shown[toastsSeen]);
             for (; urlsSeen < Application.OpenedUrls.Count; urlsSeen++) sb.AppendLine("opened: " + Application.OpenedUrls[urlsSeen]);
+            // Kiip moments saved so far (the SDK shows its poptart over the game for each).
+            if (Kiip.SavedMoments.Count > 0) sb.AppendLine("kiip moments: " + string.Join(", ", Kiip.SavedMoments));
+            // The debug tools: the example shot (keys P and Space) and the test ads.
+            var example = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<ScreenTakerExample>()).FirstOrDefault(e => e != null);
+            var shot = example?.exampleMaterial.mainTexture;
+            if (shot != null) sb.AppendLine("debug shot: " + shot.width + "x" + shot.height);
+            if (UnityEngine.Advertisements.Advertisement.Shown > 0) sb.AppendLine("ads shown: " + UnityEngine.Advertisements.Advertisement.Shown);
             if (AndroidDialog.Open != null) sb.AppendLine("dialog: " + AndroidDialog.Open.Title + " - " + AndroidDialog.Open.Message + " (answer yes|no)");
             if (PermissionsManager.Pending != null) sb.AppendLine("permission asked: " + string.Join(", ", PermissionsManager.Pending) + " (permission grant|deny)");
             return sb.ToString().TrimEnd();

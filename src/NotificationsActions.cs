@@ -41,8 +41,8 @@ public class NotificationsActions : MonoBehaviour
     {
         var notificationTitle = "Chichens";
         var notificationText = LanguageWizard.GetGameText(GameTexts.rowIds.notif_general);
-        NotificationsState.ActivateMainNotification(notificationTitle, notificationText);
         EggsManager.instance.ScheduleEggs();
+        NotificationsState.ActivateMainNotification(notificationTitle, notificationText);
         NotificationsState.ScheduleOneWeekNotification();
         NotificationsState.ScheduleTwoWeekNotification();
     }

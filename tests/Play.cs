@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
 namespace Tests
@@ -97,12 +98,28 @@ namespace Tests
             return Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", c.x, c.y));
         }
 
+        /// <summary>A key of a save file (its "v" text), or null.</summary>
+        public static string Saved(string save, string key)
+        {
+            var value = JsonNode.Parse(File.ReadAllText(save))[key];
+            return value == null ? null : (string)value["v"];
+        }
+
+        /// <summary>Writes an int key into a save file (a saved game as a precondition).</summary>
+        public static void Saved(string save, string key, int value)
+        {
+            var json = JsonNode.Parse(File.ReadAllText(save));
+            json[key] = new JsonObject { ["t"] = "int", ["v"] = value.ToString(CultureInfo.InvariantCulture) };
+            File.WriteAllText(save, json.ToJsonString());
+        }
+
         public void Dispose()
         {
             if (!process.HasExited)
             {
-                process.StandardInput.WriteLine("quit");
-                process.StandardInput.Close();
+                // The game may be closing on its own (its quit dialog answered yes).
+                try { process.StandardInput.WriteLine("quit"); process.StandardInput.Close(); }
+                catch (IOException) { }
                 if (!process.WaitForExit(30000)) process.Kill();
             }
             process.Dispose();

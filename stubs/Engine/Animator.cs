@@ -74,14 +74,11 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string name;
-        public float normalizedTime { get; internal set; }
-        public bool IsName(string name) { return name == this.name || name == "Base Layer." + this.name; }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 
         /// <summary>A fresh instance with the serialized (public or [SerializeField]) fields of this one.</summary>
@@ -125,12 +122,10 @@ namespace UnityEngine
             if (s != null) Switch(s);
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Ready(); return Info(); }
-
         AnimatorStateInfo Info()
         {
             if (state == null) return new AnimatorStateInfo();
-            return new AnimatorStateInfo { name = state.name, normalizedTime = loops + (state.length > 0 ? time / state.length : 1) };
+            return new AnimatorStateInfo { name = state.name };
         }
 
         void Ready()
@@ -219,7 +214,6 @@ namespace UnityEngine
                 if (!wraps) break;
                 time -= s.length; loops++; nextEvent = 0;
             }
-            foreach (var b in Own(s)) { b.OnStateUpdate(this, Info(), 0); if (epoch != e) return; }
             if (!s.loop && s.next != null && time >= s.length)
             {
                 var to = controller.Find(s.next);

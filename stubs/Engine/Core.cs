@@ -255,7 +255,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
         /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>
@@ -336,7 +335,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return fixedStep; } }
         public static float timeSinceLevelLoad { get { return time - Engine.levelLoadTime; } }
         public static float realtimeSinceStartup { get { return time; } }
-        public static float timeScale = 1;
     }
 
     /// <summary>
@@ -379,13 +377,6 @@ namespace UnityEngine
                 deferCallbacks--;
                 if (deferCallbacks == 0) foreach (var b in behaviours.Skip(first).ToList()) Activate(b);
             }
-        }
-
-        /// <summary>Forgets every object and all time; for a fresh game in the same process.</summary>
-        public static void Reset()
-        {
-            objects.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear(); pendingDestroy.Clear();
-            Time.time = 0; levelLoadTime = 0;
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }

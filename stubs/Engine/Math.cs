@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
         public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -46,10 +45,6 @@ namespace UnityEngine
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
-        public Vector3 normalized
-        {
-            get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-        }
 
         /// <summary>t is clamped to [0, 1].</summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -95,7 +90,6 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         /// <summary>t is clamped to [0, 1].</summary>
         public static Color Lerp(Color a, Color b, float t)
@@ -117,10 +111,6 @@ namespace UnityEngine
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
 
         public override string ToString() { return "(x:" + Mathf.Fmt(x) + ", y:" + Mathf.Fmt(y) + ", width:" + Mathf.Fmt(width) + ", height:" + Mathf.Fmt(height) + ")"; }
     }
@@ -144,10 +134,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        static readonly System.Random rng = new System.Random();
 
-        /// <summary>Seeds the generator, so a run can be repeated.</summary>
-        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         /// <summary>max is exclusive; min when both are equal; from (max, min] when min is larger.</summary>
         public static int Range(int min, int max)
@@ -191,7 +179,7 @@ namespace UnityEngine
         /// </summary>
         public static bool TryParseHtmlString(string html, out Color color)
         {
-            color = Color.clear;
+            color = new Color(0, 0, 0, 0);
             if (string.IsNullOrEmpty(html)) return false;
             string hex;
             if (html[0] == '#') hex = html.Substring(1);
@@ -216,34 +204,18 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
+        public float time, value;
 
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    /// <summary>A Hermite curve through its keys; outside them it holds the end values.</summary>
+    /// <summary>A curve through its keys (straight between them); outside them it holds the end values.</summary>
     public class AnimationCurve
     {
-        Keyframe[] keyList;
+        readonly Keyframe[] keys;
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])keyList.Clone(); }
-            set { keyList = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(keyList, (p, q) => p.time.CompareTo(q.time)); }
-        }
-        public int length { get { return keyList.Length; } }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, slope), new Keyframe(timeEnd, valueEnd, slope, 0));
-        }
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
         {
             return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
@@ -251,18 +223,12 @@ namespace UnityEngine
 
         public float Evaluate(float time)
         {
-            if (keyList.Length == 0) return 0;
-            if (time <= keyList[0].time) return keyList[0].value;
-            var last = keyList[keyList.Length - 1];
-            if (time >= last.time) return last.value;
-            int i = 1;
-            while (keyList[i].time < time) i++;
-            Keyframe k0 = keyList[i - 1], k1 = keyList[i];
-            float dt = k1.time - k0.time;
-            if (dt <= 0) return k1.value;
-            float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
-            return (2 * t3 - 3 * t2 + 1) * k0.value + (t3 - 2 * t2 + t) * dt * k0.outTangent
-                + (-2 * t3 + 3 * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
+            if (keys.Length == 0) return 0;
+            if (time <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (time < keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
         }
     }
 

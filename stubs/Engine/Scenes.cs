@@ -57,14 +57,6 @@ namespace UnityEngine.SceneManagement
             entries.Add(new Entry { index = buildIndex, name = name, build = build });
         }
 
-        /// <summary>Host: forgets the loaded scenes and pending loads (with Engine.Reset, for a fresh game).</summary>
-        public static void Reset()
-        {
-            scenes.Clear(); jobs.Clear();
-            active = null;
-            Engine.currentScene = null;
-        }
-
         public static Scene GetActiveScene() { return active; }
         public static Scene GetSceneAt(int index) { return scenes[index]; }
 

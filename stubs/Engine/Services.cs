@@ -79,7 +79,6 @@ namespace UnityEngine
         public static TextWriter Output { get { return output ?? Console.Error; } set { output = value; } }
 
         public static void Log(object message) { Write("Log", message); }
-        public static void LogWarning(object message) { Write("Warning", message); }
         public static void LogError(object message) { Write("Error", message); }
         public static void LogException(Exception exception) { Write("Exception", exception); }
 
