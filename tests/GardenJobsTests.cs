@@ -61,6 +61,28 @@ namespace Tests
         }
 
         [Fact]
+        public void WithEverySlotFullTheEggIsForgottenForCoinsOrOpenedNowForAGem()
+        {
+            string save;
+            using (var game = new Session())
+            {
+                game.FinishTutorial();
+                game.Script("tap 4.5 -3\ntap 6.5 2.8"); // slot 0 filled, one gem
+                save = game.Save;
+            }
+            Session.Saved(save, "SLOT_TUTORIAL", 1);
+            using (var game = new Session(save))
+            {
+                const string fill = "click DebugButton\nclick EggnergyHackButton\nclick DebugClose\nwait 1\n";
+                game.Script(fill + "click ForgetEggButton\nwait 2");
+                Assert.Equal(10, game.Coins);
+                game.Script(fill + "click OpenNowButton\nwait 2\nclick RevealClose\nwait 1");
+                Assert.Equal(0, game.Gems);
+                Assert.Equal(2, game.Chichens().Count);
+            }
+        }
+
+        [Fact]
         public void AnUnreadyEggOpensTheHatcherWhoseFirstOpenIsFree()
         {
             using (var game = new Session())
@@ -75,29 +97,36 @@ namespace Tests
         }
 
         [Fact]
-        public void ALockedSlotIsBoughtWithGemsOrSendsToTheShop()
+        public void TheSlotTutorialGivesGemsThatBuyALockedSlotAndTooFewOpenTheShop()
         {
             using (var game = new Session())
             {
                 game.FinishTutorial();
-                game.Script("click EggSlot1\nclick SlotYes");
-                Assert.Contains("Shop", game.Do("show"));
-                for (int i = 0; i < 10; i++) game.Do("tap 6.5 2.8"); // only the first tap finds the pickup
-                game.Script("click ShopClose\nclick EggSlot1");
-                Assert.Contains("10", game.Do("show"));
+                game.Script("tap 4.5 -3\nclick DebugButton\nclick EggnergyHackButton\nclick DebugClose\nwait 1\nclick GetGemsButton\nwait 3");
+                Assert.Equal(15, game.Gems);
+                game.Do("click EggSlot1");
+                Assert.Contains("SlotPrice: Unlock | 10", game.Do("show"));
+                game.Script("click SlotYes\nclick SlotUnlockedClose\nclick EggSlot2\nclick SlotYes");
+                string screen = game.Do("show");
+                Assert.Contains("egg slot 1: empty", screen);
+                Assert.Contains("egg slot 2: locked", screen);
+                Assert.Matches("open: .*Shop", screen);
+                Assert.Equal(5, Session.Number(screen, @"gems: (\d+)"));
             }
         }
 
         [Fact]
-        public void APickedUpGameEggPlacesAFiveMinuteEgg()
+        public void PickupsPlaceAFiveMinuteEggOpenTheChestAndAddAGem()
         {
             using (var game = new Session())
             {
                 game.FinishTutorial();
-                game.Do("tap 4.5 -3");
+                game.Script("tap 4.5 -3\ntap -6.5 3.2\ntap 6.5 2.8");
                 string screen = game.Do("show");
                 Assert.Matches(@"egg slot 0: (5m00|4m5\d)s left", screen);
                 Assert.DoesNotContain("tappable: GameEgg", screen);
+                Assert.DoesNotContain("tappable: AdFlyChest", screen);
+                Assert.Equal(1, Session.Number(screen, @"gems: (\d+)"));
             }
         }
     }

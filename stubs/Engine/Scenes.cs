@@ -7,14 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>A scene load or unload; yield it to wait for it.</summary>
-    public class AsyncOperation : CustomYieldInstruction
+    /// <summary>A scene load or unload.</summary>
+    public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
         /// <summary>0.9 once loaded while activation is held back, 1 when done.</summary>
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public override bool keepWaiting { get { return !isDone; } }
     }
 }
 
@@ -74,7 +72,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static void LoadScene(int buildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadSceneAsync(buildIndex, mode); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { LoadSceneAsync(sceneName, mode); }
         public static AsyncOperation LoadSceneAsync(int buildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return Queue(entries.FirstOrDefault(e => e.index == buildIndex), buildIndex.ToString(), mode); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Queue(entries.FirstOrDefault(e => e.name == sceneName), sceneName, mode); }
 
@@ -121,7 +118,6 @@ namespace UnityEngine.SceneManagement
                     Unload(job.unload);
                 }
                 job.op.progress = 1;
-                job.op.isDone = true;
             }
         }
 

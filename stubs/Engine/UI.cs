@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>
     /// A call wired in the scene: a method by name on a target object, with an optional fixed argument
@@ -74,15 +73,9 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0, typeof(T0));
-            foreach (var l in listeners.ToList()) l(arg0);
         }
     }
 

@@ -55,7 +55,6 @@ namespace UnityEngine
             Task.Run(() => Fetch(target, form));
         }
 
-        public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
         public byte[] bytes { get { return done ? data : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }

@@ -13,7 +13,6 @@ public class IronSourcePlacement
     readonly string placementName;
 
     internal IronSourcePlacement(string placementName) { this.placementName = placementName; }
-    public override string ToString() { return placementName; }
 }
 
 public class IronSourceError
@@ -22,7 +21,6 @@ public class IronSourceError
     readonly string description;
 
     internal IronSourceError(int code, string description) { this.code = code; this.description = description; }
-    public override string ToString() { return code + " : " + description; }
 }
 
 public static class IronSourceEvents
