@@ -180,7 +180,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var co in routines.ToArray()) co.Stop(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentT;
@@ -191,7 +191,6 @@ namespace UnityEngine
         public Transform parent { get { return parentT; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 position
         {

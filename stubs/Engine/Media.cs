@@ -192,16 +192,14 @@ namespace UnityEngine
         public bool flipX;
     }
 
-    /// <summary>Counts what it emits; particles aren't simulated.</summary>
+    /// <summary>Particles aren't simulated here.</summary>
     public class ParticleSystem : Component
     {
-        /// <summary>Particles emitted so far.</summary>
-        public int emitted;
         Gradient lifetimeColor;
 
         public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
 
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
 
         /// <summary>Writes through to its system, as Unity's module structs do.</summary>
         public struct ColorOverLifetimeModule

@@ -15,24 +15,14 @@ namespace TMPro
     public class TMP_InputField : Selectable
     {
         public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
 
         string current = string.Empty;
         public SubmitEvent onEndEdit = new SubmitEvent();
         public SubmitEvent onSubmit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-
-        /// <summary>Setting a different text raises onValueChanged, as TextMesh Pro does.</summary>
         public string text
         {
             get { return current; }
-            set
-            {
-                value = value ?? string.Empty;
-                if (value == current) return;
-                current = value;
-                onValueChanged.Invoke(current);
-            }
+            set { current = value ?? string.Empty; }
         }
 
         /// <summary>A player types text and presses Enter: only when the field can be used; raises

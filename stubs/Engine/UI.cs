@@ -139,12 +139,11 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
-    /// <summary>Fades and locks a UI subtree; Button.Click honours interactable and blocksRaycasts.</summary>
+    /// <summary>Fades and locks a UI subtree; Button.Click honours interactable.</summary>
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
@@ -191,7 +190,7 @@ namespace UnityEngine.UI
             if (!interactable || !isActiveAndEnabled) return false;
             for (var t = transform; t != null; t = t.parent)
                 foreach (var g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
+                    if (g.enabled && !g.interactable) return false;
             return true;
         }
     }

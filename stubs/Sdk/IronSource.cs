@@ -38,9 +38,6 @@ public static class IronSourceEvents
 
 public class IronSource
 {
-    /// <summary>Host/test switch: false means no video is loaded, as when the network has no fill.</summary>
-    public static bool available = true;
-
     static readonly IronSource agent = new IronSource();
     bool rewardedVideoReady;
 
@@ -52,7 +49,7 @@ public class IronSource
         Debug.Log("[IronSource] init " + appKey + " (" + string.Join(", ", adUnits) + ")");
     }
 
-    public bool isRewardedVideoAvailable() { return rewardedVideoReady && available; }
+    public bool isRewardedVideoAvailable() { return rewardedVideoReady; }
 
     /// <summary>The video plays through: ended, rewarded (default placement), then closed.</summary>
     public void showRewardedVideo()

@@ -18,7 +18,6 @@ public class Kiip : MonoBehaviour
 
     /// <summary>Every moment saved, in order.</summary>
     public static readonly List<string> SavedMoments = new List<string>();
-    public static int PoptartsShown;
 
     static Kiip runner;
     static int unfinished;
@@ -38,7 +37,6 @@ public class Kiip : MonoBehaviour
 
     public static void showPoptart()
     {
-        PoptartsShown++;
         Debug.Log("[Kiip] poptart shown");
     }
 

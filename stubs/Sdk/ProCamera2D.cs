@@ -1,4 +1,4 @@
-// Stand-in for ProCamera2D's shake extension: no camera moves here, shakes are only counted.
+// Stand-in for ProCamera2D's shake extension: there is no camera to move here.
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
     public class ProCamera2DShake
@@ -7,9 +7,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         public static ProCamera2DShake Instance { get { return instance; } }
 
-        /// <summary>How many shakes were asked for.</summary>
-        public int Shakes { get; private set; }
-
-        public void Shake() { Shakes++; }
+        public void Shake() { }
     }
 }
