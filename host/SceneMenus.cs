@@ -514,7 +514,7 @@ namespace Host
         }
 
         /// <summary>How the promo service lists this game, so it never promotes itself.</summary>
-        const string OwnGameName = "Chichens";
+        const string OwnGameName = "Our Garden";
 
         // ---- settings: promo code (17), notifications (18), rate (21) ----
 
@@ -528,6 +528,9 @@ namespace Host
             var debug = Obj("NotificationsDebug", go.transform);
             debug.AddComponent<Text>();
             debug.AddComponent<NotificationsDebugText>();
+            var toggle = Obj("Notifications", go.transform).AddComponent<NotificationsToggle>();
+            toggle.Set("label", Label("NotificationsState", toggle.transform));
+            Button("NotificationsToggle", toggle.transform, toggle, "Toggle");
             Button("RateButton", go.transform, rate, "EnableGroup");
             Close("SettingsClose", go.transform, go);
             BackCloses(go);

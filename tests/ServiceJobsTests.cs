@@ -107,7 +107,12 @@ namespace Tests
             {
                 game.Script("click MenuButton\nclick SettingsButton");
                 Assert.Contains("NotificationsDebug: enabled: True  | id: 0  | date:" + date, game.Do("show"));
+                game.Do("click NotificationsToggle"); // off: every reminder is cancelled
+                string screen = game.Do("show");
+                Assert.Contains("NotificationsState: Notifications: off", screen);
+                Assert.Contains("NotificationsDebug: no notification", screen);
             }
+            Assert.Null(Session.Saved(save, "NOTIFICATION_ACTIVE_ID"));
         }
 
         [Fact]
