@@ -777,7 +777,7 @@ namespace Host
             // The reveal card is the picture shared; its buttons stay out of it, a tag goes in.
             socialShare = Obj("SocialShare", ui).AddComponent<SocialShareActions>();
             socialShare.bfdShareArea = revealArea;
-            socialShare.ShareObjects = new[] { Label("ShareTag", revealArea, "#chichens", false).gameObject };
+            socialShare.ShareObjects = new[] { Label("ShareTag", revealArea, "#garden", false).gameObject };
             var revealClose = revealArea.Find("RevealClose");
             socialShare.DisableShareObjects = revealClose != null
                 ? new[] { revealShareButton.gameObject, revealClose.gameObject } : new[] { revealShareButton.gameObject };
