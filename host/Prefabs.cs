@@ -217,10 +217,7 @@ namespace Host
 
             var terrainGo = Obj("Terrain", go.transform);
             room.terrain = terrainGo.AddComponent<Ferr2DT_PathTerrain>();
-            terrainGo.AddComponent<PolygonCollider2D>().points = new[]
-            {
-                new Vector2(-6, -4), new Vector2(6, -4), new Vector2(6, 1.5f), new Vector2(-6, 1.5f)
-            };
+            terrainGo.AddComponent<PolygonCollider2D>();
             room.hasCollider = true;
 
             var init = Obj("Init_Normal", go.transform, false).AddComponent<RoomInitBase>();

@@ -14,8 +14,8 @@ namespace Host
 
         public static void Register()
         {
-            SceneManager.Register(0, "Splash", BuildSplash);
-            SceneManager.Register(1, "Game", BuildGame);
+            SceneManager.Register(0, BuildSplash);
+            SceneManager.Register(1, BuildGame);
         }
 
         static void BuildSplash()

@@ -107,7 +107,7 @@ namespace UnityEngine
         [NonSerialized] AnimatorController.StateDef state;
         [NonSerialized] bool entered, needsReset;
         [NonSerialized] float time;
-        [NonSerialized] int loops, nextEvent, epoch;
+        [NonSerialized] int nextEvent, epoch;
 
         public void SetTrigger(string name) { Ready(); triggers.Add(name); }
         public void ResetTrigger(string name) { Ready(); triggers.Remove(name); }
@@ -153,7 +153,7 @@ namespace UnityEngine
             var from = state;
             bool wasEntered = entered;
             var info = Info();
-            state = s; entered = false; time = 0; loops = 0; nextEvent = 0;
+            state = s; entered = false; time = 0; nextEvent = 0;
             if (from != null && wasEntered)
                 foreach (var b in Own(from)) { b.OnStateExit(this, info, 0); if (epoch != e) return false; }
             return Enter();
@@ -180,7 +180,7 @@ namespace UnityEngine
             {
                 state = controller.states.FirstOrDefault();
                 if (state == null) return;
-                entered = false; time = 0; loops = 0; nextEvent = 0;
+                entered = false; time = 0; nextEvent = 0;
             }
             if (!entered && !Enter()) return;
             var t = controller.transitions.FirstOrDefault(x => x.from == AnimatorController.Any && (x.to != state.name || x.trigger != null) && Holds(x))
@@ -212,7 +212,7 @@ namespace UnityEngine
                     if (epoch != e) return;
                 }
                 if (!wraps) break;
-                time -= s.length; loops++; nextEvent = 0;
+                time -= s.length; nextEvent = 0;
             }
             if (!s.loop && s.next != null && time >= s.length)
             {

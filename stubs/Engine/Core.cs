@@ -447,9 +447,9 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every live behaviour, e.g. OnApplicationQuit.</summary>
-        public static void Broadcast(string method, object arg = null)
+        public static void Broadcast(string method)
         {
-            foreach (var b in behaviours.ToList()) if (Live(b) && b.enabled) Call(b, method, arg);
+            foreach (var b in behaviours.ToList()) if (Live(b) && b.enabled) Call(b, method);
         }
 
         /// <summary>One frame: Start, FixedUpdate, Update, LateUpdate, end of frame, then destroys.</summary>
@@ -462,8 +462,7 @@ namespace UnityEngine
             Each("FixedUpdate");
             Resume(w => w is WaitForFixedUpdate);
             Each("Update");
-            Resume(w => w == null || (w is WaitForSeconds) || (w is Coroutine c && c.finished)
-                        || (w is CustomYieldInstruction y && !y.keepWaiting), true);
+            Resume(w => w == null || w is WaitForSeconds || (w is CustomYieldInstruction y && !y.keepWaiting), true);
             Each("LateUpdate");
             Resume(w => w is WaitForEndOfFrame);
             DestroyPending();
@@ -522,7 +521,6 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Transform parent)
         {
-            if (original is ScriptableObject so) return CloneAsset(so);
             var source = GameObjectOf(original);
             var map = new Dictionary<Object, Object>();
             bool wasBuilding = buildingAsset;
@@ -620,15 +618,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-
-        static Object CloneAsset(ScriptableObject so)
-        {
-            var copy = (ScriptableObject)Activator.CreateInstance(so.GetType());
-            var map = new Dictionary<Object, Object> { [so] = copy };
-            CopyFields(so, copy, map);
-            copy.name = so.name + "(Clone)";
-            return copy;
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's camera and 2D physics queries (Camera, Physics2D.OverlapCircle(All),
-// Collider2D and its circle, box and polygon shapes) in a plain orthographic 2D world.
+// Collider2D, circle and polygon colliders) in a plain orthographic 2D world.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,24 +67,8 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
-        internal virtual Vector2 WorldCenter
-        {
-            get
-            {
-                var p = transform.position; var s = transform.lossyScale;
-                return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
-            }
-        }
+        internal Vector2 WorldCenter { get { return transform.position; } }
         internal virtual bool Overlaps(Vector2 point, float radius) { return false; }
-
-        /// <summary>Does the circle touch the axis-aligned box?</summary>
-        internal static bool BoxTouches(Vector2 center, Vector2 size, Vector2 point, float radius)
-        {
-            float dx = Math.Max(Math.Abs(point.x - center.x) - Math.Abs(size.x) / 2, 0), dy = Math.Max(Math.Abs(point.y - center.y) - Math.Abs(size.y) / 2, 0);
-            return dx * dx + dy * dy <= radius * radius;
-        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -98,39 +82,6 @@ namespace UnityEngine
         }
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-
-        internal override bool Overlaps(Vector2 point, float r)
-        {
-            var s = transform.lossyScale;
-            return BoxTouches(WorldCenter, new Vector2(size.x * s.x, size.y * s.y), point, r);
-        }
-    }
-
-    /// <summary>Treated as the bounding box of its points.</summary>
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = new Vector2[0];
-
-        internal override Vector2 WorldCenter
-        {
-            get
-            {
-                if (points.Length == 0) return base.WorldCenter;
-                var s = transform.lossyScale; var c = base.WorldCenter;
-                float mx = (points.Min(p => p.x) + points.Max(p => p.x)) / 2, my = (points.Min(p => p.y) + points.Max(p => p.y)) / 2;
-                return new Vector2(c.x + mx * s.x, c.y + my * s.y);
-            }
-        }
-
-        internal override bool Overlaps(Vector2 point, float r)
-        {
-            if (points.Length == 0) return false;
-            var s = transform.lossyScale;
-            var size = new Vector2((points.Max(p => p.x) - points.Min(p => p.x)) * s.x, (points.Max(p => p.y) - points.Min(p => p.y)) * s.y);
-            return BoxTouches(WorldCenter, size, point, r);
-        }
-    }
+    /// <summary>The room's terrain outline; no tap query looks at its layer.</summary>
+    public class PolygonCollider2D : Collider2D { }
 }

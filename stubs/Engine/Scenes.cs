@@ -22,11 +22,10 @@ namespace UnityEngine.SceneManagement
 
     public class Scene
     {
-        public string name { get; }
-        public int buildIndex { get; }
-        public bool isLoaded { get; internal set; }
+        internal readonly int buildIndex;
+        internal bool isLoaded;
 
-        internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        internal Scene(int buildIndex) { this.buildIndex = buildIndex; }
 
         /// <summary>Its live top-level objects (objects kept across loads have left it).</summary>
         public GameObject[] GetRootGameObjects()
@@ -37,7 +36,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        class Entry { public int index; public string name; public Action build; }
+        class Entry { public int index; public Action build; }
         class Job { public Entry entry; public Scene unload; public LoadSceneMode mode; public AsyncOperation op; }
 
         static readonly List<Entry> entries = new List<Entry>();
@@ -49,10 +48,10 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Host: the build of a scene (its objects, as the scene file would make them).</summary>
-        public static void Register(int buildIndex, string name, Action build)
+        public static void Register(int buildIndex, Action build)
         {
             entries.RemoveAll(e => e.index == buildIndex);
-            entries.Add(new Entry { index = buildIndex, name = name, build = build });
+            entries.Add(new Entry { index = buildIndex, build = build });
         }
 
         public static Scene GetActiveScene() { return active; }
@@ -73,7 +72,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int buildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadSceneAsync(buildIndex, mode); }
         public static AsyncOperation LoadSceneAsync(int buildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return Queue(entries.FirstOrDefault(e => e.index == buildIndex), buildIndex.ToString(), mode); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Queue(entries.FirstOrDefault(e => e.name == sceneName), sceneName, mode); }
 
         public static AsyncOperation UnloadSceneAsync(int buildIndex)
         {
@@ -130,7 +128,7 @@ namespace UnityEngine.SceneManagement
                 scenes.Clear();
                 active = null;
             }
-            var scene = new Scene(entry.name, entry.index) { isLoaded = true };
+            var scene = new Scene(entry.index) { isLoaded = true };
             scenes.Add(scene);
             if (active == null) active = scene;
             Engine.currentScene = scene;

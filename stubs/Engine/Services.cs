@@ -94,7 +94,7 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit; the host then closes the app (OnApplicationQuit, prefs saved).</summary>
         public static bool QuitRequested;
 
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url)
@@ -109,18 +109,18 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get; set; } = "device-0001";
+        public static string deviceUniqueIdentifier { get { return "device-0001"; } }
     }
 
     public enum KeyCode { Escape = 27, Space = 32, P = 112 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -159,15 +159,11 @@ namespace UnityEngine.Analytics
 {
     public static class Analytics
     {
-        /// <summary>Every event sent, as "name" or "name {key=value, ...}".</summary>
-        public static readonly List<string> Events = new List<string>();
-
         public static void CustomEvent(string customEventName) { CustomEvent(customEventName, null); }
         public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             string entry = customEventName;
             if (eventData != null) entry += " {" + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value)) + "}";
-            Events.Add(entry);
             Debug.Log("Analytics " + entry);
         }
     }

@@ -186,11 +186,7 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(t))
             {
-                if (v.ValueKind == JsonValueKind.String) return Resources.Load(v.GetString(), t);
-                if (v.ValueKind != JsonValueKind.Object || !typeof(ScriptableObject).IsAssignableFrom(t) || t.IsAbstract) return null;
-                var asset = Activator.CreateInstance(t);
-                Fill(asset, v);
-                return asset;
+                return v.ValueKind == JsonValueKind.String ? Resources.Load(v.GetString(), t) : null;
             }
             if (t.IsArray || IsList(t))
             {

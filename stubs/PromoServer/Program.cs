@@ -7,7 +7,7 @@
 //
 // Paths (the game's https://promo-service.example base maps to the printed base URL):
 //   GET  /api/game/      games.json with every "{base}" replaced by the base URL (or PublicUrl) (CrossPromotionState.URL)
-//   GET  /img/<any>      a 4x4 white PNG                                          (image fields of the list)
+//   GET  /img/<any>      data/placeholder.png, a blank 4x4 PNG                     (image fields of the list)
 //   POST /api/claimV2/   form uuid=..&reward=..  ->  JSON Reward, always HTTP 200  (NetState.URL)
 //        {"slug","gane","token","status":"ok|used|invalid","created","reply","bundles":[{"reward_type","quantity"}]}
 //        refusals (unknown code, or same uuid again) have "bundles": [] and the refusal text in "reply".

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -47,11 +46,11 @@ namespace PromoServer
         public const string ClaimPath = "/api/claimV2/";
         public const string ImagePrefix = "/img/";
 
-        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = JsonNamingPolicy.SnakeCaseLower, ReadCommentHandling = JsonCommentHandling.Skip };
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = JsonNamingPolicy.SnakeCaseLower };
         public static string DefaultDataFolder => Path.Combine(AppContext.BaseDirectory, "data");
-        public static readonly byte[] PlaceholderPng = MakePng(4, 4);
 
         readonly string gamesTemplate;
+        readonly byte[] placeholderPng;
         readonly CodeFile codes;
         readonly HashSet<string> claimed = new HashSet<string>();
         HttpListener listener;
@@ -66,9 +65,8 @@ namespace PromoServer
         public PromoStubServer(string dataFolder = null)
         {
             dataFolder = dataFolder ?? DefaultDataFolder;
-            // Data files open with a "//" comment line; it is dropped so the game only sees plain JSON.
-            var lines = File.ReadAllLines(Path.Combine(dataFolder, "games.json"));
-            gamesTemplate = string.Join("\n", Array.FindAll(lines, l => !l.TrimStart().StartsWith("//")));
+            gamesTemplate = File.ReadAllText(Path.Combine(dataFolder, "games.json"));
+            placeholderPng = File.ReadAllBytes(Path.Combine(dataFolder, "placeholder.png"));
             codes = JsonSerializer.Deserialize<CodeFile>(File.ReadAllText(Path.Combine(dataFolder, "codes.json")), Json);
         }
 
@@ -127,7 +125,7 @@ namespace PromoServer
             }
             else if (path.StartsWith(ImagePrefix) && req.HttpMethod == "GET")
             {
-                Send(ctx, 200, "image/png", PlaceholderPng);
+                Send(ctx, 200, "image/png", placeholderPng);
             }
             else if (path == ClaimPath && req.HttpMethod == "POST")
             {
@@ -181,55 +179,6 @@ namespace PromoServer
         static void TrySend(HttpListenerContext ctx, int status, string type, string text)
         {
             try { Send(ctx, status, type, text); } catch (Exception) { }
-        }
-
-        /// <summary>A white 8-bit RGB PNG of the given size.</summary>
-        public static byte[] MakePng(int w, int h)
-        {
-            var raw = new MemoryStream();
-            for (int y = 0; y < h; y++)
-            {
-                raw.WriteByte(0);                                  // filter: none
-                for (int i = 0; i < w * 3; i++) raw.WriteByte(255);
-            }
-            var z = new MemoryStream();
-            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
-
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            var ihdr = new byte[13];
-            BigEndian(ihdr, 0, (uint)w); BigEndian(ihdr, 4, (uint)h);
-            ihdr[8] = 8; ihdr[9] = 2;                              // bit depth 8, colour type RGB
-            Chunk(png, "IHDR", ihdr);
-            Chunk(png, "IDAT", z.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            var b = new byte[12 + data.Length];
-            BigEndian(b, 0, (uint)data.Length);
-            Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
-            data.CopyTo(b, 8);
-            BigEndian(b, 8 + data.Length, Crc32(b, 4, 4 + data.Length));
-            s.Write(b);
-        }
-
-        static void BigEndian(byte[] b, int at, uint v)
-        {
-            b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
-        }
-
-        static uint Crc32(byte[] b, int start, int count)
-        {
-            uint c = 0xFFFFFFFF;
-            for (int i = start; i < start + count; i++)
-            {
-                c ^= b[i];
-                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-            }
-            return ~c;
         }
     }
 }

@@ -8,20 +8,9 @@ public static class IronSourceAdUnits
     public const string REWARDED_VIDEO = "rewardedvideo";
 }
 
-public class IronSourcePlacement
-{
-    readonly string placementName;
+public class IronSourcePlacement { }
 
-    internal IronSourcePlacement(string placementName) { this.placementName = placementName; }
-}
-
-public class IronSourceError
-{
-    readonly int code;
-    readonly string description;
-
-    internal IronSourceError(int code, string description) { this.code = code; this.description = description; }
-}
+public class IronSourceError { }
 
 public static class IronSourceEvents
 {
@@ -51,18 +40,18 @@ public class IronSource
 
     public bool isRewardedVideoAvailable() { return rewardedVideoReady; }
 
-    /// <summary>The video plays through: ended, rewarded (default placement), then closed.</summary>
+    /// <summary>The video plays through: ended, rewarded, then closed.</summary>
     public void showRewardedVideo()
     {
         if (!isRewardedVideoAvailable())
         {
             Debug.Log("[IronSource] no rewarded video to show");
-            IronSourceEvents.ShowFailed(new IronSourceError(509, "No ads to show"));
+            IronSourceEvents.ShowFailed(new IronSourceError());
             return;
         }
         Debug.Log("[IronSource] rewarded video played");
         IronSourceEvents.Ended();
-        IronSourceEvents.Rewarded(new IronSourcePlacement("DefaultRewardedVideo"));
+        IronSourceEvents.Rewarded(new IronSourcePlacement());
         IronSourceEvents.Closed();
     }
 

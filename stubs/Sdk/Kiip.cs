@@ -2,7 +2,6 @@
 // moment finishes on the next frame, like the network reply; no reward content is offered here.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class Kiip : MonoBehaviour
@@ -27,7 +26,7 @@ public class Kiip : MonoBehaviour
         SavedMoments.Add(momentId);
         unfinished++;
         Debug.Log("[Kiip] moment saved: " + momentId);
-        if (runner == null || !Engine.Objects.Contains(runner.gameObject))
+        if (runner == null)
         {
             var go = new GameObject("Kiip");
             DontDestroyOnLoad(go);
