@@ -122,7 +122,7 @@ namespace Host
             miniGame.Set("roomNode", roomNode);
             var play = Button("MiniGameTutorialPlay", miniGameTutorial.transform, miniGame, "StartRun");
             play.onClick.AddPersistentListener(miniGameTutorial, "SetActive", false);
-            Button("MiniGameTutorialClose", miniGameTutorial.transform, miniGameTutorial, "SetActive", false);
+            Close("MiniGameTutorialClose", miniGameTutorial.transform, miniGameTutorial);
             OnBack(miniGameTutorial);
 
             var input = Obj("PlayerInput", managers.transform).AddComponent<PlayerGameInput>();
@@ -489,7 +489,7 @@ namespace Host
         {
             var go = Popup(name, ui);
             Label(name + "Text", go.transform, text);
-            Button(name + "Close", go.transform, go, "SetActive", false);
+            Close(name + "Close", go.transform, go);
             OnBack(go);
             return go;
         }
@@ -500,7 +500,7 @@ namespace Host
         {
             var go = Popup("DebugTools", ui);
             Button("DebugButton", Hud, go, "SetActive", true);
-            Button("DebugClose", go.transform, go, "SetActive", false);
+            Close("DebugClose", go.transform, go);
             OnBack(go);
             var hack = Obj("EggnergyHack", go.transform).AddComponent<Debug_EggnergyHack>();
             Button("EggnergyHackButton", go.transform, hack, "OnTap");

@@ -111,20 +111,6 @@ namespace Host
             return rect;
         }
 
-        /// <summary>The back button closes this panel (it joins the back stack when shown).</summary>
-        static AndroidBackButtonHideElement BackCloses(GameObject panel)
-        {
-            return panel.AddComponent<AndroidBackButtonHideElement>();
-        }
-
-        /// <summary>The back button runs target.method instead of just hiding the panel.</summary>
-        static void BackCalls(GameObject panel, Object target, string method)
-        {
-            var back = BackCloses(panel);
-            back.hideOnBack = false;
-            back.backEvents.AddPersistentListener(target, method);
-        }
-
         // ---- services: scene objects without a window ----
 
         static GameObject BuildServices()
@@ -185,7 +171,7 @@ namespace Host
             c.Set("questionLabel", Label("Question", panel.transform));
             Button("ConfirmYes", panel.transform, c, "Confirm");
             Button("ConfirmNo", panel.transform, c, "Negate");
-            BackCloses(panel);
+            OnBack(panel);
             return c;
         }
 
@@ -229,7 +215,7 @@ namespace Host
             Label("NewChichenText", bfd.transform, "New chichen in your log!");
             Button("NewChichenOk", bfd.transform, bfd, "DisableBFD");
             log.newChichenBFD = bfd;
-            BackCloses(go);
+            OnBack(go);
             return log;
         }
 
@@ -306,8 +292,8 @@ namespace Host
             Button("SheetClose", sheetGo.transform, sheet, "DisableWorld");
             selector.chichenSheet = sheet;
             // Back on the sheet returns to the party list.
-            BackCalls(sheetGo, sheet, "DisableWorld");
-            BackCloses(go);
+            OnBack(sheetGo, sheet, "DisableWorld", hide: false);
+            OnBack(go);
             return viewer;
         }
 
@@ -355,9 +341,9 @@ namespace Host
             Label("SwapQuestion", confirm.transform, "Swap this chichen?");
             Button("SwapYes", confirm.transform, changer, "ConfirmChange");
             Close("SwapNo", confirm.transform, confirm);
-            BackCloses(confirm);
+            OnBack(confirm);
             // The new chichen waits for an answer: back doesn't close the changer.
-            BackCloses(go).hideOnBack = false;
+            OnBack(go, hide: false);
             return changer;
         }
 
@@ -369,7 +355,7 @@ namespace Host
             p.Set("priceLabel", Label("SidePrice", go.transform));
             Button("BuySideYes", go.transform, p, "YesAnswer");
             Button("BuySideNo", go.transform, p, "NoAnswer");
-            BackCloses(go);
+            OnBack(go);
             return p;
         }
 
@@ -396,7 +382,7 @@ namespace Host
                 node.Lock = Badge("Lock", node.transform, "locked", true).GetComponent<Image>();
             }
             Button("MapClose", go.transform, map, "DisableSelf");
-            BackCalls(go, map, "DisableSelf");
+            OnBack(go, map, "DisableSelf", hide: false);
             return go;
         }
 
@@ -407,7 +393,7 @@ namespace Host
             var go = Popup("Shop", ui);
             var shop = go.AddComponent<UIShopGroup>();
             Button("ShopClose", go.transform, canvasManager, "DisableShop");
-            BackCalls(go, canvasManager, "DisableShop");
+            OnBack(go, canvasManager, "DisableShop", hide: false);
             // Products for real money go to the store (billing answers unpaid here).
             string[,] products = { { "BuyGemsSmall", "50 Gems" }, { "BuyGemsBig", "300 Gems" }, { "BuyCoins", "5000 Coins" } };
             for (int i = 0; i < products.GetLength(0); i++)
@@ -435,7 +421,7 @@ namespace Host
             g2c.onClick.AddPersistentListener(bank, "ChangeGemsForGold", g2c.transform);
             bank.SecondOffer = Obj("SecondOffer", go.transform).AddComponent<CanvasGroup>();
             Button("BankClose", go.transform, bank, "DisableGroup");
-            BackCloses(go);
+            OnBack(go);
             return bank;
         }
 
@@ -449,7 +435,7 @@ namespace Host
             Button("RateNow", go.transform, rate, "RateNow");
             Button("RateLater", go.transform, rate, "RateLater");
             Button("RateNever", go.transform, rate, "DontRateEver");
-            BackCloses(go);
+            OnBack(go);
             return rate;
         }
 
@@ -489,7 +475,7 @@ namespace Host
                 list.items[i] = item;
             }
             Close("CrossPromoClose", go.transform, go);
-            BackCloses(go);
+            OnBack(go);
 
             // The game list is fetched once at start by an object kept across scene loads.
             var actions = Obj("CrossPromotion").AddComponent<HyperCrossActions>();
@@ -509,7 +495,7 @@ namespace Host
             open.onClick.AddPersistentListener(inter.webPageBtn, "OpenWebPage");
             open.onClick.AddPersistentListener(inter, "ClickPromo");
             Close("InterstitialClose", window.transform, window);
-            BackCloses(window);
+            OnBack(window);
             return go;
         }
 
@@ -533,7 +519,7 @@ namespace Host
             Button("NotificationsToggle", toggle.transform, toggle, "Toggle");
             Button("RateButton", go.transform, rate, "EnableGroup");
             Close("SettingsClose", go.transform, go);
-            BackCloses(go);
+            OnBack(go);
             return go;
         }
 
@@ -576,7 +562,7 @@ namespace Host
             daily.AdButton = Button("DailyAd", go.transform, daily, "TryTriggerAdReward");
             Label("DailyAdText", daily.AdButton.transform, "Watch an ad for one more pick");
             Close("DailyClose", go.transform, go);
-            BackCloses(go);
+            OnBack(go);
             return daily;
         }
 
@@ -596,7 +582,7 @@ namespace Host
             deal.PurchaseDealButton = Button("BuyDeal", go.transform, product, "Purchase");
             services.GetComponent<StoreActions>().Set("promotionGroup", deal);
             Close("DealClose", go.transform, go);
-            BackCloses(go);
+            OnBack(go);
             return deal;
         }
 
@@ -766,7 +752,7 @@ namespace Host
 
             var feeder = Obj("Feeder", ui).AddComponent<Feeder>();
             feeder.feedGroup = feed;
-            BackCloses(go);
+            OnBack(go);
             return feed;
         }
 
@@ -793,7 +779,7 @@ namespace Host
             partyShare.exitButton = Button("PartyShareExit", go.transform, partyShare, "DisableShare").Also(go, "SetActive", false).gameObject;
             partyShare.screenButton = Button("PartyShot", go.transform, partyShare, "TriggerShare").gameObject;
             // Back lets the chichens go, like the exit button.
-            BackCloses(go).backEvents.AddPersistentListener(partyShare, "DisableShare");
+            OnBack(go, partyShare, "DisableShare");
 
             // The party window's share button lines the chichens up for the photo.
             Button("PartyShareButton", partyViewer.transform, partyViewer.gameObject, "SetActive", false)
