@@ -1,6 +1,7 @@
 // The start: dotnet run --project host -- [--prefs FILE] [--share DIR] [--promo auto|off|HOST:PORT] [--log] [--prompt]
 // Reads one command a line from standard input (see README) and prints what each shows.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -28,11 +29,20 @@ namespace Host
             }
             Debug.Output = log ? Console.Error : TextWriter.Null;
 
+            // A save keeps the device clock and the promo service's paid claims beside it.
+            bool saved = prefs != null && File.Exists(prefs);
+            string clock = prefs + ".clock";
+            if (saved && File.Exists(clock)) UnbiasedTime.Resume(DateTime.Parse(File.ReadAllText(clock), null, DateTimeStyles.RoundtripKind));
+
             PromoServer.PromoStubServer server = null;
             if (promo == "auto")
             {
                 // Image links name the service as the game does, so a cached game list stays good.
-                server = new PromoServer.PromoStubServer { Log = Debug.Output, PublicUrl = "https://promo-service.example" };
+                server = new PromoServer.PromoStubServer
+                {
+                    Log = Debug.Output, PublicUrl = "https://promo-service.example", ClaimsFile = prefs == null ? null : prefs + ".claims",
+                };
+                if (saved) server.LoadClaims();
                 promo = "127.0.0.1:" + server.Start(0);
             }
             // The promo service's host name is mapped onto this machine; nothing else leaves it.
@@ -49,6 +59,8 @@ namespace Host
                 if (output.Length > 0) Console.WriteLine(output);
             }
             if (server != null) server.Stop();
+            // The device clock goes on from here at the next start.
+            if (prefs != null && File.Exists(prefs)) File.WriteAllText(clock, UnbiasedTime.Instance.Now().ToString("o"));
             return 0;
         }
     }

@@ -12,7 +12,8 @@
 //                  TutorialEggWindow and MiniGameTutorial. BuildMenus fills chichenLog, ChichenChanger,
 //                  shareButton, RateUsWindow, Shop, gardenPurchaser, KiipRewardWindow and alerts (by
 //                  eMenuAlerts: the AlertEnablers on its Log, Menu and Party buttons).
-//   particleManager, screenTaker, miniGame (StartRun: the menu's RunButton and "MiniGameTutorialPlay"),
+//   particleManager, screenTaker, miniGame (StartRun: the menu's RunButton and "MiniGameTutorialPlay";
+//                  gardenOnlyObjects: the menu and the world arrows),
 //                  revealShareButton (the reveal's share button: wire its onClick, e.g. to
 //                  SocialShareActions.ShareBFD) and revealArea (the reveal card, for bfdShareArea).
 //
@@ -304,7 +305,7 @@ namespace Host
 
         static AnimatorController eggSlotController;
 
-        /// <summary>Four slots, ID 0..3 in hierarchy order; slot 0 is always open.</summary>
+        /// <summary>Five slots, ID 0..4 in hierarchy order; slot 0 is always open, the other four are bought.</summary>
         static EggsManager BuildEggSlots(Transform hud, Hatcher hatcher)
         {
             if (eggSlotController == null)
@@ -317,10 +318,10 @@ namespace Host
             }
             var go = Obj("Eggs", hud);
             var node = Obj("EggSlots", go.transform, 0, -4.2f).transform;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
             {
                 var slot = Button("EggSlot" + i, node, null, null);
-                slot.transform.localPosition = new Vector3(-3 + 2 * i, 0, 0);
+                slot.transform.localPosition = new Vector3(-4 + 2 * i, 0, 0);
                 var bg = Add<Image>("EggBg", slot.transform).gameObject;
                 var eggImage = Add<Image>("EggImage", slot.transform, false);
                 var locked = Add<Image>("Locked", slot.transform, false);

@@ -260,7 +260,8 @@ namespace Host
             Button("PartyNext", go.transform, viewer, "DrawNextWorld");
             Button("PartyPrev", go.transform, viewer, "DrawPreviousWorld");
 
-            var selector = Obj("PartySelector", go.transform).AddComponent<PartySelector>();
+            // The window is the list: the sheet hides and shows it, and showing it redraws it (OnEnable).
+            var selector = go.AddComponent<PartySelector>();
             selector.PalsParent = Obj("PartySlots", selector.transform).transform;
             var slots = new PalsSlot[PartySlots];
             for (int i = 0; i < PartySlots; i++) slots[i] = PalSlot("PartySlot" + i, selector.PalsParent, i, selector);
@@ -268,9 +269,8 @@ namespace Host
             viewer.palsWindow = selector;
             Close("PartyClose", go.transform, go);
 
-            // The sheet takes the selector's place while it is open.
-            var sheetGo = Obj("CharSheet", go.transform, false);
-            Panels.Add(sheetGo);
+            // The sheet takes the window's place while it is open.
+            var sheetGo = Popup("CharSheet", ui);
             var sheet = sheetGo.AddComponent<ChichenCharSheet>();
             sheet.Set("log", selector);
             sheet.Set("portrait", Add<Image>("SheetPortrait", sheetGo.transform));
@@ -682,6 +682,9 @@ namespace Host
             var prev = Button("PrevWorldArrow", arrows.transform, curtain, "RunRightAnimation");
             prev.gameObject.AddComponent<OnTutorialDisableButton>().Set("button", prev);
             worldArrows = arrows;
+            // A run hides what has no place in a room: the world arrows and the whole menu (its windows,
+            // shop, feeding and sides).
+            miniGame.Set("gardenOnlyObjects", new[] { arrows, go });
 
             // Sides: shown once side B is open or side A is full.
             var side = Obj("SideMenu", go.transform, false);

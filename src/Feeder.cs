@@ -135,7 +135,10 @@ public class Feeder : MonoBehaviour
             return;
         }
 
-        if (seeds <= 0)
+        int limit = GetFillLimit(level);
+        int fill = PlayerPrefs.GetInt(FeedKey(index, world, side));
+
+        if (seeds <= 0 && fill < limit)
         {
             // Out of seeds: the counter turns red until seeds arrive (FeedGroupUI turns it white).
             feedGroup.seedsCounter.color = new Color(1f, 0.3f, 0.3f);
@@ -143,9 +146,9 @@ public class Feeder : MonoBehaviour
             return;
         }
 
-        int limit = GetFillLimit(level);
-        int fill = PlayerPrefs.GetInt(FeedKey(index, world, side));
-        int spent = Math.Min(seeds, Math.Min(seedsPerFeed, limit - fill));
+        // A fill at or past its limit (one inherited from the slot before, after a sale) completes
+        // the level without spending: a feed never gives seeds back.
+        int spent = Math.Min(seeds, Math.Min(seedsPerFeed, Math.Max(0, limit - fill)));
         seeds -= spent;
         fill += spent;
 

@@ -45,8 +45,9 @@ namespace Tests
         }
 
         [Fact]
-        public void AFullBarGivesAnEggThatHatchesLater()
+        public void AFullBarGivesAnEggThatHatchesLaterAcrossARestart()
         {
+            string save;
             using (var game = new Session())
             {
                 game.FinishTutorial();
@@ -54,7 +55,14 @@ namespace Tests
                 string screen = game.Do("show");
                 Assert.Contains("eggnergy: 0/15", screen);
                 Assert.Matches(@"egg slot 0: \d+m\d\ds left", screen);
-                game.Script("later 10\nclick EggSlot0\nwait 2\nclick RevealClose\nwait 1");
+                game.Do("later 10");
+                save = game.Save;
+            }
+            // The device clock goes on from where it stood.
+            using (var game = new Session(save))
+            {
+                Assert.Contains("egg slot 0: ready", game.Do("show"));
+                game.Script("click EggSlot0\nwait 2\nclick RevealClose\nwait 1");
                 Assert.Equal(2, game.Chichens().Count);
                 Assert.Contains("egg slot 0: empty", game.Do("show"));
             }
@@ -97,12 +105,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheSlotTutorialGivesGemsThatBuyALockedSlotAndTooFewOpenTheShop()
+        public void TheSlotTutorialGivesGemsThatBuyALockedSlotTooFewOpenTheShopAndTheFourthBuyTakesTheEgg()
         {
+            const string fill = "click DebugButton\nclick EggnergyHackButton\nclick DebugClose\nwait 1\n";
+            string save;
             using (var game = new Session())
             {
                 game.FinishTutorial();
-                game.Script("tap 4.5 -3\nclick DebugButton\nclick EggnergyHackButton\nclick DebugClose\nwait 1\nclick GetGemsButton\nwait 3");
+                game.Script("tap 4.5 -3\n" + fill + "click GetGemsButton\nwait 3");
                 Assert.Equal(15, game.Gems);
                 game.Do("click EggSlot1");
                 Assert.Contains("SlotPrice: Unlock | 10", game.Do("show"));
@@ -112,6 +122,17 @@ namespace Tests
                 Assert.Contains("egg slot 2: locked", screen);
                 Assert.Matches("open: .*Shop", screen);
                 Assert.Equal(5, Session.Number(screen, @"gems: (\d+)"));
+                save = game.Save;
+            }
+            Session.Saved(save, "SmartyCounts", 190);
+            using (var game = new Session(save))
+            {
+                game.Script("click EggSlot2\nclick SlotYes\nclick SlotUnlockedClose\nclick EggSlot3\nclick SlotYes\nclick SlotUnlockedClose");
+                for (int i = 0; i < 3; i++) game.Script(fill + "click GetEggButton\nwait 1");
+                // Every slot full: the fourth buy opens the last slot and the egg goes there.
+                string screen = game.Script(fill + "click BuySlotButton\nclick SlotYes\nwait 1\nshow");
+                Assert.Matches(@"egg slot 4: \d+m\d\ds left", screen);
+                Assert.Equal(0, Session.Number(screen, @"gems: (\d+)"));
             }
         }
 

@@ -118,7 +118,8 @@ namespace Tests
                 game.Script("click ConfirmYes\nwait 3");
                 Assert.Equal(price, game.Coins);
                 Assert.Single(game.Chichens());
-                screen = game.Script("click PartyClose\nclick PartyButton\nshow");
+                // The sheet gives way to the party list, drawn again without the sold chichen.
+                screen = game.Do("show");
                 Assert.Contains("PartySlot0/Pal/Name: Bob", screen);
                 Assert.DoesNotContain("PartySlot1/Pal/Name", screen);
                 Assert.DoesNotContain("SellButton", game.Script("click PartySlot0\nshow"));
@@ -128,7 +129,9 @@ namespace Tests
         [Fact]
         public void SeedsBoughtThreeWaysGrowAChichenAndTheTopLevelPrestiges()
         {
-            using (var game = new Session(SavedGarden(2, "DerpyCounts:int:50", "SmartyCounts:int:1", "GARDEN_CHICHEN_SCALE_NAME_Forest_1:float:1.55")))
+            // The third chichen's fill (kept by slot) is past its level's limit of 5, as after a sale.
+            using (var game = new Session(SavedGarden(3, "DerpyCounts:int:50", "SmartyCounts:int:1", "GARDEN_CHICHEN_SCALE_NAME_Forest_1:float:1.55",
+                "CHICHEN_FEED_Forest_2:int:10")))
             {
                 string screen = game.Script("click FeedButton\nclick SeedsCoins\nwait 4\nclick SeedsGem\nwait 4\nclick SeedsAd\nwait 4\nshow");
                 Assert.Contains("SeedsCounter: x 1500", screen);
@@ -137,6 +140,9 @@ namespace Tests
                 Assert.Contains("FeedRow1/Level: lv 10", screen);
                 screen = game.Script("click Feed0\nshow");
                 Assert.Contains("FeedRow0/Level: lv 2", screen);
+                Assert.Contains("SeedsCounter: x 1495", screen);
+                screen = game.Script("click Feed2\nshow");
+                Assert.Contains("FeedRow2/Level: lv 2", screen);
                 Assert.Contains("SeedsCounter: x 1495", screen);
                 Assert.Contains("PrestigeQuestion", game.Script("click Feed1\nshow"));
                 screen = game.Script("click PrestigeYes\nshow");

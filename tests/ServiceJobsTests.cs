@@ -75,8 +75,9 @@ namespace Tests
         }
 
         [Fact]
-        public void APromoCodePaysOnceAndAnUnknownOneIsRefused()
+        public void APromoCodePaysOnceAlsoAfterARestartAndAnUnknownOneIsRefused()
         {
+            string save;
             using (var game = new Session())
             {
                 game.FinishTutorial();
@@ -86,6 +87,13 @@ namespace Tests
                 Assert.Contains("PromoCodeField: You already used this code.", game.Do("show"));
                 game.Script("type PromoCodeField nosuchcode\nwait 1");
                 Assert.Contains("PromoCodeField: Sorry, that code is not valid.", game.Do("show"));
+                Assert.Equal((1000, 10), (game.Coins, game.Gems));
+                save = game.Save;
+            }
+            using (var game = new Session(save))
+            {
+                game.Script("click MenuButton\nclick SettingsButton\ntype PromoCodeField bigbundle\nwait 1");
+                Assert.Contains("PromoCodeField: You already used this code.", game.Do("show"));
                 Assert.Equal((1000, 10), (game.Coins, game.Gems));
             }
         }
@@ -189,6 +197,8 @@ namespace Tests
                 while (doors.Count < 2 && rooms < 16)
                 {
                     if (!game.Do("show").Contains("room chichen")) game.Script("click RunButton\nwait 4");
+                    // The garden's controls are hidden in a room.
+                    Assert.Equal("no button NextWorldArrow", game.Do("click NextWorldArrow"));
                     // Strength 10 against 70-100 hp.
                     int hp = Session.Number(game.Do("show"), @"room chichen: .* hp (\d+)");
                     for (int i = 0; i < (hp + 9) / 10; i++) game.TapChichen("room chichen");

@@ -17,6 +17,7 @@
 //   new PromoStubServer(string dataFolder = null)   // null = PromoStubServer.DefaultDataFolder
 //   int Start(int port = 0); void Stop(); void Dispose(); string BaseUrl { get; }
 //   ClaimReply Claim(string uuid, string reward);   // same logic as the HTTP claim, no network
+//   string ClaimsFile; void LoadClaims();           // paid claims written there, and taken back from it
 //   static byte[] PlaceholderPng; consts GamesPath, ClaimPath, ImagePrefix
 using System;
 using System.Threading;

@@ -59,6 +59,9 @@ namespace PromoServer
         public string BaseUrl { get; private set; }
         /// <summary>The address image links are written with (BaseUrl unless the clients know the service by a name).</summary>
         public string PublicUrl { get; set; }
+        /// <summary>Where the paid claims are written after each new one, so they last across starts
+        /// (null: in memory only).</summary>
+        public string ClaimsFile { get; set; }
         /// <summary>Where each request is logged (standard output by default).</summary>
         public TextWriter Log { get; set; } = Console.Out;
 
@@ -68,6 +71,12 @@ namespace PromoServer
             gamesTemplate = File.ReadAllText(Path.Combine(dataFolder, "games.json"));
             placeholderPng = File.ReadAllBytes(Path.Combine(dataFolder, "placeholder.png"));
             codes = JsonSerializer.Deserialize<CodeFile>(File.ReadAllText(Path.Combine(dataFolder, "codes.json")), Json);
+        }
+
+        /// <summary>Takes back the claims paid before, from ClaimsFile.</summary>
+        public void LoadClaims()
+        {
+            if (File.Exists(ClaimsFile)) claimed.UnionWith(JsonSerializer.Deserialize<string[]>(File.ReadAllText(ClaimsFile)));
         }
 
         /// <summary>Starts listening on 127.0.0.1; port 0 picks a free port. Returns the port.</summary>
@@ -158,6 +167,7 @@ namespace PromoServer
             lock (claimed)
             {
                 if (!claimed.Add(claimKey)) { reply.Status = "used"; reply.Reply = codes.UsedReply; return reply; }
+                if (ClaimsFile != null) File.WriteAllText(ClaimsFile, JsonSerializer.Serialize(claimed));
             }
             reply.Status = "ok";
             reply.Token = Guid.NewGuid().ToString("N");

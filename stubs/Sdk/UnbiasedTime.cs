@@ -1,5 +1,6 @@
 // Stand-in for the UnbiasedTime plugin: the device clock. It runs with the engine loop's clock
-// (Time.time) from the wall clock at first use, and the host moves it forward with Skip (time away).
+// (Time.time) from the wall clock at first use, or from where the host's saved clock stood (Resume),
+// and the host moves it forward with Skip (time away).
 using System;
 using UnityEngine;
 
@@ -10,6 +11,9 @@ public class UnbiasedTime
     static TimeSpan skipped;
 
     public static UnbiasedTime Instance { get { return instance; } }
+
+    /// <summary>The clock the host kept beside a save: it goes on from there, never before the wall clock.</summary>
+    public static void Resume(DateTime saved) { if (saved > DateTime.Now) skipped = saved - DateTime.Now; }
 
     /// <summary>The host's "later MINUTES".</summary>
     public static void Skip(TimeSpan span) { skipped += span; }
