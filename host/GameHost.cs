@@ -14,7 +14,7 @@ namespace Host
     public class GameHost
     {
         public bool Quit { get; private set; }
-        int toastsSeen, urlsSeen;
+        int toastsSeen, urlsSeen, remindersSeen;
 
         public GameHost(string prefsFile, string shareFolder)
         {
@@ -85,7 +85,12 @@ namespace Host
                     Wait(Number(words[1]));
                     return string.Empty;
                 case "later":
+                    // Time away from the game: the app loses focus before the clock moves and gets it back after.
+                    Engine.Broadcast("OnApplicationFocus", false);
+                    Engine.Broadcast("OnApplicationPause", true);
                     UnbiasedTime.Skip(TimeSpan.FromMinutes(Number(words[1])));
+                    Engine.Broadcast("OnApplicationPause", false);
+                    Engine.Broadcast("OnApplicationFocus", true);
                     Frames(1);
                     return string.Empty;
                 case "answer":
@@ -172,9 +177,14 @@ namespace Host
                 var text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_InputField>()?.text;
                 if (!string.IsNullOrEmpty(text)) sb.AppendLine(Path(go) + ": " + text.Replace("\n", " | "));
             }
-            // System pop-ups: toasts and opened links since the last look, the open dialog and the permission prompt.
+            // System pop-ups: toasts and opened links since the last look, reminders, the open dialog and the permission prompt.
             for (; toastsSeen < AndroidToast.Shown.Count; toastsSeen++) sb.AppendLine("toast: " + AndroidToast.Shown[toastsSeen]);
             for (; urlsSeen < Application.OpenedUrls.Count; urlsSeen++) sb.AppendLine("opened: " + Application.OpenedUrls[urlsSeen]);
+            // The device's reminders: those delivered since the last look, and those still to come.
+            AndroidNotificationManager.Deliver();
+            for (; remindersSeen < AndroidNotificationManager.Delivered.Count; remindersSeen++)
+                sb.AppendLine("reminder delivered: " + AndroidNotificationManager.Delivered[remindersSeen]);
+            foreach (var reminder in AndroidNotificationManager.Pending) sb.AppendLine("reminder pending: " + reminder);
             // Kiip moments saved so far (the SDK shows its poptart over the game for each).
             if (Kiip.SavedMoments.Count > 0) sb.AppendLine("kiip moments: " + string.Join(", ", Kiip.SavedMoments));
             // The debug tools: the example shot (keys P and Space) and the test ads.

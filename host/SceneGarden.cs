@@ -15,7 +15,8 @@
 //   particleManager, screenTaker, miniGame (StartRun: the menu's RunButton and "MiniGameTutorialPlay";
 //                  gardenOnlyObjects: the menu and the world arrows),
 //                  revealShareButton (the reveal's share button: wire its onClick, e.g. to
-//                  SocialShareActions.ShareBFD) and revealArea (the reveal card, for bfdShareArea).
+//                  SocialShareActions.ShareBFD), revealArea (the reveal card, for bfdShareArea) and
+//                  debugTools (the debug panel: BuildMenus adds the reminder buttons).
 //
 // Start order: Awake/OnEnable/Start run in creation order, so the managers whose instance is set in
 // Start (EggsManager, ParticleManager, DropsManager) come before the Garden component, which is added
@@ -40,6 +41,7 @@ namespace Host
         internal static MiniGameManager miniGame;
         internal static Button revealShareButton;
         internal static RectTransform revealArea;
+        internal static Transform debugTools;
 
         static void BuildGarden()
         {
@@ -500,6 +502,7 @@ namespace Host
         static void BuildDebugTools(Transform ui)
         {
             var go = Popup("DebugTools", ui);
+            debugTools = go.transform;
             Button("DebugButton", Hud, go, "SetActive", true);
             Close("DebugClose", go.transform, go);
             OnBack(go);

@@ -116,7 +116,11 @@ namespace Host
         static GameObject BuildServices()
         {
             var services = Obj("Services");
-            services.AddComponent<NotificationsActions>();
+            var notifications = services.AddComponent<NotificationsActions>();
+            // The debug panel's reminder tools: clear them all, one in a minute, the main one in 3 minutes.
+            Button("DebugClearNotifications", debugTools, notifications, "ClearAllNotifications");
+            Button("DebugNotification", debugTools, notifications, "ScheduleNotification");
+            Button("DebugMainNotification", debugTools, notifications, "ScheduleNotification", 3);
             services.AddComponent<AndroidPermissionsActions>();
             services.AddComponent<HyperNetActions>();
             services.AddComponent<AndroidBackButtonListener>();

@@ -1,4 +1,5 @@
 using System;
+using Google2u;
 using UnityEngine;
 
 /// <summary>
@@ -152,7 +153,8 @@ public static class NotificationsState
             return -1;
         }
 
-        return 0;
+        // The device's local notifications keep the reminder and give the id it can be cancelled by.
+        return AndroidNotificationManager.Instance.ScheduleLocalNotification(title, content, time);
     }
 
 
@@ -223,6 +225,7 @@ public static class NotificationsState
 
     public static void CancelNotificationsById(int id)
     {
+        AndroidNotificationManager.Instance.CancelLocalNotification(id);
     }
 
     public static void ScheduleOneWeekNotification()
@@ -230,17 +233,35 @@ public static class NotificationsState
         // Fixed id, so the earlier copy of this reminder can be cancelled before another is set.
         int notId = 7;
         CancelNotificationsById(notId);
+        ScheduleNotificationWithId(notId, GameTexts.rowIds.notif_general, UnbiasedTime.Instance.Now().AddDays(7));
     }
 
     public static void ScheduleTwoWeekNotification()
     {
         int notId = 15;
         CancelNotificationsById(notId);
+        ScheduleNotificationWithId(notId, GameTexts.rowIds.notif_general, UnbiasedTime.Instance.Now().AddDays(14));
     }
 
+    /// <summary>
+    /// For the next daily reward, at the time DailyRewardUI has just saved for it.
+    /// </summary>
     public static void ScheduleDailyRewardNotification()
     {
         int notId = 5859;
         CancelNotificationsById(notId);
+        ScheduleNotificationWithId(notId, GameTexts.rowIds.notif_daily, DateEvents.GetDate(DailyRewardUI.key));
+    }
+
+    private static void ScheduleNotificationWithId(int id, GameTexts.rowIds content, DateTime time)
+    {
+        if (notificationsEnabled == false)
+        {
+            return;
+        }
+
+        // Rounded up, so the reminder never comes before its time (the daily one at 0:00).
+        int seconds = (int)Math.Ceiling((time - UnbiasedTime.Instance.Now()).TotalSeconds);
+        AndroidNotificationManager.Instance.ScheduleLocalNotification("Chichens", LanguageWizard.GetGameText(content), seconds, id);
     }
 }

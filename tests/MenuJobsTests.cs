@@ -168,7 +168,9 @@ namespace Tests
                     coins += c;
                     gems += g;
                 }
-                AssertWon(game.Script("click DailyEgg1\nwait 4\nshow"));
+                string taken = game.Script("click DailyEgg1\nwait 4\nshow");
+                AssertWon(taken);
+                Assert.Matches(@"reminder pending: 5859 Chichens at \S+ 00:00:00", taken);
                 AssertWon(game.Script("click DailyAd\nwait 1\nclick DailyEgg2\nwait 4\nshow"));
                 Assert.DoesNotContain("DailyNotice", game.Script("wait 1\nshow"));
                 Assert.Contains("DailyNotice", game.Script("later 1440\nwait 1\nshow"));

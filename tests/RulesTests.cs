@@ -136,12 +136,14 @@ namespace Tests
             Assert.Equal(now.AddMinutes(60), NotificationsState.activeNotification.date);
             NotificationsState.ScheduleMainNotification("t", "c", now.AddMinutes(90));
             NotificationsState.ActivateMainNotification("t", "c");
-            Assert.Equal(0, PlayerPrefs.GetInt(NotificationsState.NOTIFICATION_ACTIVE_ID_KEY));
+            int id = PlayerPrefs.GetInt(NotificationsState.NOTIFICATION_ACTIVE_ID_KEY);
+            Assert.Contains(AndroidNotificationManager.Pending, reminder => reminder.Id == id);
             Assert.Equal(now.AddMinutes(90).ToString(), PlayerPrefs.GetString(NotificationsState.NOTIFICATION_ACTIVE_DATE_KEY));
 
             NotificationsState.notificationsEnabled = false;
             NotificationsState.ScheduleMainNotification("t", "c", now.AddMinutes(120));
             Assert.Null(NotificationsState.activeNotification);
+            Assert.Empty(AndroidNotificationManager.Pending);
             NotificationsState.notificationsEnabled = true;
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -99,26 +100,33 @@ namespace Tests
         }
 
         [Fact]
-        public void QuittingWithAnEggSavesItsReminderWhichTheDebugTextShowsNextTime()
+        public void TimeAwayDeliversTheEggReminderOnTimeQuittingSavesItAndTheSettingOffCancelsThemAll()
         {
             string save;
             using (var game = new Session())
             {
                 game.FinishTutorial();
                 game.Do("tap 4.5 -3"); // the egg pickup fills slot 0 for 5 minutes
+                // Back before the egg is ready: its reminder is withdrawn, the comeback ones stay.
+                var pending = Regex.Matches(game.Script("later 2\nshow"), @"^reminder pending: (\d+)", RegexOptions.Multiline);
+                Assert.Equal(new[] { "7", "15" }, pending.Select(m => m.Groups[1].Value));
                 save = game.Save;
             }
-            Assert.Equal("0", Session.Saved(save, "NOTIFICATION_ACTIVE_ID"));
+            string id = Session.Saved(save, "NOTIFICATION_ACTIVE_ID");
             string date = Session.Saved(save, "NOTIFICATION_ACTIVE_DATE");
+            Assert.True(int.Parse(id) > 0, id);
             Assert.InRange((DateTime.Parse(date) - DateTime.Now).TotalMinutes, 4, 6);
             using (var game = new Session(save))
             {
                 game.Script("click MenuButton\nclick SettingsButton");
-                Assert.Contains("NotificationsDebug: enabled: True  | id: 0  | date:" + date, game.Do("show"));
-                game.Do("click NotificationsToggle"); // off: every reminder is cancelled
-                string screen = game.Do("show");
+                Assert.Contains("NotificationsDebug: enabled: True  | id: " + id + "  | date:" + date, game.Do("show"));
+                var delivered = Regex.Match(game.Script("later 10\nshow"), "reminder delivered: .* at (.*)");
+                Assert.InRange((DateTime.Parse(delivered.Groups[1].Value) - DateTime.Parse(date)).TotalSeconds, -1, 0);
+                game.Do("click NotificationsToggle"); // off: every reminder is cancelled and none is set
+                string screen = game.Script("later 10\nshow");
                 Assert.Contains("NotificationsState: Notifications: off", screen);
                 Assert.Contains("NotificationsDebug: no notification", screen);
+                Assert.DoesNotContain("reminder", screen);
             }
             Assert.Null(Session.Saved(save, "NOTIFICATION_ACTIVE_ID"));
         }
@@ -236,6 +244,8 @@ namespace Tests
                 screen = game.Do("show");
                 Assert.Contains("debug shot: 432x324", screen);
                 Assert.Contains("ads shown: 1", screen);
+                Assert.Contains("reminder pending: 1 test at", game.Script("click DebugNotification\nshow"));
+                Assert.DoesNotContain("reminder", game.Script("click DebugClearNotifications\nshow"));
             }
         }
     }

@@ -72,6 +72,7 @@ namespace Google2u
 			general_unlock,
 			general_your,
 			new_egg_hatch,
+			notif_daily,
 			notif_general,
 			party_sellchichen,
 			permission_storage1,
@@ -99,6 +100,7 @@ namespace Google2u
 			"general_unlock",
 			"general_your",
 			"new_egg_hatch",
+			"notif_daily",
 			"notif_general",
 			"party_sellchichen",
 			"permission_storage1",
@@ -123,6 +125,7 @@ namespace Google2u
 			Rows.Add ( new GameTextsRow("general_unlock","Unlock","Desbloquear") );
 			Rows.Add ( new GameTextsRow("general_your","Your","Tu") );
 			Rows.Add ( new GameTextsRow("new_egg_hatch","New egg","Huevo nuevo") );
+			Rows.Add ( new GameTextsRow("notif_daily","Your daily reward is waiting!","¡Tu premio diario te espera!") );
 			Rows.Add ( new GameTextsRow("notif_general","Your chichens miss you! Come say hi.","¡Tus chichens te extrañan! Ven a saludar.") );
 			Rows.Add ( new GameTextsRow("party_sellchichen","Sell ","¿Vender a ") );
 			Rows.Add ( new GameTextsRow("permission_storage1","Storage access is needed to share your picture.","Se necesita acceso al almacenamiento para compartir tu imagen.") );

@@ -446,10 +446,10 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        /// <summary>Sends a message to every live behaviour, e.g. OnApplicationQuit.</summary>
-        public static void Broadcast(string method)
+        /// <summary>Sends a message to every live behaviour, e.g. OnApplicationQuit or OnApplicationFocus(false).</summary>
+        public static void Broadcast(string method, object arg = null)
         {
-            foreach (var b in behaviours.ToList()) if (Live(b) && b.enabled) Call(b, method);
+            foreach (var b in behaviours.ToList()) if (Live(b) && b.enabled) Call(b, method, arg);
         }
 
         /// <summary>One frame: Start, FixedUpdate, Update, LateUpdate, end of frame, then destroys.</summary>

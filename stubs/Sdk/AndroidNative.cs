@@ -1,6 +1,7 @@
 // Stand-in for the Android Native plugin (AN_Permission, PermissionsManager, AndroidDialog,
 // AndroidToast, AndroidNotificationManager, SA.Common.Pattern.Singleton). The system permission
-// prompt and dialogs stay open until the host answers them.
+// prompt and dialogs stay open until the host answers them; local notifications are kept until
+// their time passes on the device clock (UnbiasedTime), then count as delivered.
 using System;
 using System.Collections.Generic;
 using SA.Common.Pattern;
@@ -138,6 +139,58 @@ public static class AndroidToast
 
 public class AndroidNotificationManager : Singleton<AndroidNotificationManager>
 {
-    public void CancelAllLocalNotifications() { Debug.Log("[Android] all local notifications cancelled"); }
+    public class Reminder
+    {
+        public int Id;
+        public string Title, Message;
+        public DateTime Time;
+
+        public override string ToString() { return Id + " " + Title + " at " + Time.ToString("yyyy-MM-dd HH:mm:ss"); }
+    }
+
+    /// <summary>Reminders set and not yet delivered or cancelled.</summary>
+    public static readonly List<Reminder> Pending = new List<Reminder>();
+
+    /// <summary>Reminders whose time has come on the device clock, in the order they came.</summary>
+    public static readonly List<Reminder> Delivered = new List<Reminder>();
+
+    /// <summary>Sets a reminder seconds from now on the device clock, under id (replacing one kept
+    /// under it) or, without one, under the lowest id not in use; returns the id.</summary>
+    public int ScheduleLocalNotification(string title, string message, int seconds, int id = -1)
+    {
+        Deliver();
+        if (id < 0) for (id = 1; Pending.Exists(r => r.Id == id); id++) { }
+        Pending.RemoveAll(r => r.Id == id);
+        var reminder = new Reminder { Id = id, Title = title, Message = message, Time = UnbiasedTime.Instance.Now().AddSeconds(seconds) };
+        Pending.Add(reminder);
+        Debug.Log("[Android] notification set: " + reminder + ": " + message);
+        return id;
+    }
+
+    public void CancelLocalNotification(int id)
+    {
+        Deliver();
+        if (Pending.RemoveAll(r => r.Id == id) > 0) Debug.Log("[Android] notification " + id + " cancelled");
+    }
+
+    public void CancelAllLocalNotifications()
+    {
+        Deliver();
+        Pending.Clear();
+        Debug.Log("[Android] all local notifications cancelled");
+    }
+
     public void HideAllNotifications() { Debug.Log("[Android] notifications hidden"); }
+
+    /// <summary>Delivers the reminders whose time has passed on the device clock.</summary>
+    public static void Deliver()
+    {
+        var now = UnbiasedTime.Instance.Now();
+        foreach (var reminder in Pending.FindAll(r => r.Time <= now))
+        {
+            Pending.Remove(reminder);
+            Delivered.Add(reminder);
+            Debug.Log("[Android] notification delivered: " + reminder);
+        }
+    }
 }
