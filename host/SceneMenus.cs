@@ -228,9 +228,10 @@ namespace Host
         static PalsSlot PalSlot(string name, Transform parent, int index, PartySelector selector)
         {
             var slot = Obj(name, parent).AddComponent<PalsSlot>();
-            var button = slot.gameObject.AddComponent<Button>();
             slot.gameObject.AddComponent<Image>();
             var on = Obj("Pal", slot.transform);
+            // A party slot is pressed on its entry, which an empty slot hides; a changer slot on itself.
+            var button = (selector != null ? on : slot.gameObject).AddComponent<Button>();
             slot.EnabledParent = on;
             slot.DisabledSprite = Add<Image>("Empty", slot.transform, false).gameObject;
             slot.Set("ChichenImage", Add<Image>("Portrait", on.transform));

@@ -111,8 +111,8 @@ namespace Tests
             {
                 game.FinishTutorial();
                 game.Script("tap 4.5 -3\nclick EggSlot0\nclick HatchNowButton\nwait 2\nclick RevealClose\nwait 1");
-                game.Script("click MenuButton\nclick PartyButton\nclick PartySlot0\ntype NameField Bob\nclick SheetClose");
-                string screen = game.Script("click PartySlot1\nclick SellButton\nshow");
+                game.Script("click MenuButton\nclick PartyButton\nclick PartySlot0/Pal\ntype NameField Bob\nclick SheetClose");
+                string screen = game.Script("click PartySlot1/Pal\nclick SellButton\nshow");
                 int price = Session.Number(screen, @"SellPrice: (\d+)");
                 Assert.Contains("for " + price, screen);
                 game.Script("click ConfirmYes\nwait 3");
@@ -122,7 +122,11 @@ namespace Tests
                 screen = game.Do("show");
                 Assert.Contains("PartySlot0/Pal/Name: Bob", screen);
                 Assert.DoesNotContain("PartySlot1/Pal/Name", screen);
-                Assert.DoesNotContain("SellButton", game.Script("click PartySlot0\nshow"));
+                // The emptied slot has nothing to press: no sheet opens and the garden keeps its chichen.
+                Assert.Contains("no button", game.Do("click PartySlot1/Pal"));
+                Assert.DoesNotContain("SheetClose", game.Do("show"));
+                Assert.Single(game.Chichens());
+                Assert.DoesNotContain("SellButton", game.Script("click PartySlot0/Pal\nshow"));
             }
         }
 
