@@ -124,7 +124,7 @@ namespace Tests
                 Assert.DoesNotContain("PartySlot1/Pal/Name", screen);
                 // The emptied slot has nothing to press: no sheet opens and the garden keeps its chichen.
                 Assert.Contains("no button", game.Do("click PartySlot1/Pal"));
-                Assert.DoesNotContain("SheetClose", game.Do("show"));
+                Assert.DoesNotContain("CharSheet", game.Do("show"));
                 Assert.Single(game.Chichens());
                 Assert.DoesNotContain("SellButton", game.Script("click PartySlot0/Pal\nshow"));
             }
