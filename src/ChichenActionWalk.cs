@@ -15,6 +15,9 @@ public class ChichenActionWalk : ChichenAction {
         Controller.CallReset(eChichenAction.Walk);
         Controller.mAnimator.SetTrigger("Walk");
         if (Controller.currentAction == eChichenAction.Walk) {
+            // An interrupted walk left its handlers attached: they are added once only.
+            Controller.agent.DestinationReached -= EndPath;
+            Controller.agent.DestinationError -= EndPath;
             Controller.agent.DestinationReached += EndPath;
             Controller.agent.DestinationError += EndPath;
             // Walk speed is fixed here on each call.

@@ -210,8 +210,8 @@ public class DailyRewardUI : MonoBehaviour
 
     void TriggerSingleGem()
     {
-        Inventory.AddCoins(1);
-        SoundManager.PlayRandomCoinSound(); rewardedTweens[SelectedIndex].PlayTween();
+        Inventory.AddGem(1);
+        SoundManager.PlayRandomGemSound(); rewardedTweens[SelectedIndex].PlayTween();
     }
 
     void TriggerAddLastGem()

@@ -71,10 +71,11 @@ public static class DateEvents {
 			index++;
 		}
 
-		// Removes only the entry at index+1, so one at exactly index stays stored.
-		if (PlayerPrefs.HasKey ("SavedTime_Key_" + (index+1))) {
-			PlayerPrefs.DeleteKey(PlayerPrefs.GetString("SavedTime_Key_" +( index+1)));
-			PlayerPrefs.DeleteKey("SavedTime_Key_" + (index + 1));
+		// Removes the stale entry left at index, and the date it names unless a pair still uses it.
+		if (PlayerPrefs.HasKey ("SavedTime_Key_" + index)) {
+			if (!dates.ContainsKey(PlayerPrefs.GetString("SavedTime_Key_" + index)))
+				PlayerPrefs.DeleteKey(PlayerPrefs.GetString("SavedTime_Key_" + index));
+			PlayerPrefs.DeleteKey("SavedTime_Key_" + index);
 		}
 	}
 

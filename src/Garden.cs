@@ -328,8 +328,8 @@ public class Garden : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Removes every key of a slot, plus its custom name and hat. The population count is not
-	/// changed here.
+	/// Removes every key of a slot, plus its custom name and hat, and resets its rarity. The
+	/// population count is not changed here.
 	/// </summary>
 	public void DeleteDataAtIndex (int index, eWorlds world, eWorldSide side)
 	{	
@@ -343,6 +343,7 @@ public class Garden : MonoBehaviour
 		PlayerPrefs.DeleteKey("GARDEN_CHICHEN_DESCRIPTION"+world+"_"+ index+"_2"+WorldSelector.getSideKey(side));
 		
 		ClothingManager.instance.ClearChichenHat(index, world, side);
+		ChichenRawData.SetRarity(index, world, side, eChichenRarity.common);
 	}
 	
 	/// <summary>
@@ -527,8 +528,8 @@ public class Garden : MonoBehaviour
 	
 	/// <summary>
 	/// Overwrites an existing slot. The live creature's weight is rerolled, its feed progress and
-	/// hat are cleared, and its rarity resets to common. Only the current world's visible creature
-	/// is refreshed.
+	/// hat are cleared, and its rarity resets to common. Only the visible creature of the current
+	/// world and side is refreshed.
 	/// </summary>
 	public void SwapChichen(eWorlds world, int index,int nameID, ChichenRawData data, float Scale, int[] Descriptions, eWorldSide side)
 	{
@@ -546,9 +547,13 @@ public class Garden : MonoBehaviour
 				{
 					Feeder.instance.ClearChichenFeedProgress(currentPos, world, side);
 					PlayerPrefs.SetFloat("GARDEN_CHICHEN_SCALE_NAME_"+WorldManager.currentWorld+"_"+ index+WorldSelector.getSideKey(side), GetRandomChichenWeight() );					
-					pair.Value.InjectSpriterData(data, currentPos);
-					pair.Value.transform.position = spawners[UnityEngine.Random.Range(0, spawners.Length)].position;
-					pair.Value.transform.localScale = Vector3.one * PlayerPrefs.GetFloat("GARDEN_CHICHEN_SCALE_NAME_"+WorldManager.currentWorld+"_"+ index+WorldSelector.getSideKey(side));
+					// The creatures shown belong to the current side.
+					if(side == WorldManager.currentSide)
+					{
+						pair.Value.InjectSpriterData(data, currentPos);
+						pair.Value.transform.position = spawners[UnityEngine.Random.Range(0, spawners.Length)].position;
+						pair.Value.transform.localScale = Vector3.one * PlayerPrefs.GetFloat("GARDEN_CHICHEN_SCALE_NAME_"+WorldManager.currentWorld+"_"+ index+WorldSelector.getSideKey(side));
+					}
 					ChichenRawData.SetRarity(index, world, side, eChichenRarity.common);	
 					ClothingManager.instance.ClearChichenHat(index, world, side);				
 					return;
@@ -570,19 +575,19 @@ public class Garden : MonoBehaviour
 		if(targetWorldPopulation > 1)
 		{
 			
-			if(Index != (population-1))
+			if(Index != (targetWorldPopulation-1))
 			{
 				
-				for(int i = Index+1; i< spawnedChichensList.Count; i++)
+				for(int i = Index+1; i< targetWorldPopulation; i++)
 				{
 					int[] Descriptions = new int[3];
 					
-					Descriptions[0]  = PalsWindow.GetPalRawDescription(i, world, 0);
-					Descriptions[1]  = PalsWindow.GetPalRawDescription(i, world, 1);
-					Descriptions[2]  = PalsWindow.GetPalRawDescription(i, world, 2);
+					Descriptions[0]  = PalsWindow.GetPalRawDescription(i, world, 0, side);
+					Descriptions[1]  = PalsWindow.GetPalRawDescription(i, world, 1, side);
+					Descriptions[2]  = PalsWindow.GetPalRawDescription(i, world, 2, side);
 					
 					PalsWindow.SetCustomName(i-1, world, PalsWindow.GetPalChichenName(i, world, side), side);
-					SaveChichenData(i-1, GetSpawnedChichen(i).data.UniqueId, PalsWindow.GetPalChichenNameRaw(i, world, side), PalsWindow.GetPalWeigthRaw(i, world, side) , Descriptions, world, side);
+					SaveChichenData(i-1, PalsWindow.GetPalChichenType(i, world, side), PalsWindow.GetPalChichenNameRaw(i, world, side), PalsWindow.GetPalWeigthRaw(i, world, side) , Descriptions, world, side);
 					
 					PalsWindow.SetCustomName(i-1, world, PalsWindow.GetPalChichenName(i, world, side), side);
 					PalsWindow.DeleteCustomName(i, world, side);
@@ -592,7 +597,7 @@ public class Garden : MonoBehaviour
 						ClothingManager.instance.SetChichenHat(i-1, world, side, ClothingManager.instance.GetChichenHatId(i, world, side));
 						// The last slot is cleared only when the copy is done, so its hat can
 						// still be read while shifting.
-						if(i == spawnedChichensList.Count-1)
+						if(i == targetWorldPopulation-1)
 							ClothingManager.instance.ClearChichenHat(i, world, side);
 					}
 					else
@@ -602,12 +607,17 @@ public class Garden : MonoBehaviour
 					
 					ChichenRawData.SetRarity(i-1, world, side, ChichenRawData.GetRarity(i, world, side));
 					
-					if(i == spawnedChichensList.Count-1)
+					if(i == targetWorldPopulation-1)
 					{
 						DeleteDataAtIndex(i, world, side);
 						Feeder.instance.ClearChichenFeedProgress(i, world, side);
 					}
 				}
+			}
+			else
+			{
+				DeleteDataAtIndex(Index, world, side);
+				Feeder.instance.ClearChichenFeedProgress(Index, world, side);
 			}
 		
 			// The population drops only after the shift, so the respawn below reads the compacted
@@ -664,14 +674,14 @@ public class Garden : MonoBehaviour
 	/// +1 skips it. Out-of-range indexes fall back to index 1.
 	/// </summary>
 	public Transform GetHomeTarget(int index) {
-		if (index + 1 > homeTargets.Length) {
+		if (index + 1 >= homeTargets.Length) {
 			index=1;
 		}
 		return homeTargets[index+1];
 	}
 	
 	public Transform GetShareTarget(int index) {
-		if (index + 1 > shareTargets.Length) {
+		if (index + 1 >= shareTargets.Length) {
 			index=1;
 		}
 		return shareTargets [index+1];

@@ -19,6 +19,11 @@ public class Gold : Dropeable{
         }
     }
     
+    void OnDisable() {
+        Garden.GardenClosed -= Despawn;
+        Garden.ForceDespawnObjects -= Despawn;
+    }
+
     public override void OnDrop() {
         // Random.Range with ints excludes the upper bound, giving 1 to 4 coins.
         Quantity = Random.Range(1, 5);

@@ -66,7 +66,7 @@ public class KiipReward : MonoBehaviour {
 
         TapsCount+=1;
         rewardChichenTween.PlayTween();
-        for (int i = 0; i < Random.Range(1, 4); i++) {
+        for (int i = 0, bunches = Random.Range(1, 4); i < bunches; i++) {
             ParticleManager.instance.SpawnBunch(3, GoldenImageComp.transform.position, ParticleManager.instance.ParticleSprites[0], ParticleManager.eParticleTarget.coins, .1f, AddRewardCoins, AddRewardCoins);
         }
     }

@@ -189,12 +189,12 @@ public class PalsWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Like GetPalDescription, this takes its side key from the current side, not from a parameter.
+    /// Like GetPalDescription, this takes its side key from the side given.
     /// </summary>
-    public static int GetPalRawDescription(int iD, eWorlds iWorld, int DescriptionID)
+    public static int GetPalRawDescription(int iD, eWorlds iWorld, int DescriptionID, eWorldSide side)
     {
         string desc = DescriptionID == 0 ? string.Empty : "_" + DescriptionID.ToString();
-        return PlayerPrefs.GetInt("GARDEN_CHICHEN_DESCRIPTION" + iWorld + "_" + iD + desc +WorldSelector.getSideKey(WorldManager.currentSide));        
+        return PlayerPrefs.GetInt("GARDEN_CHICHEN_DESCRIPTION" + iWorld + "_" + iD + desc +WorldSelector.getSideKey(side));        
     }
 
     /// <summary>

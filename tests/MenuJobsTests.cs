@@ -60,6 +60,15 @@ namespace Tests
                 Assert.Single(game.Chichens());
                 Assert.Contains("world: Forest A", game.Script("click PrevWorldArrow\nwait 3\nshow"));
             }
+            // An egg laid in Forest hatches in Caves: Forest keeps the weight the reveal showed.
+            using (var game = new Session(SavedGarden(1, "WORLD_UNLOCKED_Caves:int:1")))
+            {
+                game.Script("tap 4.5 -3\nclick NextWorldArrow\nwait 3\nclick RevealClose\nwait 1\nlater 6\nclick EggSlot0\nwait 3");
+                string weight = Regex.Match(game.Do("show"), @"RevealWeight: (.*)").Groups[1].Value;
+                string screen = game.Script("click RevealClose\nwait 1\nclick MenuButton\nclick PartyButton\nclick PartyPrev\nshow");
+                Assert.Contains("PartyWorld: Forest", screen);
+                Assert.Contains("PartySlot1/Pal/Weight: " + weight, screen);
+            }
         }
 
         [Fact]
@@ -127,6 +136,21 @@ namespace Tests
                 Assert.DoesNotContain("CharSheet", game.Do("show"));
                 Assert.Single(game.Chichens());
                 Assert.DoesNotContain("SellButton", game.Script("click PartySlot0/Pal\nshow"));
+            }
+            // Side B open with three while A is shown, and A's last chichen epic.
+            var keys = new List<string> { "WORLD_UNLOCKED_Forest_B:int:1", "POPULATION_Forest_B:int:3", "CHICHEN_RARITY_Forest_1:int:3" };
+            for (int i = 0; i < 3; i++)
+                keys.AddRange(new[] { "GARDEN_CHICHEN_Forest_" + i + "_B:int:0", "GARDEN_CHICHEN_NAME_Forest_" + i + "_B:int:" + (5 + i) });
+            using (var game = new Session(SavedGarden(2, keys.ToArray())))
+            {
+                var names = Regex.Matches(game.Script("click MenuButton\nclick PartyButton\nclick PartySide\nshow"), @"PartySlot\d/Pal/Name: (\w+)");
+                game.Script("click PartySlot0/Pal\nclick SellButton\nclick ConfirmYes\nwait 3");
+                var left = Regex.Matches(game.Script("click PartySide\nshow"), @"PartySlot\d/Pal/Name: (\w+)");
+                Assert.Equal(names.Skip(1).Select(m => m.Groups[1].Value), left.Select(m => m.Groups[1].Value));
+                // The chichen hatched into the sold last slot of A is common, not epic.
+                game.Script("click PartySide\nclick PartySlot1/Pal\nclick SellButton\nclick ConfirmYes\nwait 3\nclick PartyClose");
+                game.Script(HatchGameEgg + "\nclick AddToA\nclick ConfirmYes\nwait 1\nclick PartyButton");
+                Assert.InRange(Session.Number(game.Do("show"), @"PartySlot1/Pal/Price: (\d+)"), 50, 59);
             }
         }
 
