@@ -66,12 +66,14 @@ public class AdsManager : MonoBehaviour
     static System.Action FinishedCallBack;
 
     /// <summary>
-    /// This path does not set adPlaying, so the orientation lock stays on during this ad.
+    /// Like ShowVideo, this path sets adPlaying, so the orientation lock is off during this ad and
+    /// no second ad starts.
     /// </summary>
     public void ShowRewardedAd(System.Action finishCallback)
     {
-        if (isAdReady)
+        if (isAdReady && !adPlaying)
         {
+            adPlaying = true;
             // Only one callback is held; a newer request overwrites an earlier pending one.
             FinishedCallBack = finishCallback;
             IronSource.Agent.showRewardedVideo();
@@ -107,9 +109,13 @@ public class AdsManager : MonoBehaviour
     void GiveReward()
     {
 
-        // The callback is never cleared, so later rewards call it again.
+        // The callback is cleared before it runs, so a later reward never calls it again.
         if (FinishedCallBack != null)
-            FinishedCallBack();
+        {
+            System.Action callback = FinishedCallBack;
+            FinishedCallBack = null;
+            callback();
+        }
 
     }
 
