@@ -38,4 +38,15 @@ public class DelayedButtonAfterPress : MonoBehaviour
         // finished routine.
         DelayedNum = null;
     }
+
+    void OnDisable()
+    {
+        // Deactivation stops the routine, so a button still locked is given back here.
+        if(DelayedNum != null)
+        {
+            button.image.color = Color.white;
+            button.enabled = true;
+            DelayedNum = null;
+        }
+    }
 }

@@ -40,12 +40,12 @@ public class GenericConfirmation : MonoBehaviour
 
     public void Negate()
     {
+        // As in Confirm, the dialog is hidden before the callback runs, so a callback that calls
+        // Ask again leaves the new dialog showing.
+        confirmation.SetActive(false);
         if (NegateCall != null)
         {
             NegateCall.Invoke();
         }
-        // Here the hide comes after the callback, so a callback that calls Ask again has its
-        // dialog hidden at once.
-        confirmation.SetActive(false);
     }
 }

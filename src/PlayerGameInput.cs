@@ -68,8 +68,8 @@ public class PlayerGameInput : MonoBehaviour
             }
         }
 
-        // Interactables are checked using the mouse position rather than TouchPosition.
-        CheckInteratableList();
+        // Interactables are checked at the tapped spot too.
+        CheckInteratableList(TouchPosition);
 
 
         // ChichenTaped is reset above and is read here after the interaction calls, so only those
@@ -81,11 +81,11 @@ public class PlayerGameInput : MonoBehaviour
         }
     }
 
-    private void CheckInteratableList()
+    private void CheckInteratableList(Vector3 TouchPosition)
     {
 
         // Every interactable collider on this mask needs a Tapper component.
-        interactableTapList = Physics2D.OverlapCircleAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Radius, interactableMask);
+        interactableTapList = Physics2D.OverlapCircleAll(TouchPosition, Radius, interactableMask);
         for (int l = 0; l < interactableTapList.Length; l++)
         {
             interactableTapList[l].GetComponent<Tapper>().CallOnTap();
