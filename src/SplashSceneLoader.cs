@@ -70,14 +70,14 @@ public class SplashSceneLoader : MonoBehaviour {
             progressBar.fillAmount = op.progress;
             yield return null;
         }
-        if(GameTitleDuration - Time.timeSinceLevelLoad < 1)
+        if(Time.timeSinceLevelLoad - GameTitleDuration < 1)
         {
             yield return new WaitForSeconds(.6f);
         }
         op.allowSceneActivation = true;
         Analytics.CustomEvent("Step_0");
-        // allowSceneActivation was just set to true, so this loop never runs.
-        while (!op.allowSceneActivation)
+        // Waits until the activated scene has finished loading (progress reaches 1).
+        while (op.progress < 1)
         {
             progressBar.fillAmount = op.progress;
             yield return null;
