@@ -17,6 +17,15 @@ public class AndroidPermissionsComponent : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () 
+	{
+		if (runOnPermission) {
+			AndroidPermissionsState.AndroidPermissionGrantedEvent -= HandlePermission;
+		}else{
+			AndroidPermissionsState.AndroidPermissionNotGrantedEvent -= HandlePermission;
+		}
+	}
+
 	/// <summary>
 	/// Runs runEvent only for the configured permission. Awake picks the granted or not-granted
 	/// event once, from runOnPermission.

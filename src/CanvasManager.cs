@@ -40,6 +40,11 @@ public class CanvasManager : MonoBehaviour
         UserStats.eggnergyFilled += EnableFullEggnergy;
     }
 
+    private void OnDestroy()
+    {
+        UserStats.eggnergyFilled -= EnableFullEggnergy;
+    }
+
     /// <summary>
     /// Checks run in order. Unfilled slots show the energy window, purchased slots show the opener,
     /// then the one-time slot tutorial while slot 1 is locked, otherwise the purchaser.

@@ -10,6 +10,11 @@ public class DrawCurrentSide : MonoBehaviour
 		DrawSide();
 	}
 
+  void OnDestroy()
+	{
+		WorldSelector.SideChanged -= DrawSide;
+	}
+
     private void DrawSide()
   {
 				if(label != null){

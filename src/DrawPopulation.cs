@@ -15,6 +15,12 @@ public class DrawPopulation : MonoBehaviour {
         DrawPopulationOnLabel(0);
     }
 
+    void OnDestroy() {
+        WorldManager.levelChanged -= DrawPopulationOnLabel;
+        Garden.ChichenAdded -= DrawPopulationOnLabelGarden;
+        Garden.GardenChanged -= DrawPopulationOnLabelGarden;
+    }
+
     public void DrawPopulationOnLabel(int value) {
         // The event value is cast straight to eWorlds.
         label.text = WorldManager.GetWorldPopulation((eWorlds)value, WorldSelector.currentSide) + "/10";

@@ -7,8 +7,13 @@ public class DrawWorldBadge : MonoBehaviour
     private Image badgeImage;
     private void Start()
     {
-        // Subscribed in Start and never removed, so redraws also run while disabled.
+        // Subscribed in Start and removed in OnDestroy, so redraws also run while disabled.
         WorldSelector.NewWorldSelected += DrawBadge;
+    }
+
+    private void OnDestroy()
+    {
+        WorldSelector.NewWorldSelected -= DrawBadge;
     }
 
      

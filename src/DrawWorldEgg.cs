@@ -7,8 +7,13 @@ public class DrawWorldEgg : MonoBehaviour
 
     private void Start()
     {
-        // The subscription starts in Start and is never removed.
+        // The subscription starts in Start and is removed in OnDestroy.
         WorldSelector.NewWorldSelected += DrawEgg;
+    }
+
+    private void OnDestroy()
+    {
+        WorldSelector.NewWorldSelected -= DrawEgg;
     }
 
     private void OnEnable()

@@ -47,9 +47,13 @@ public class GameCounter : MonoBehaviour
 
     void Awake()
     {
-        // The handler is added without ever being removed, so the event keeps a reference to this
-        // object.
+        // The handler is removed in OnDestroy, so the event lets this object go.
         ChichenLog.NewChichenUnlocked += NewChichenUnlocked;
+    }
+
+    void OnDestroy()
+    {
+        ChichenLog.NewChichenUnlocked -= NewChichenUnlocked;
     }
 
     void CallChichenCount()

@@ -21,6 +21,10 @@ public class NotificationsDebugText : MonoBehaviour {
 		NotificationsState.activeNotificationChangedEvent += HandleNotification;
 	}
 
+	void OnDestroy() {
+		NotificationsState.activeNotificationChangedEvent -= HandleNotification;
+	}
+
 
 
 	/// <summary>

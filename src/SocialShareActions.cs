@@ -29,6 +29,12 @@ public class SocialShareActions : MonoBehaviour
 
 	}
 
+	void OnDestroy()
+	{
+		AndroidPermissionsState.AndroidPermissionGrantedEvent -= ShareMedia;
+		AndroidPermissionsState.AndroidPermissionNotGrantedEvent -= EnablePermissionPopUp;
+	}
+
 	/// <summary>
 	/// Holds the inputs so the share can run later from the permission-granted callback.
 	/// </summary>

@@ -22,12 +22,17 @@ public class UICurrencyGroup : UIGroup
 
     private void Awake()
     {
-        // These static events are never unsubscribed, so a destroyed group would still be
-        // subscribed.
+        // These static events are unsubscribed in OnDestroy, so a destroyed group is not called.
         Inventory.CoinCountChanged += UpdateCoins;
         Inventory.GemCountChanged += UpdateGems;
         // Asks the inventory to raise its events so the labels fill in at start.
         Inventory.UpdateData();
+    }
+
+    private void OnDestroy()
+    {
+        Inventory.CoinCountChanged -= UpdateCoins;
+        Inventory.GemCountChanged -= UpdateGems;
     }
 
     void UpdateCoins(int value)

@@ -118,12 +118,21 @@ public class UIStatsGroup : UIGroup
 
     private void Awake()
     {
-        // These static events are never unsubscribed.
+        // These static events are unsubscribed in OnDestroy.
         UserStats.eggnergyChanged += UpdateEggnergy;
 
         UserStats.WeaponCreated += DrawCreatedWeapon;
         UserStats.WeaponUsed += UpdateWeapon;
         UserStats.WeaponDestroyed += DestroyWeapon;
+    }
+
+    private void OnDestroy()
+    {
+        UserStats.eggnergyChanged -= UpdateEggnergy;
+
+        UserStats.WeaponCreated -= DrawCreatedWeapon;
+        UserStats.WeaponUsed -= UpdateWeapon;
+        UserStats.WeaponDestroyed -= DestroyWeapon;
     }
 
     public override void EnableGroup()
