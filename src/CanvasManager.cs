@@ -103,7 +103,7 @@ public class CanvasManager : MonoBehaviour
     }
     public void EnableSlotPurchaserCallback(int id,Action<int> callback)
     {
-        eggSlotPurchaser.TriggerWCall(PlayerPrefs.GetInt("SLOT_COUNT"), callback);
+        eggSlotPurchaser.TriggerWCall(id, callback);
     }
 
     private void EnableFullEggnergy(int EggnergyCount)

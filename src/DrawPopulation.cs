@@ -11,8 +11,8 @@ public class DrawPopulation : MonoBehaviour {
         WorldManager.levelChanged += DrawPopulationOnLabel;
         Garden.ChichenAdded += DrawPopulationOnLabelGarden;
         Garden.GardenChanged += DrawPopulationOnLabelGarden;
-        // Draws once at start, using world index 0.
-        DrawPopulationOnLabel(0);
+        // Draws once at start, for the current world.
+        DrawPopulationOnLabelGarden();
     }
 
     void OnDestroy() {

@@ -43,6 +43,8 @@ public class SocialShareActions : MonoBehaviour
 		captionHolder = caption;
 		messageHolder = message;
 		textureHolder = texture;
+		// Removed first, so repeated shares keep one subscription and a denial gives one toast.
+		AndroidPermissionsState.AndroidPermissionNotGrantedEvent -= EnablePermissionPopUp;
 		AndroidPermissionsState.AndroidPermissionNotGrantedEvent += EnablePermissionPopUp;
 		bool isPermissionGranted = PermissionsManager.IsPermissionGranted(SocialSharePlatform.SocialPermission);
 		if(!isPermissionGranted) {
