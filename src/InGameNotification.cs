@@ -43,11 +43,11 @@ public class InGameNotification : MonoBehaviour
             if (span.Seconds != lastSecond)
             {
                 lastSecond = span.Seconds;
-                if (span.Hours > 0)
+                int hours = (int)span.TotalHours;
+                if (hours > 0)
                 {
-                    // With hours left the label shows hours:minutes; days are not included, so
-                    // spans of a day or more wrap.
-                    label.text = (span.Hours < 10 ? "0" + span.Hours.ToString() : span.Hours.ToString()) + ":" + (span.Minutes < 10 ? "0" + span.Minutes.ToString() : span.Minutes.ToString()) + "h";
+                    // With hours left the label shows hours:minutes; the hours count whole days too.
+                    label.text = (hours < 10 ? "0" + hours.ToString() : hours.ToString()) + ":" + (span.Minutes < 10 ? "0" + span.Minutes.ToString() : span.Minutes.ToString()) + "h";
                 }
                 else
                 {

@@ -56,9 +56,10 @@ public class ScreenTaker : MonoBehaviour
         Debug.Log(corners[0]);
         Debug.Log(corners[2]);
 
-        // Camera.main is used here, so the camera argument has no effect on the mapping.
-        Vector2 screenMin = Camera.main.WorldToScreenPoint(corners[0]);
-        Vector2 screenMax = Camera.main.WorldToScreenPoint(corners[2]);
+        // The camera argument maps the corners; Camera.main does when none is given.
+        Camera view = camera != null ? camera : Camera.main;
+        Vector2 screenMin = view.WorldToScreenPoint(corners[0]);
+        Vector2 screenMax = view.WorldToScreenPoint(corners[2]);
 
         Debug.Log(screenMin);
         Debug.Log(screenMax);

@@ -25,10 +25,15 @@ public class ScreenTakerExample : MonoBehaviour
         }
     }
 
+    Texture2D lastShot;
+
     void PaintPicture(Texture2D shotTexture)
     {
 
-        // Each capture replaces the material's texture with the newly made one.
+        // Each capture replaces the material's texture with the newly made one and frees the last.
+        if (lastShot != null)
+            Destroy(lastShot);
+        lastShot = shotTexture;
         exampleMaterial.mainTexture = shotTexture;
 
     }
