@@ -40,6 +40,11 @@ public class CanvasManager : MonoBehaviour
         UserStats.eggnergyFilled += EnableFullEggnergy;
     }
 
+    private void OnDestroy()
+    {
+        UserStats.eggnergyFilled -= EnableFullEggnergy;
+    }
+
     /// <summary>
     /// Checks run in order. Unfilled slots show the energy window, purchased slots show the opener,
     /// then the one-time slot tutorial while slot 1 is locked, otherwise the purchaser.
@@ -98,7 +103,7 @@ public class CanvasManager : MonoBehaviour
     }
     public void EnableSlotPurchaserCallback(int id,Action<int> callback)
     {
-        eggSlotPurchaser.TriggerWCall(PlayerPrefs.GetInt("SLOT_COUNT"), callback);
+        eggSlotPurchaser.TriggerWCall(id, callback);
     }
 
     private void EnableFullEggnergy(int EggnergyCount)

@@ -29,6 +29,12 @@ public class SocialShareActions : MonoBehaviour
 
 	}
 
+	void OnDestroy()
+	{
+		AndroidPermissionsState.AndroidPermissionGrantedEvent -= ShareMedia;
+		AndroidPermissionsState.AndroidPermissionNotGrantedEvent -= EnablePermissionPopUp;
+	}
+
 	/// <summary>
 	/// Holds the inputs so the share can run later from the permission-granted callback.
 	/// </summary>
@@ -37,6 +43,8 @@ public class SocialShareActions : MonoBehaviour
 		captionHolder = caption;
 		messageHolder = message;
 		textureHolder = texture;
+		// Removed first, so repeated shares keep one subscription and a denial gives one toast.
+		AndroidPermissionsState.AndroidPermissionNotGrantedEvent -= EnablePermissionPopUp;
 		AndroidPermissionsState.AndroidPermissionNotGrantedEvent += EnablePermissionPopUp;
 		bool isPermissionGranted = PermissionsManager.IsPermissionGranted(SocialSharePlatform.SocialPermission);
 		if(!isPermissionGranted) {
