@@ -61,13 +61,17 @@ public class HyperCrossPromo : MonoBehaviour
 
     /// <summary>
     /// Loops until a game is found that is not cantUse, not this game and not the first pick; with
-    /// too few eligible games this never ends.
+    /// too few eligible games the picks left are null.
     /// </summary>
     private HyperGame[] GetTwoRandomGames(int cantUse, int minItt, int maxItt, HyperGame[] games)
     {
         HyperGame[] randomGames = new HyperGame[2];
         for (int i = 0; i < 2; i++)
         {
+            if (Array.FindIndex(games, minItt, maxItt - minItt, g => g != games[cantUse] && g.name != gameName && g != randomGames[0]) < 0)
+            {
+                break;
+            }
             var rand = cantUse;
             while (rand == cantUse)
             {
@@ -91,6 +95,11 @@ public class HyperCrossPromo : MonoBehaviour
 
     private void SetGame(int bannerItt, HyperGame game)
     {
+        // A pick left empty for want of games leaves its banner as it is.
+        if (game == null)
+        {
+            return;
+        }
         banners[bannerItt].GetComponent<GoToWeb>().SetWebLink(Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
         StartCoroutine(DownloadAndSetImg(banners[bannerItt].GetComponent<Image>(), game.crossPromo));
         gameNames[bannerItt] = game.name;
