@@ -34,13 +34,13 @@ public class HyperCrossPromo : MonoBehaviour
 
     private void HandleGames(HyperGame[] games)
     {
-        if (games == null)
+        if (games == null || games.Length == 0)
         {
             return;
         }
 
         // Random index from 1 to Length-1; with a single game, Range(1,1) returns 1, which is
-        // outside the array.
+        // outside the array, so slot 0 is left as it is.
         int gameIndex = UnityEngine.Random.Range(1, games.Length);
 
         if (games[0].name != gameName)
@@ -48,7 +48,7 @@ public class HyperCrossPromo : MonoBehaviour
             SetGame(0, games[0]);
             gameIndex = 0;
         }
-        else
+        else if (gameIndex < games.Length)
         {
             SetGame(0, games[gameIndex]);
         }
