@@ -2,8 +2,8 @@ using UnityEngine;
 using RensaVia.CrossPromotion;
 
 /// <summary>
-/// Fills each banner slot with the game at the same index; the list must hold at least as many
-/// games as there are items.
+/// Fills each banner slot with the game at the same index; items past the end of the list are
+/// left as they are.
 /// </summary>
 public class HyperCrossList : MonoBehaviour
 {
@@ -28,7 +28,7 @@ public class HyperCrossList : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < items.Length; i++)
+        for (int i = 0; i < items.Length && i < games.Length; i++)
         {
             items[i].game = games[i];
         }
