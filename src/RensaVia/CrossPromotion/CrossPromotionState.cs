@@ -86,12 +86,12 @@ namespace RensaVia.CrossPromotion
         {
             Debug.Log(string.Format("WWW Succes: {0}", response));
 
-            // Raw JSON and timestamp are saved before parsing, so a response without games still
-            // renews the cache for a day.
+            // Raw JSON and timestamp are saved after parsing, so a body that is not JSON throws
+            // before it is cached, and a response without games still renews the cache for a day.
+            HyperGames hg = JsonUtility.FromJson<HyperGames>(response);
+
             PlayerPrefs.SetString(JSON_STRING_KEY, response);
             lastUpdated = DateTime.Now;
-
-            HyperGames hg = JsonUtility.FromJson<HyperGames>(response);
 
             // Listeners are not notified when the response has no games array.
             if (hg.games == null)
