@@ -97,9 +97,9 @@ public class HyperCrossInterstatial : MonoBehaviour
                 }
             }
 
-            // With no actively promoted game this starts at index 0 and is replaced only when a
-            // visible game exists.
-            int gameIndex = activeCrossPromotionIndex.Count > 0 ? activeCrossPromotionIndex[0] : 0;
+            // With no actively promoted game this starts at -1 (no game) and is replaced only when
+            // a visible game exists.
+            int gameIndex = activeCrossPromotionIndex.Count > 0 ? activeCrossPromotionIndex[0] : -1;
 
             if (activeCrossPromotionIndex.Count > 0)
             {
@@ -158,7 +158,10 @@ public class HyperCrossInterstatial : MonoBehaviour
 
             // Assigning through the property runs Refresh, which starts the image download and
             // sets the store link.
-            game = allGames[gameIndex];
+            if (gameIndex >= 0)
+            {
+                game = allGames[gameIndex];
+            }
         }
 
         // Any later scene load sets cancelLoad, so the interstitial is not shown over the game

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -24,6 +25,24 @@ namespace Tests
         static string[] Open(Session game)
         {
             return Regex.Match(game.Do("show"), "^open: (.*)$", RegexOptions.Multiline).Groups[1].Value.Split(", ");
+        }
+
+        /// <summary>A saved game whose tutorial is over and whose game list, fetched today, holds these games.</summary>
+        static string ListCached(params string[] games)
+        {
+            string save = TutorialDone();
+            var json = JsonNode.Parse(File.ReadAllText(save));
+            json["HYPER_CROSS_PROMOTION_JSON_STRING"] = new JsonObject { ["t"] = "string", ["v"] = "{\"games\":[" + string.Join(",", games) + "]}" };
+            File.WriteAllText(save, json.ToJsonString());
+            return save;
+        }
+
+        /// <summary>A game of the list with its pictures on the promo service.</summary>
+        static string ListedGame(string name, int crossPromotion, string link)
+        {
+            return "{\"cross_promotion\":" + crossPromotion + ",\"name\":\"" + name + "\",\"storeIcon\":\"https://promo-service.example/img/icon.png\","
+                + "\"crossPromo\":\"https://promo-service.example/img/promo.png\",\"intersitial\":\"https://promo-service.example/img/inter.png\","
+                + "\"androidLink\":\"https://store.example/" + link + "\"}";
         }
 
         [Fact]
@@ -72,6 +91,13 @@ namespace Tests
                 Assert.Contains("Interstitial", Open(game));
                 game.Do("click InterstitialOpen");
                 Assert.Contains("opened: https://store.example/app1", game.Do("show"));
+            }
+            // Every listed game is hidden: no interstitial.
+            save = ListCached(ListedGame("Pebble Hop", 0, "app1"), ListedGame("Cloud Baker", 0, "app2"));
+            using (var game = new Session(save))
+            {
+                game.Do("wait 8");
+                Assert.DoesNotContain("Interstitial", Open(game));
             }
         }
 
