@@ -111,6 +111,8 @@ public class HyperCrossInterstatial : MonoBehaviour
                         gameIndex = activeCrossPromotionIndex[0];
                         while (gameIndex == activeCrossPromotionIndex[0])
                         {
+                            // This game is the only active one: a random visible game is tried instead.
+                            gameIndex = onlyVisibleIndex[UnityEngine.Random.Range(0, onlyVisibleIndex.Count)];
                             failInteration++;
                             if (failInteration > 10)
                             {

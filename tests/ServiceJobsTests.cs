@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -25,6 +26,12 @@ namespace Tests
         static string[] Open(Session game)
         {
             return Regex.Match(game.Do("show"), "^open: (.*)$", RegexOptions.Multiline).Groups[1].Value.Split(", ");
+        }
+
+        /// <summary>The links opened since the last look.</summary>
+        static IEnumerable<string> Opened(Session game)
+        {
+            return Regex.Matches(game.Do("show"), @"^opened: (\S+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value);
         }
 
         /// <summary>A saved game whose tutorial is over and whose game list, fetched today, holds these games.</summary>
@@ -91,6 +98,23 @@ namespace Tests
                 Assert.Contains("Interstitial", Open(game));
                 game.Do("click InterstitialOpen");
                 Assert.Contains("opened: https://store.example/app1", game.Do("show"));
+            }
+            // The list names this game as the one promoted now and two others beside it: the
+            // interstitial and the banners show those two.
+            save = ListCached(ListedGame("Our Garden", 2, "garden"), ListedGame("Pebble Hop", 1, "app1"), ListedGame("Cloud Baker", 1, "app2"));
+            using (var game = new Session(save))
+            {
+                game.Do("wait 8");
+                Assert.Contains("Interstitial", Open(game));
+                game.Do("click InterstitialOpen");
+                string[] others = { "https://store.example/app1", "https://store.example/app2" };
+                Assert.Contains(Opened(game).Single(), others);
+                game.Script("click InterstitialClose\nclick MenuButton");
+                var click = new Thread(() => game.Do("click MoreGamesButton"));
+                click.Start();
+                Assert.True(click.Join(TimeSpan.FromSeconds(20)), "the banners froze the game");
+                game.Script("wait 1\nclick Banner0\nclick Banner1");
+                Assert.Equal(others, Opened(game).OrderBy(link => link));
             }
             // Every listed game is hidden: no interstitial.
             save = ListCached(ListedGame("Pebble Hop", 0, "app1"), ListedGame("Cloud Baker", 0, "app2"));
