@@ -10,12 +10,17 @@ public class HyperNetActions : MonoBehaviour
 
     private void Awake()
     {
+        // Only the instance grants rewards, so a second one never pays a code twice.
         if(instance == null)
         {
             instance = this;
+            NetState.SuccesfullPromoEvent += HandleReward;
         }
+    }
 
-        NetState.SuccesfullPromoEvent += HandleReward;
+    private void OnDestroy()
+    {
+        NetState.SuccesfullPromoEvent -= HandleReward;
     }
 
     /// <summary>
