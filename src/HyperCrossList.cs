@@ -11,9 +11,14 @@ public class HyperCrossList : MonoBehaviour
 
     public void Awake()
     {
-        // Subscribes in Awake and never unsubscribes, so a destroyed instance stays referenced by
-        // the static event.
+        // Subscribes in Awake and unsubscribes in OnDestroy, so a destroyed instance is not left
+        // referenced by the static event.
         CrossPromotionState.SuccessGamesEvent += HandleGames;
+    }
+
+    void OnDestroy()
+    {
+        CrossPromotionState.SuccessGamesEvent -= HandleGames;
     }
 
     void OnEnable()

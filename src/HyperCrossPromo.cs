@@ -23,6 +23,11 @@ public class HyperCrossPromo : MonoBehaviour
         CrossPromotionState.SuccessGamesEvent += HandleGames;
     }
 
+    void OnDestroy()
+    {
+        CrossPromotionState.SuccessGamesEvent -= HandleGames;
+    }
+
     void OnEnable()
     {
         if (gameName == string.Empty)

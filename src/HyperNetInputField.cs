@@ -29,6 +29,11 @@ public class HyperNetInputField : MonoBehaviour
         NetState.SuccesfullPromoEvent += HandleReward;
     }
 
+    private void OnDestroy()
+    {
+        NetState.SuccesfullPromoEvent -= HandleReward;
+    }
+
     public void HandleReward(Reward reward)
     {
         inputField.text = reward.reply;
