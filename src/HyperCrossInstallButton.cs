@@ -67,6 +67,6 @@ public class HyperCrossInstallButton : MonoBehaviour {
     /// </summary>
     public void InstallGame()
 	{
-		Application.OpenURL(game.androidLink);
+		Application.OpenURL(Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
 	}
 }
