@@ -147,17 +147,22 @@ namespace RensaVia.CrossPromotion
 
         public Color ColorFG()
         {
-            // Black is only the initial value; if parsing fails, TryParseHtmlString still
-            // overwrites c, so the result may not be black.
+            // If parsing fails, TryParseHtmlString still overwrites c, so black is set again.
             Color c = Color.black;
-            ColorUtility.TryParseHtmlString(colorFG, out c);
+            if (!ColorUtility.TryParseHtmlString(colorFG, out c))
+            {
+                c = Color.black;
+            }
             return c;
         }
 
         public Color ColorBG()
         {
             Color c = Color.black;
-            ColorUtility.TryParseHtmlString(colorBG, out c);
+            if (!ColorUtility.TryParseHtmlString(colorBG, out c))
+            {
+                c = Color.black;
+            }
             return c;
         }
     }
