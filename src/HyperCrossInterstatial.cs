@@ -223,9 +223,6 @@ public class HyperCrossInterstatial : MonoBehaviour
         {
             SetPicture(game.intersitial, true);
             webPageBtn.SetWebLink(Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
-            // The link is stored beside the image cache so an offline session opens the store page
-            // of the cached picture.
-            PlayerPrefs.SetString("WebLink", (Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink));  
         }else
         {
             webPageBtn.SetWebLink(PlayerPrefs.GetString("WebLink"));  
@@ -267,6 +264,8 @@ public class HyperCrossInterstatial : MonoBehaviour
                 image.sprite = sprite;
                 usingMemory = true;
                 hasBeenLoaded = true;
+                // The cached picture opens the store page stored with it.
+                webPageBtn.SetWebLink(PlayerPrefs.GetString("WebLink"));
             }
         }
         else
@@ -279,6 +278,9 @@ public class HyperCrossInterstatial : MonoBehaviour
             // Each successful download overwrites the single cached image, so only the latest game
             // is kept.
             PlayerPrefs.SetString("ImgIntersitial", Convert.ToBase64String(texture.EncodeToPNG()));
+            // The link is stored beside the image cache so an offline session opens the store page
+            // of the cached picture.
+            PlayerPrefs.SetString("WebLink", (Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink));
         }
     }
 
