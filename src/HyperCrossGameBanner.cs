@@ -89,6 +89,11 @@ public class HyperCrossGameBanner : MonoBehaviour
 		Texture2D texture = new Texture2D(1,1);
 		WWW www = new WWW(url);
 		yield return www;
+		// A failed download keeps the picture shown before.
+		if (www.error != null)
+		{
+			yield break;
+		}
 		www.LoadImageIntoTexture(texture);
 		
 		// The sprite rect covers the whole texture with a centered pivot, e.g. a 512x256 download

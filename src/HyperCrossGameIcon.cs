@@ -60,6 +60,10 @@ public class HyperCrossGameIcon : MonoBehaviour {
 		Texture2D texture = new Texture2D(1,1);
 		WWW www = new WWW(url);
 		yield return www;
+		// A failed download keeps the icon shown before.
+		if (www.error != null) {
+			yield break;
+		}
 		www.LoadImageIntoTexture(texture);
 		
 		Sprite sprite = Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f));

@@ -111,7 +111,7 @@ public class HyperCrossPromo : MonoBehaviour
     }
 
     /// <summary>
-    /// No error check: a failed download still builds a sprite from whatever texture results.
+    /// A failed download leaves the banner as it is.
     /// </summary>
     IEnumerator DownloadAndSetImg(Image image, string url)
     {
@@ -119,6 +119,10 @@ public class HyperCrossPromo : MonoBehaviour
         var texture = new Texture2D(1, 1);
         WWW www = new WWW(url);
         yield return www;
+        if (www.error != null)
+        {
+            yield break;
+        }
         www.LoadImageIntoTexture(texture);
         var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;
