@@ -97,9 +97,9 @@ public class HyperCrossInterstatial : MonoBehaviour
                 }
             }
 
-            // With no actively promoted game this starts at index 0 and is replaced only when a
-            // visible game exists.
-            int gameIndex = activeCrossPromotionIndex.Count > 0 ? activeCrossPromotionIndex[0] : 0;
+            // With no actively promoted game this starts at -1 (no game) and is replaced only when
+            // a visible game exists.
+            int gameIndex = activeCrossPromotionIndex.Count > 0 ? activeCrossPromotionIndex[0] : -1;
 
             if (activeCrossPromotionIndex.Count > 0)
             {
@@ -111,6 +111,8 @@ public class HyperCrossInterstatial : MonoBehaviour
                         gameIndex = activeCrossPromotionIndex[0];
                         while (gameIndex == activeCrossPromotionIndex[0])
                         {
+                            // This game is the only active one: a random visible game is tried instead.
+                            gameIndex = onlyVisibleIndex[UnityEngine.Random.Range(0, onlyVisibleIndex.Count)];
                             failInteration++;
                             if (failInteration > 10)
                             {
@@ -158,7 +160,10 @@ public class HyperCrossInterstatial : MonoBehaviour
 
             // Assigning through the property runs Refresh, which starts the image download and
             // sets the store link.
-            game = allGames[gameIndex];
+            if (gameIndex >= 0)
+            {
+                game = allGames[gameIndex];
+            }
         }
 
         // Any later scene load sets cancelLoad, so the interstitial is not shown over the game
@@ -218,9 +223,6 @@ public class HyperCrossInterstatial : MonoBehaviour
         {
             SetPicture(game.intersitial, true);
             webPageBtn.SetWebLink(Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
-            // The link is stored beside the image cache so an offline session opens the store page
-            // of the cached picture.
-            PlayerPrefs.SetString("WebLink", (Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink));  
         }else
         {
             webPageBtn.SetWebLink(PlayerPrefs.GetString("WebLink"));  
@@ -262,6 +264,8 @@ public class HyperCrossInterstatial : MonoBehaviour
                 image.sprite = sprite;
                 usingMemory = true;
                 hasBeenLoaded = true;
+                // The cached picture opens the store page stored with it.
+                webPageBtn.SetWebLink(PlayerPrefs.GetString("WebLink"));
             }
         }
         else
@@ -274,6 +278,9 @@ public class HyperCrossInterstatial : MonoBehaviour
             // Each successful download overwrites the single cached image, so only the latest game
             // is kept.
             PlayerPrefs.SetString("ImgIntersitial", Convert.ToBase64String(texture.EncodeToPNG()));
+            // The link is stored beside the image cache so an offline session opens the store page
+            // of the cached picture.
+            PlayerPrefs.SetString("WebLink", (Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink));
         }
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using RensaVia.CrossPromotion;
 
 /// <summary>
-/// Fills each banner slot with the game at the same index; the list must hold at least as many
-/// games as there are items.
+/// Fills each banner slot with the game at the same index; items past the end of the list are
+/// left as they are.
 /// </summary>
 public class HyperCrossList : MonoBehaviour
 {
@@ -11,9 +11,14 @@ public class HyperCrossList : MonoBehaviour
 
     public void Awake()
     {
-        // Subscribes in Awake and never unsubscribes, so a destroyed instance stays referenced by
-        // the static event.
+        // Subscribes in Awake and unsubscribes in OnDestroy, so a destroyed instance is not left
+        // referenced by the static event.
         CrossPromotionState.SuccessGamesEvent += HandleGames;
+    }
+
+    void OnDestroy()
+    {
+        CrossPromotionState.SuccessGamesEvent -= HandleGames;
     }
 
     void OnEnable()
@@ -28,7 +33,7 @@ public class HyperCrossList : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < items.Length; i++)
+        for (int i = 0; i < items.Length && i < games.Length; i++)
         {
             items[i].game = games[i];
         }

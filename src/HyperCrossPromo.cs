@@ -23,6 +23,11 @@ public class HyperCrossPromo : MonoBehaviour
         CrossPromotionState.SuccessGamesEvent += HandleGames;
     }
 
+    void OnDestroy()
+    {
+        CrossPromotionState.SuccessGamesEvent -= HandleGames;
+    }
+
     void OnEnable()
     {
         if (gameName == string.Empty)
@@ -34,13 +39,13 @@ public class HyperCrossPromo : MonoBehaviour
 
     private void HandleGames(HyperGame[] games)
     {
-        if (games == null)
+        if (games == null || games.Length == 0)
         {
             return;
         }
 
         // Random index from 1 to Length-1; with a single game, Range(1,1) returns 1, which is
-        // outside the array.
+        // outside the array, so slot 0 is left as it is.
         int gameIndex = UnityEngine.Random.Range(1, games.Length);
 
         if (games[0].name != gameName)
@@ -48,7 +53,7 @@ public class HyperCrossPromo : MonoBehaviour
             SetGame(0, games[0]);
             gameIndex = 0;
         }
-        else
+        else if (gameIndex < games.Length)
         {
             SetGame(0, games[gameIndex]);
         }
@@ -61,13 +66,17 @@ public class HyperCrossPromo : MonoBehaviour
 
     /// <summary>
     /// Loops until a game is found that is not cantUse, not this game and not the first pick; with
-    /// too few eligible games this never ends.
+    /// too few eligible games the picks left are null.
     /// </summary>
     private HyperGame[] GetTwoRandomGames(int cantUse, int minItt, int maxItt, HyperGame[] games)
     {
         HyperGame[] randomGames = new HyperGame[2];
         for (int i = 0; i < 2; i++)
         {
+            if (Array.FindIndex(games, minItt, maxItt - minItt, g => g != games[cantUse] && g.name != gameName && g != randomGames[0]) < 0)
+            {
+                break;
+            }
             var rand = cantUse;
             while (rand == cantUse)
             {
@@ -91,13 +100,18 @@ public class HyperCrossPromo : MonoBehaviour
 
     private void SetGame(int bannerItt, HyperGame game)
     {
+        // A pick left empty for want of games leaves its banner as it is.
+        if (game == null)
+        {
+            return;
+        }
         banners[bannerItt].GetComponent<GoToWeb>().SetWebLink(Application.platform == RuntimePlatform.Android ? game.androidLink : game.iOSLink);
         StartCoroutine(DownloadAndSetImg(banners[bannerItt].GetComponent<Image>(), game.crossPromo));
         gameNames[bannerItt] = game.name;
     }
 
     /// <summary>
-    /// No error check: a failed download still builds a sprite from whatever texture results.
+    /// A failed download leaves the banner as it is.
     /// </summary>
     IEnumerator DownloadAndSetImg(Image image, string url)
     {
@@ -105,6 +119,10 @@ public class HyperCrossPromo : MonoBehaviour
         var texture = new Texture2D(1, 1);
         WWW www = new WWW(url);
         yield return www;
+        if (www.error != null)
+        {
+            yield break;
+        }
         www.LoadImageIntoTexture(texture);
         var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         image.sprite = sprite;

@@ -86,12 +86,12 @@ namespace RensaVia.CrossPromotion
         {
             Debug.Log(string.Format("WWW Succes: {0}", response));
 
-            // Raw JSON and timestamp are saved before parsing, so a response without games still
-            // renews the cache for a day.
+            // Raw JSON and timestamp are saved after parsing, so a body that is not JSON throws
+            // before it is cached, and a response without games still renews the cache for a day.
+            HyperGames hg = JsonUtility.FromJson<HyperGames>(response);
+
             PlayerPrefs.SetString(JSON_STRING_KEY, response);
             lastUpdated = DateTime.Now;
-
-            HyperGames hg = JsonUtility.FromJson<HyperGames>(response);
 
             // Listeners are not notified when the response has no games array.
             if (hg.games == null)
@@ -147,17 +147,22 @@ namespace RensaVia.CrossPromotion
 
         public Color ColorFG()
         {
-            // Black is only the initial value; if parsing fails, TryParseHtmlString still
-            // overwrites c, so the result may not be black.
+            // If parsing fails, TryParseHtmlString still overwrites c, so black is set again.
             Color c = Color.black;
-            ColorUtility.TryParseHtmlString(colorFG, out c);
+            if (!ColorUtility.TryParseHtmlString(colorFG, out c))
+            {
+                c = Color.black;
+            }
             return c;
         }
 
         public Color ColorBG()
         {
             Color c = Color.black;
-            ColorUtility.TryParseHtmlString(colorBG, out c);
+            if (!ColorUtility.TryParseHtmlString(colorBG, out c))
+            {
+                c = Color.black;
+            }
             return c;
         }
     }
