@@ -204,7 +204,7 @@ namespace Host
             back.hideOnBack = hide;
         }
 
-        // ---- World pickups (job 15) ----
+        // ---- World pickups ----
 
         /// <summary>Objects tapped in the world through their Tapper: a 5-minute egg, the flying
         /// chest and a gem.</summary>
@@ -288,7 +288,7 @@ namespace Host
             return new Counters { coins = coins.transform, gems = gems.transform };
         }
 
-        // ---- Egg slots and the hatcher (jobs 4, 5) ----
+        // ---- Egg slots and the hatcher ----
 
         static Hatcher BuildHatcher(Transform ui)
         {
@@ -350,7 +350,7 @@ namespace Host
             return manager;
         }
 
-        // ---- Eggnergy windows (job 3) ----
+        // ---- Eggnergy windows ----
 
         static UIEggnergyFilled BuildEggnergyFull(Transform ui)
         {
@@ -416,7 +416,7 @@ namespace Host
             return purchaser;
         }
 
-        // ---- The reveal of a new chichen (job 4) ----
+        // ---- The reveal of a new chichen ----
 
         static AnimatorController revealController;
 
@@ -468,7 +468,7 @@ namespace Host
             return group;
         }
 
-        // ---- Tutorial and hints (job 1) ----
+        // ---- Tutorial and hints ----
 
         class Tutorial { public GameObject egg, tapIt, halfDiscount, logFull, newWorld; }
 
@@ -497,7 +497,7 @@ namespace Host
             return go;
         }
 
-        // ---- Debug tools (job 23) ----
+        // ---- Debug tools ----
 
         static void BuildDebugTools(Transform ui)
         {

@@ -144,7 +144,7 @@ namespace Host
             return curtain;
         }
 
-        // ---- Job 7: a locked world ----
+        // ---- a locked world ----
 
         static NewGardenPurchaser BuildWorldPurchaser(Transform ui)
         {
@@ -179,7 +179,7 @@ namespace Host
             return c;
         }
 
-        // ---- Job 9: the log ----
+        // ---- the log ----
 
         static UIChichenLog BuildLog(Transform ui)
         {
@@ -223,7 +223,7 @@ namespace Host
             return log;
         }
 
-        // ---- Job 10: party, character sheet ----
+        // ---- party, character sheet ----
 
         static PalsSlot PalSlot(string name, Transform parent, int index, PartySelector selector)
         {
@@ -302,7 +302,7 @@ namespace Host
             return viewer;
         }
 
-        // ---- Job 6: full garden ----
+        // ---- full garden ----
 
         static PalsWindow ChangerPals(string name, Transform parent, string slotPrefix, UIChichenChanger changer)
         {
@@ -364,7 +364,7 @@ namespace Host
             return p;
         }
 
-        // ---- Job 7: the map ----
+        // ---- the map ----
 
         static GameObject BuildMap(Transform ui)
         {
@@ -391,7 +391,7 @@ namespace Host
             return go;
         }
 
-        // ---- Job 14: shop, bank ----
+        // ---- shop, bank ----
 
         static UIShopGroup BuildShop(Transform ui)
         {
@@ -430,7 +430,7 @@ namespace Host
             return bank;
         }
 
-        // ---- Job 21: rate us ----
+        // ---- rate us ----
 
         static RateWindow BuildRate(Transform ui)
         {
@@ -444,7 +444,7 @@ namespace Host
             return rate;
         }
 
-        // ---- Job 16: cross-promotion ----
+        // ---- cross-promotion ----
 
         static GameObject BuildCrossPromo(Transform ui)
         {
@@ -507,7 +507,7 @@ namespace Host
         /// <summary>How the promo service lists this game, so it never promotes itself.</summary>
         const string OwnGameName = "Our Garden";
 
-        // ---- settings: promo code (17), notifications (18), rate (21) ----
+        // ---- settings: promo code, notifications, rate ----
 
         static GameObject BuildSettings(Transform ui, RateWindow rate)
         {
@@ -528,7 +528,7 @@ namespace Host
             return go;
         }
 
-        // ---- Job 13: the golden chichen ----
+        // ---- the golden chichen ----
 
         static KiipReward BuildGoldenChichen(Transform ui)
         {
@@ -544,7 +544,7 @@ namespace Host
             return kiip;
         }
 
-        // ---- Job 12: the daily reward ----
+        // ---- the daily reward ----
 
         static DailyRewardUI BuildDailyReward(Transform ui)
         {
@@ -571,7 +571,7 @@ namespace Host
             return daily;
         }
 
-        // ---- Job 14: the deal ----
+        // ---- the deal ----
 
         static PromotionGroupUI BuildDeal(Transform ui, GameObject services)
         {
@@ -591,7 +591,7 @@ namespace Host
             return deal;
         }
 
-        // ---- Jobs 12-14: the notices ----
+        // ---- the notices ----
 
         static InGameNotification Notice<T>(string name, Transform parent, string title) where T : InGameNotification
         {
@@ -628,7 +628,7 @@ namespace Host
             return pop;
         }
 
-        // ---- Jobs 7, 8, 22 and the windows' buttons: the menu ----
+        // ---- the menu: worlds, sides, rooms and the windows' buttons ----
 
         static void BuildMenu(Transform ui, GameObject map, UIBank bank, GameObject settings, GameObject crossBanners)
         {
@@ -712,7 +712,7 @@ namespace Host
         static GameObject worldArrows, shopButtonObject, menuIconGroup;
         static AlertEnabler[] menuAlerts;
 
-        // ---- Job 11: feeding ----
+        // ---- feeding ----
 
         static FeedGroupUI BuildFeed(Transform ui)
         {
@@ -764,7 +764,7 @@ namespace Host
             return feed;
         }
 
-        // ---- Job 19: sharing ----
+        // ---- sharing ----
 
         static void BuildSharing(Transform ui)
         {

@@ -1,4 +1,4 @@
-// One short test a job of the garden (shared/JOBS.md 1-6, 15, 22, 23), played through the start.
+// One short test a job of the garden, the pickups, the rooms and the debug tools, played through the start.
 using System.Text.RegularExpressions;
 using Xunit;
 

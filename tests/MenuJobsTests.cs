@@ -1,4 +1,4 @@
-// One short test a job of the menus (shared/JOBS.md 6-13), played through the start.
+// One short test a job of the menus, played through the start.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

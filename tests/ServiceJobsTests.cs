@@ -1,4 +1,4 @@
-// One short test a job of the services and tools (shared/JOBS.md 14, 16-23), played through the start.
+// One short test a job of the services and tools, played through the start.
 using System;
 using System.Collections.Generic;
 using System.IO;
