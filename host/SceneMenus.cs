@@ -621,10 +621,10 @@ namespace Host
             pop.dailyReward = daily;
             pop.GoldenChichenReward = kiip;
 
-            n[1].GetComponent<Button>().onClick.AddPersistentListener(n[1], "Tap");
+            n[(int)eGamePopNotifications.deal].GetComponent<Button>().onClick.AddPersistentListener(n[(int)eGamePopNotifications.deal], "Tap");
             // The golden chichen comes out of its notice, which hides until the next one is due.
-            n[2].GetComponent<Button>().Also(kiip, "EnableReward", 1).Also(n[2].gameObject, "SetActive", false);
-            n[3].GetComponent<Button>().Also(daily.PrizesWindow, "SetActive", true).Also(daily.gameObject, "SetActive", true);
+            n[(int)eGamePopNotifications.goldenChicken].GetComponent<Button>().Also(kiip, "EnableReward", 1).Also(n[(int)eGamePopNotifications.goldenChicken].gameObject, "SetActive", false);
+            n[(int)eGamePopNotifications.DailyReward].GetComponent<Button>().Also(daily.PrizesWindow, "SetActive", true).Also(daily.gameObject, "SetActive", true);
             return pop;
         }
 

@@ -49,8 +49,8 @@ public class ChichenController : MonoBehaviour
 
     private void OnEnable()
     {
-        // Re-picks an action on re-enable only once a handler is registered in slot 0.
-        if (actionCalls[0] != null)
+        // Re-picks an action on re-enable only once the Walk handler is registered.
+        if (actionCalls[(int)eChichenAction.Walk] != null)
         {
             SelectRandomAction();
         }
@@ -67,11 +67,11 @@ public class ChichenController : MonoBehaviour
         stats.hp = GetOriginalHP();
         gameObject.SetActive(true);
 
-        // Runs the interrupt in slot 3 with the current action before the animator is reset and a
+        // Runs the Run interrupt with the current action before the animator is reset and a
         // new action is picked.
-        if (actionInterrupt[3] != null)
+        if (actionInterrupt[(int)eChichenAction.Run] != null)
         {
-            actionInterrupt[3].Invoke(currentAction);
+            actionInterrupt[(int)eChichenAction.Run].Invoke(currentAction);
         }
         mAnimator.SetBool("Pop", false);
         CallReset(currentAction);

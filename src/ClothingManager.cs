@@ -21,7 +21,7 @@ public class ClothingManager : MonoBehaviour
     {
         instance = this;
 
-        hats = new Sprite[11];
+        hats = new Sprite[hatCount];
     }
 
     public Sprite GetHat(int index)

@@ -23,10 +23,10 @@ public class DrawPopulation : MonoBehaviour {
 
     public void DrawPopulationOnLabel(int value) {
         // The event value is cast straight to eWorlds.
-        label.text = WorldManager.GetWorldPopulation((eWorlds)value, WorldSelector.currentSide) + "/10";
+        label.text = WorldManager.GetWorldPopulation((eWorlds)value, WorldSelector.currentSide) + "/" + WorldManager.WorldsPopulationLimit;
     }
 
     public void DrawPopulationOnLabelGarden() {
-        label.text = WorldManager.GetWorldPopulation(WorldManager.currentWorld, WorldSelector.currentSide) + "/10";
+        label.text = WorldManager.GetWorldPopulation(WorldManager.currentWorld, WorldSelector.currentSide) + "/" + WorldManager.WorldsPopulationLimit;
     }
 }

@@ -57,11 +57,11 @@ public class GamePopUps : MonoBehaviour {
             }
             else
             {
-                // Once the stored time has passed, the notification at index 2 is shown again on
+                // Once the stored time has passed, the golden chichen notification is shown again on
                 // every step. The date is not moved forward here.
                 if (DateEvents.GetDate(NextGoldenChichenKey) < UnbiasedTime.Instance.Now())
                 {
-                    notifications[2].gameObject.SetActive(true);
+                    notifications[(int)eGamePopNotifications.goldenChicken].gameObject.SetActive(true);
                 }
             }
         }
@@ -79,21 +79,21 @@ public class GamePopUps : MonoBehaviour {
                 DateEvents.UpdateDatePair("DEAL_NOTIFICATION", UnbiasedTime.Instance.Now().AddDays(1));
                 DateEvents.UpdateDatePair(NextDealKey, UnbiasedTime.Instance.Now().AddDays(6));
                 // Clearing the cached date makes the block below reload the new end time.
-                notifications[1].Date = DateTime.MinValue;
+                notifications[(int)eGamePopNotifications.deal].Date = DateTime.MinValue;
             }
             // MinValue marks the end time as not yet read from storage.
-            if(notifications[1].Date == DateTime.MinValue)
+            if(notifications[(int)eGamePopNotifications.deal].Date == DateTime.MinValue)
             {
-                 notifications[1].Date = DateEvents.GetDate("DEAL_NOTIFICATION");
+                 notifications[(int)eGamePopNotifications.deal].Date = DateEvents.GetDate("DEAL_NOTIFICATION");
             }
             
-            if (UnbiasedTime.Instance.Now() < notifications[1].Date)
+            if (UnbiasedTime.Instance.Now() < notifications[(int)eGamePopNotifications.deal].Date)
             {
-                if (notifications[1].gameObject.activeInHierarchy == false)
+                if (notifications[(int)eGamePopNotifications.deal].gameObject.activeInHierarchy == false)
                 {
-                    notifications[1].gameObject.SetActive(true);
+                    notifications[(int)eGamePopNotifications.deal].gameObject.SetActive(true);
                 }
-                notifications[1].SetDateTimer();
+                notifications[(int)eGamePopNotifications.deal].SetDateTimer();
                     
             }
             else
@@ -105,7 +105,7 @@ public class GamePopUps : MonoBehaviour {
                     PlayerPrefs.SetInt("Starter_Pack", 1);
                     PlayerPrefs.DeleteKey("START_DATE_SET");
                 }
-                notifications[1].gameObject.SetActive(false);
+                notifications[(int)eGamePopNotifications.deal].gameObject.SetActive(false);
             }
         }
     }

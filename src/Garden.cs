@@ -236,7 +236,7 @@ public class Garden : MonoBehaviour
 	/// in that case.
 	/// </summary>
 	public void SpawnNewChichen(Vector3 forcedPosition, int nameID, int[] Descriptions, float Scale, eWorldSide side) {
-		if (spawnedChichens.Count < 10) {
+		if (spawnedChichens.Count < WorldManager.WorldsPopulationLimit) {
 			ChichenController toSpawn = ChichenPool.GetChichenObject();
 			toSpawn.targetNode = GetRandomTransform(targets);
 			toSpawn.InjectSpriterData(WorldManager.currentWorldData.getRandomChichenData(), spawnedChichens.Count);
@@ -264,7 +264,7 @@ public class Garden : MonoBehaviour
 	/// Uses the world's first creature type at scale 1, instead of a random type and weight.
 	/// </summary>
 	public void SpawnFirstChichen(Vector3 forcedPosition, int nameID, int[] Descriptions, eWorldSide side) {
-		if (spawnedChichens.Count < 10) {
+		if (spawnedChichens.Count < WorldManager.WorldsPopulationLimit) {
 			ChichenController toSpawn = ChichenPool.GetChichenObject();
 			toSpawn.targetNode = GetRandomTransform(targets);
 			toSpawn.InjectSpriterData(WorldManager.currentWorldData.chichensOnLevel[0], spawnedChichens.Count);
@@ -373,7 +373,7 @@ public class Garden : MonoBehaviour
 		}
 		else
 		{
-			if(GetTargetWorldPopulation(world, eWorldSide.A)>=10)
+			if(GetTargetWorldPopulation(world, eWorldSide.A)>=WorldManager.WorldsPopulationLimit)
 			{
 
 				scaleToChange = Scale;
@@ -469,7 +469,7 @@ public class Garden : MonoBehaviour
 	/// </summary>
 	private void TryEnableSpawnWorldEndTutorials(eWorlds world, int UniqueID)
 	{
-		if(WorldManager.GetWorldPopulation(world, eWorldSide.A)>=10)
+		if(WorldManager.GetWorldPopulation(world, eWorldSide.A)>=WorldManager.WorldsPopulationLimit)
 		{
 			TutorialManager.instance.EnableHalfDiscountTutorial(world);
 		}

@@ -82,9 +82,8 @@ public class UIChichenChanger : MonoBehaviour
         EnableDualPartyViewer();
 
 
-        // 10 is the per-side population cap; below it the side can take the new creature without a
-        // swap.
-        if(WorldManager.GetWorldPopulation(World,eWorldSide.A) < 10)
+        // Below the per-side population cap the side can take the new creature without a swap.
+        if(WorldManager.GetWorldPopulation(World,eWorldSide.A) < WorldManager.WorldsPopulationLimit)
         {
             AddAButton.SetActive(true);
         }
@@ -94,7 +93,7 @@ public class UIChichenChanger : MonoBehaviour
 
         }
 
-        if (WorldManager.GetWorldPopulation(World, eWorldSide.B) < 10)
+        if (WorldManager.GetWorldPopulation(World, eWorldSide.B) < WorldManager.WorldsPopulationLimit)
         {
             AddBButton.SetActive(true);
         }

@@ -124,7 +124,7 @@ public class UIMenuToggler : MonoBehaviour
     {
         if (!WorldSelector.instance.IsSideUnlocked(WorldManager.currentWorld, eWorldSide.B))
         {
-            if (Garden.instance.GetTargetWorldPopulation(WorldManager.currentWorld, eWorldSide.A) >= 10)
+            if (Garden.instance.GetTargetWorldPopulation(WorldManager.currentWorld, eWorldSide.A) >= WorldManager.WorldsPopulationLimit)
             {
                 // The alert appears until the per-area PlayerPrefs key is set.
                 if (!PlayerPrefs.HasKey("SideB_Alert_" + WorldSelector.currentWorld))
