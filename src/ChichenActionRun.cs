@@ -15,7 +15,7 @@ public class ChichenActionRun : ChichenAction
 		Controller.actionCalls [(int)eChichenAction.Run] += Call;
         Controller.actionInterrupt[(int)eChichenAction.Run] += Interrupt;
 
-        AddEggnergyCall = new System.Action(CallEggnergy);
+        AddEggnergyCall = CallEggnergy;
     }
 
     public void CallEggnergy()

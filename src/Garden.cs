@@ -180,7 +180,7 @@ public class Garden : MonoBehaviour
 		Debug.Log("RoomSets/Setting_"+world.ToString());
 		settingData = Resources.Load("RoomSets/Setting_"+world.ToString()) as GameObject;
 
-		GameObject newSetting = GameObject.Instantiate(settingData) as GameObject;
+		GameObject newSetting = GameObject.Instantiate(settingData);
 		newSetting.transform.SetParent(SettingNode);
 	}
 

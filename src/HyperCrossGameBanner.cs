@@ -76,8 +76,7 @@ public class HyperCrossGameBanner : MonoBehaviour
 	public void SetPicture(string path, bool isExternal)
 	{
 		if(isExternal == false) {
-			Sprite shopItemTexture = Resources.Load(path, typeof(Sprite)) as Sprite;
-			image.sprite = shopItemTexture;
+			image.sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
 		} else {
 			StartCoroutine(DownloadImg(path));
 		}

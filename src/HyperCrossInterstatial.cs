@@ -234,8 +234,7 @@ public class HyperCrossInterstatial : MonoBehaviour
     {
         if (!isExternal)
         {
-            var img = Resources.Load(path, typeof(Sprite)) as Sprite;
-            image.sprite = img;
+            image.sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
         }else
         {
             StartCoroutine(DownloadImg(path));

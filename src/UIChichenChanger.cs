@@ -269,7 +269,7 @@ public class UIChichenChanger : MonoBehaviour
 
     public void EnableSidePurchaser()
     {
-        sidePurchaser.EnablePurchaser(world,new System.Action(OnSidePurchased));
+        sidePurchaser.EnablePurchaser(world,OnSidePurchased);
     }
 
   

@@ -61,8 +61,7 @@ namespace RensaVia.NetPromo
         public static string SlugKey(string s)
         {
             s = s.ToLower();
-            string s1 = " ";
-            s = s.Replace(s1, string.Empty);
+            s = s.Replace(" ", string.Empty);
             return s;
         }
     }
