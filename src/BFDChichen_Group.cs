@@ -73,13 +73,13 @@ public class BFDChichen_Group : MonoBehaviour
         stars[2].SetActive(false);
 
         // The event name holds the new count, so the first reveal sends Chichen_1.
-        string anal = "Chichen_" + PlayerPrefs.GetInt("ChichensUnlocked");
-        Dictionary<string, object> lol = new Dictionary<string, object>();
-        lol.Add("name", name);
+        string eventName = "Chichen_" + PlayerPrefs.GetInt("ChichensUnlocked");
+        Dictionary<string, object> eventParameters = new Dictionary<string, object>();
+        eventParameters.Add("name", name);
         // The world value goes out under the key coins.
-        lol.Add("coins", world);
-        lol.Add("id", data.UniqueId);
-        Analytics.CustomEvent(anal, lol);
+        eventParameters.Add("coins", world);
+        eventParameters.Add("id", data.UniqueId);
+        Analytics.CustomEvent(eventName, eventParameters);
 
 		SoundManager.instance.PlaySoundMusicFade(eSoundClips.Chichens_SFXv3_New_Chichen);
 	}

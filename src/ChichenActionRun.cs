@@ -103,9 +103,9 @@ public class ChichenActionRun : ChichenAction
     {
         // With slots free, a pickup drops every 0.6 s, up to 14 over 8 s. Otherwise slots are
         // rechecked each second.
-        float Delay = Time.time + 8f;
+        float EndTime = Time.time + 8f;
 
-        while (Time.time < Delay)
+        while (Time.time < EndTime)
         {
             if(!EggsManager.instance.areSlotsFilled)
             {

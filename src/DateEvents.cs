@@ -23,16 +23,16 @@ public static class DateEvents {
 	/// <summary>
 	/// Adds or overwrites the date and saves every pair straight away.
 	/// </summary>
-	public static void UpdateDatePair(string Key, DateTime dateString){
+	public static void UpdateDatePair(string Key, DateTime date){
 	
 		if(dates == null){
 			LoadDateData();
 		}
 
 		if(!dates.ContainsKey(Key)){
-			dates.Add(Key, dateString);
+			dates.Add(Key, date);
 		}else{
-			dates[Key] = dateString;
+			dates[Key] = date;
 		}
 
 		SaveDates();

@@ -6,16 +6,16 @@ public class DynamicSortingGroup : MonoBehaviour {
 
     private SortingGroup _group;
 
-    private SortingGroup sRenderer { get { return _group == null ? _group = GetComponent<SortingGroup>() : _group; } }
+    private SortingGroup sortingGroup { get { return _group == null ? _group = GetComponent<SortingGroup>() : _group; } }
 
     void LateUpdate()
     {
 
         // Lower on screen draws in front: y 1.25 gives order -1250, y -0.5 gives 500. The
         // comparison skips rewriting an unchanged order.
-        if (sRenderer.sortingOrder != -(int)(transform.position.y * 1000))
+        if (sortingGroup.sortingOrder != -(int)(transform.position.y * 1000))
         {
-            sRenderer.sortingOrder = -(int)(transform.position.y * 1000);
+            sortingGroup.sortingOrder = -(int)(transform.position.y * 1000);
         }
     }
 

@@ -66,8 +66,8 @@ public class GameCounter : MonoBehaviour
         AddToCount(Value, eGameCount.goldFound);
     }
 
-    void NewChichenUnlocked(ChichenRawData ID)
+    void NewChichenUnlocked(ChichenRawData data)
     {
-        ChichensUnlocked.Add(ID.UniqueId);
+        ChichensUnlocked.Add(data.UniqueId);
     }
 }

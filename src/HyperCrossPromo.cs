@@ -59,9 +59,9 @@ public class HyperCrossPromo : MonoBehaviour
         }
 
         // The game shown in slot 0 is excluded, so the two picks never repeat it.
-        var srandomGames = GetTwoRandomGames(gameIndex, 1, games.Length, games);
-        SetGame(1, srandomGames[0]);
-        SetGame(2, srandomGames[1]);
+        var randomGames = GetTwoRandomGames(gameIndex, 1, games.Length, games);
+        SetGame(1, randomGames[0]);
+        SetGame(2, randomGames[1]);
     }
 
     /// <summary>

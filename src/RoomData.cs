@@ -144,10 +144,10 @@ public class RoomData : MonoBehaviour
         {
             var totalBonusCoins = Mathf.CeilToInt(BonusCoins * 0.2f);
 
-            int v = Random.Range(1, 4);
-            for (int i = 0; i < v; i++)
+            int dropCount = Random.Range(1, 4);
+            for (int i = 0; i < dropCount; i++)
             {
-                DropsManager.instance.SpawnGold(caller.position, Mathf.CeilToInt((float)totalBonusCoins / v));
+                DropsManager.instance.SpawnGold(caller.position, Mathf.CeilToInt((float)totalBonusCoins / dropCount));
             }
             BonusCoins -= totalBonusCoins;
         }

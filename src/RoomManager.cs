@@ -7,7 +7,7 @@ using UnityEngine;
 public static class RoomManager
 {
     static List<int> LevelIDS = new List<int>();
-    static string CurrentWorld = "Room_";
+    static string RoomNamePrefix = "Room_";
 
     static RoomData _roomToCreate;
     public static RoomData roomToCreate
@@ -32,7 +32,7 @@ public static class RoomManager
         LevelIDS.RemoveAt(listIndex);
 
         // Returns null when no prefab by that name exists under Resources.
-        return Resources.Load<RoomData>("Rooms/" + CurrentWorld + ID);
+        return Resources.Load<RoomData>("Rooms/" + RoomNamePrefix + ID);
     }
 
     static void GenerateLevelIDS(int maxRoomCount = 3)

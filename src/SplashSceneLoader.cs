@@ -38,7 +38,7 @@ public class SplashSceneLoader : MonoBehaviour {
     /// </summary>
     IEnumerator GameLoadRoutine()
     {
-        float GameTitleDuration = 0;
+        float GameTitleStart = 0;
         float FixedLerpValue = 0;
         op = SceneManager.LoadSceneAsync(1, LoadSceneMode.Additive);
         op.allowSceneActivation = false;
@@ -63,14 +63,14 @@ public class SplashSceneLoader : MonoBehaviour {
             yield return new WaitForFixedUpdate();
         }
 
-        GameTitleDuration = Time.timeSinceLevelLoad;
+        GameTitleStart = Time.timeSinceLevelLoad;
         // Async loading with activation off stops at 0.9, so waiting for more would never finish.
         while (op.progress < 0.9f)
         {
             progressBar.fillAmount = op.progress;
             yield return null;
         }
-        if(Time.timeSinceLevelLoad - GameTitleDuration < 1)
+        if(Time.timeSinceLevelLoad - GameTitleStart < 1)
         {
             yield return new WaitForSeconds(.6f);
         }
@@ -88,12 +88,12 @@ public class SplashSceneLoader : MonoBehaviour {
 
         // Moves all root objects except this one's parent into the game scene so they survive
         // unloading scene 0.
-        GameObject[] trashObjects = SceneManager.GetActiveScene().GetRootGameObjects();
-        for (int i = 0; i < trashObjects.Length; i++)
+        GameObject[] rootObjects = SceneManager.GetActiveScene().GetRootGameObjects();
+        for (int i = 0; i < rootObjects.Length; i++)
         {
-            if (trashObjects[i] != gameObject.transform.parent.gameObject)
+            if (rootObjects[i] != gameObject.transform.parent.gameObject)
             {
-                SceneManager.MoveGameObjectToScene(trashObjects[i], SceneManager.GetSceneAt(1));
+                SceneManager.MoveGameObjectToScene(rootObjects[i], SceneManager.GetSceneAt(1));
             }
         }
         SceneManager.SetActiveScene(SceneManager.GetSceneAt(1));

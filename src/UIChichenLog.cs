@@ -157,13 +157,13 @@ public class UIChichenLog : MonoBehaviour
     /// </summary>
     public void DrawPreviousWorld()
     {
-        int next = (int)selectedWorld;
-        next--;
-        if (next < 0)
+        int previous = (int)selectedWorld;
+        previous--;
+        if (previous < 0)
         {
-            next = Enum.GetNames(typeof(eWorlds)).Length-1;
+            previous = Enum.GetNames(typeof(eWorlds)).Length-1;
         }
-        EnableViewer((eWorlds)next, sideToDraw);
+        EnableViewer((eWorlds)previous, sideToDraw);
 
     }
 
