@@ -57,8 +57,8 @@ public class GamePopUps : MonoBehaviour {
             }
             else
             {
-                // Once the stored time has passed, the golden chichen notification is shown again on
-                // every step. The date is not moved forward here.
+                // Once the stored time has passed, the golden chichen notification is shown again
+                // on every step. The date is not moved forward here.
                 if (DateEvents.GetDate(NextGoldenChichenKey) < UnbiasedTime.Instance.Now())
                 {
                     notifications[(int)eGamePopNotifications.goldenChicken].gameObject.SetActive(true);
